@@ -1,0 +1,14 @@
+namespace Renlevan
+{
+    /// <summary>
+    /// Ordered from lowest to highest, so the default value of 0 is VeryLow.
+    /// </summary>
+    public enum LightAreaQuality
+    {
+        VeryLow,
+        Low,
+        Middle,
+        High,
+        VeryHigh
+    }
+}

@@ -1,0 +1,7 @@
+namespace Renlevan
+{
+    /// <summary>
+    /// The default value is SnakeTrail.
+    /// </summary>
+    public enum ParticleEffectType { SnakeTrail, FruitBreak }
+}

@@ -1,0 +1,191 @@
+using System;
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Content;
+
+namespace Renlevan
+{
+    /// <summary>
+    /// Draws dynamic 2D lighting over the scene. It keeps casters and lights keyed by caller ids,
+    /// and rebuilds the shadow map and light map on every Draw.
+    /// </summary>
+    public class ScreenShadowEffect_Android : ScreenEffect
+    {
+        Random random = new Random();
+        Vector2 lightPosition;
+        Vector2 lightPosition2;
+
+        Texture2D testTexture;
+        Texture2D dot;
+        Texture2D tileTexture;
+
+        LightsFX lightsFX;
+        ShadowMapResolver _shadowmapResolverA;
+        ShadowMapResolver _shadowmapResolverB;
+        ShadowMapResolver _shadowmapResolverC;
+        ShadowCasterMap _shadowCasterMap;
+        RenderTarget2D lightMapBuffer;
+        Rectangle _lightSourceRect;
+        Texture2D _lightSourceTexture;
+
+        /// <summary>
+        /// Both maps are keyed by caller-chosen ids. Adding an id that already exists updates that
+        /// entry rather than adding a duplicate.
+        /// </summary>
+        Dictionary<int, ShadowCaster> _shadowCasterList;
+        Dictionary<int, LightSource_Android> _lightSourceList;
+
+        public ScreenShadowEffect_Android(GraphicsDevice graphicsDevice, SpriteBatch spriteBatch, Texture2D commonSpriteSheet, Rectangle lightRect)
+            : base(graphicsDevice, spriteBatch)
+        {
+            _shadowCasterList = new Dictionary<int, ShadowCaster>();
+            _lightSourceList = new Dictionary<int, LightSource_Android>();
+            _lightSourceTexture = commonSpriteSheet;
+            _lightSourceRect = lightRect;
+        }
+
+        public override void LoadContent(ContentManager content)
+        {
+            lightsFX = new LightsFX(content.Load<Effect>("resolveShadowsEffect"), 
+                content.Load<Effect>("reductionEffect"), 
+                content.Load<Effect>("2xMultiBlend"));
+            _shadowmapResolverA = new ShadowMapResolver(_graphicsDevice, lightsFX, 128);
+            _shadowmapResolverB = new ShadowMapResolver(_graphicsDevice, lightsFX, 96);
+            _shadowmapResolverC = new ShadowMapResolver(_graphicsDevice, lightsFX, 192);
+
+            _shadowCasterMap = new ShadowCasterMap(PrecisionSettings.Normal, _graphicsDevice, _spriteBatch);
+
+            lightPosition = new Vector2(276, 276);
+            lightPosition2 = new Vector2(560, 154);
+            // Sized to the viewport at load time, so a later viewport resize is not picked up
+            // here.
+            lightMapBuffer = new RenderTarget2D(_graphicsDevice, _graphicsDevice.Viewport.Width, _graphicsDevice.Viewport.Height);
+        }
+
+        /// <summary>
+        /// For an existing id only the position changes and vectorList is ignored. To change a
+        /// shape, remove it and add it again.
+        /// </summary>
+        public void AddShadowCaster(int id, List<Vector2> vectorList, Vector2 drawPosition)
+        {
+            if (!_shadowCasterList.ContainsKey(id))
+            {
+                ShadowCaster shadowCaster = new ShadowCaster(PlatformSupport.GlobalData.RenlevanGame, vectorList, Color.White, drawPosition);
+                _shadowCasterList.Add(id, shadowCaster);
+            }
+            else
+            {
+                _shadowCasterList[id].Position = drawPosition;
+            }
+        }
+
+        /// <summary>
+        /// Unknown ids are ignored.
+        /// </summary>
+        public void RemoveShadowCaster(int id)
+        {
+            if (_shadowCasterList.ContainsKey(id))
+            {
+                _shadowCasterList.Remove(id);
+            }
+        }
+
+        public void RemoveAllShadowCasters()
+        {
+            _shadowCasterList.Clear();
+        }
+
+        // Adds a new light source to the list, if it doesn't already exist. If it does, then its position, color and range are updated.
+        public void AddLightSource(int id, Vector2 drawPosition, Color color, float range)
+        {
+            if (!_lightSourceList.ContainsKey(id))
+            {
+                // Range is truncated to an int radius, so 150.7 becomes 150.
+                _lightSourceList.Add(id, new LightSource_Android(_graphicsDevice, (int) range, LightAreaQuality.Low, color));
+            }
+            else
+            {
+                _lightSourceList[id].Position = drawPosition;
+                _lightSourceList[id].Color = color;
+                _lightSourceList[id].Radius = (int) range;
+            }
+        }
+
+        /// <summary>
+        /// Unknown ids are ignored, and only the position changes.
+        /// </summary>
+        public void MoveLightSource(int id, Vector2 drawPosition)
+        {
+            LightSource_Android lightSource = null;
+            _lightSourceList.TryGetValue(id, out lightSource);
+            if (lightSource != null)
+            {
+                lightSource.Position = drawPosition;
+            }
+        }
+
+        public void RemoveLightSource(int id)
+        {
+            if (_lightSourceList.ContainsKey(id))
+            {
+                _lightSourceList.Remove(id);
+            }
+        }
+
+        /// <summary>
+        /// Clears only the registered entries. Resolvers and render targets are kept.
+        /// </summary>
+        public void Reset()
+        {
+            _shadowCasterList.Clear();
+            _lightSourceList.Clear();
+        }
+
+        public override void Update(GameTime gameTime)
+        {
+            base.Update(gameTime);           
+        }
+
+        int frameCounter;
+        public void Draw(ScreenBuffers screenBuffers, Color drawColor)
+        {
+            _graphicsDevice.Clear(Color.CornflowerBlue);
+
+            _shadowCasterMap.StartGeneratingShadowCasteMap(false);
+            _shadowCasterMap.AddShadowCaster(testTexture, Vector2.Zero, testTexture.Width, testTexture.Height);
+            _shadowCasterMap.EndGeneratingShadowCasterMap();
+
+            // With the increment below, the counter runs 1 to 241 and then wraps back to 1.
+            if (frameCounter > 240 || frameCounter == 0)
+            {
+                frameCounter = 0;
+            }
+
+            if (_lightSourceList.Count > 0)
+            {
+                // The indexer looks up key i, so this expects light ids to be exactly 0 to
+                // Count-1.
+                for (int i = 0; i < _lightSourceList.Count; i++)
+                {
+                    _shadowmapResolverA.ResolveShadows(_shadowCasterMap, _lightSourceList[i], PostEffect.Only_BlurLow, lightPosition);
+                }
+            }
+
+            frameCounter++;
+
+            // Lights are drawn additively onto black, so overlapping lights sum and unlit areas
+            // stay black.
+            _graphicsDevice.SetRenderTarget(lightMapBuffer);
+            _graphicsDevice.Clear(Color.Black);
+            _spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive, null, null, null, null);
+            for (int i = 0; i < _lightSourceList.Count; i++)
+            {
+                _lightSourceList[i].Draw(_spriteBatch);
+            }
+            _spriteBatch.End();
+            lightsFX.PrintLightsOverTexture(null, _spriteBatch, _graphicsDevice, lightMapBuffer, screenBuffers.InBuffer, 0.95f);
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using Android.App;
+using Android.Content;
+
+namespace PlatformSupport
+{
+    public static class InformationDialog
+    {
+        private static AlertDialog.Builder _informationDialogInstance;
+
+        public static void ShowDialog(string title, string text, string buttonText, EventHandler<EventArgs> dialogCallback)
+        {
+            // The builder field acts as a busy flag: while set, further calls are dropped, even
+            // with different text.
+            if (_informationDialogInstance == null)
+            {
+                Activity activity = (Activity)GlobalData.Context;
+
+                _informationDialogInstance = new AlertDialog.Builder(activity);
+
+                _informationDialogInstance.SetTitle(title);
+                _informationDialogInstance.SetMessage(text);
+
+                _informationDialogInstance.SetNeutralButton(buttonText, delegate(object senderAlert, DialogClickEventArgs args)
+                {
+                    if (dialogCallback != null)
+                    {
+                        // The callback gets null sender and args; callers should not rely on
+                        // either.
+                        dialogCallback(null, null);
+                    }
+                    // The flag clears only from the button; dismissing by back or outside touch
+                    // leaves it set and blocks every later dialog.
+                    _informationDialogInstance = null;
+                });
+
+                _informationDialogInstance.SetCancelable(true);
+
+                _informationDialogInstance.Show();
+            }
+        }
+    }
+}
