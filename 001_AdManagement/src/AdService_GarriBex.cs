@@ -36,7 +36,7 @@ namespace AdManagement
 
             // The network is initialised before any account id is set, so an id stored earlier
             // through SetDeviceId is applied here once the SDK is ready.
-            GarriBex.Initialize( GlobalData.Context , _appId );
+            GarriBex.Initialize( (Context)GlobalData.Context , _appId );
             if ( _deviceId != null)
             {
                 GarriBex.SetUserAccountId(_deviceId);
@@ -93,7 +93,7 @@ namespace AdManagement
                 // Each call starts a new break interstitial load; the result arrives later through
                 // the listener, so availability is set only when InterstitialDidReceiveAd or
                 // InterstitialDidFail runs.
-                _interstitialAd = Interstitial.LoadBreakInterstitial( GlobalData.Context , _listener );
+                _interstitialAd = Interstitial.LoadBreakInterstitial( (Context)GlobalData.Context , _listener );
 			}
             catch(Exception)
             {

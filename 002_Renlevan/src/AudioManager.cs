@@ -46,7 +46,7 @@ namespace Renlevan
 		/// <summary>
 		/// The pan argument follows the XNA range of -1 (left) to 1 (right).
 		/// </summary>
-		void PlaySound(int soundID, float volume, float pan, bool allowQueue, bool mustPlayNow);
+		void PlaySound(int soundID, float volume = 1f, float pan = 0f, bool allowQueue = false, bool mustPlayNow = true);
 		void PlaySong(int songID, bool repeating, bool restart);
 		void StopSong();
 		void ResumeStoppedSong();

@@ -143,7 +143,7 @@ namespace Renlevan
         {
             this._game = game;
 
-            _androidVibrator = (Vibrator)PlatformSupport.GlobalData.Context.GetSystemService(Context.VibratorService);
+            _androidVibrator = (Vibrator)((Context)PlatformSupport.GlobalData.Context).GetSystemService(Context.VibratorService);
         }
 
 

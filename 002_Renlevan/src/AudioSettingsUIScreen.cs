@@ -51,7 +51,7 @@ namespace Renlevan
                 _masterButton.SetHAlign(HAlignRule.CenterInContainer, container);
                 _masterButton.SetVAlign(32, VAlignRule.TopInContainer, container);
                 _masterButton.SetClientEvent(AudioButton_Tapped);
-                _masterButton.IntData = (int)AudioType.AudioMaster;
+                _masterButton.IntData = (int)AudioType.Master;
                 _masterButton.StringData = "sounds_master";
                 _masterButton.AddTo(container);
                 UpdateButtonState(_masterButton);
@@ -60,7 +60,7 @@ namespace Renlevan
                 _songButton.SetHAlign(HAlignRule.LeftInContainer, container);
                 _songButton.SetVAlign(VAlignRule.BottomInContainer, container);
                 _songButton.SetClientEvent(AudioButton_Tapped);
-                _songButton.IntData = (int)AudioType.AudioMusic;
+                _songButton.IntData = (int)AudioType.Song;
                 _songButton.StringData = "sounds_music";
                 _songButton.AddTo(container);
                 UpdateButtonState(_songButton);
@@ -69,7 +69,7 @@ namespace Renlevan
                 _soundButton.SetHAlign(HAlignRule.CenterInContainer, container);
                 _soundButton.SetVAlign(VAlignRule.BottomInContainer, container);
                 _soundButton.SetClientEvent(AudioButton_Tapped);
-                _soundButton.IntData = (int)AudioType.AudioEffects;
+                _soundButton.IntData = (int)AudioType.Sound;
                 _soundButton.StringData = "sounds_effects";
                 _soundButton.AddTo(container);
                 UpdateButtonState(_soundButton);
@@ -78,7 +78,7 @@ namespace Renlevan
                 _vibraButton.SetHAlign(HAlignRule.RightInContainer, container);
                 _vibraButton.SetVAlign(VAlignRule.BottomInContainer, container);
                 _vibraButton.SetClientEvent(AudioButton_Tapped);
-                _vibraButton.IntData = (int)AudioType.AudioVibration;
+                _vibraButton.IntData = (int)AudioType.Vibra;
                 _vibraButton.StringData = "sounds_vibra";
                 _vibraButton.AddTo(container);
                 UpdateButtonState(_vibraButton);

@@ -8,10 +8,8 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 
 using GameStateManagement;
-using AdManager;
 using PurchaseManagement;
 
-using Snake.LevelData;
 using Renlevan.Common.Localization;
 
 namespace Renlevan
@@ -81,11 +79,11 @@ namespace Renlevan
                 _swipeSensitivity = PlatformSupport.Settings.ReadSetting<int>("swipesensitivity", 3);
 
                 UIContainer scalerContainer = new UIContainer(_contentManager);
-                scalerContainer.SetHAlign(UIComponent.HAlignRule.CenterInContainer, _UIRoot);
-                scalerContainer.SetVAlign(UIComponent.VAlignRule.CenterInContainer, _UIRoot);
+                scalerContainer.SetHAlign(HAlignRule.CenterInContainer, _UIRoot);
+                scalerContainer.SetVAlign(VAlignRule.CenterInContainer, _UIRoot);
                 // The 464×904 box holds both 432×432 panels stacked with 16 px spacing: 16 + 432 +
                 // 16 + 432 + 8 leaves room for the title. The screen centres it on the root.
-                scalerContainer.SetLayout(new Vector2(464f, 904f), UIContainer.FlowRule.NoFlow);
+                scalerContainer.SetLayout(new Vector2(464f, 904f), FlowRule.NoFlow);
                 scalerContainer.SetDefaultSpacing(new Vector2(16f), new Vector2(16f));
                 scalerContainer.DrawRaster = true;
                 _UIRoot.AddChild(scalerContainer);
@@ -93,26 +91,26 @@ namespace Renlevan
                 SetTitle(Localization.String_Controls, Color.Teal, scalerContainer);
 
                 _settingContainer = new UIContainer(_contentManager);
-                _settingContainer.SetLayout(new Vector2(432f, 432f), UIContainer.FlowRule.NoFlow);
+                _settingContainer.SetLayout(new Vector2(432f, 432f), FlowRule.NoFlow);
                 _settingContainer.SetDefaultSpacing(new Vector2(16f), new Vector2(8f));
-                _settingContainer.SetHAlign(UIComponent.HAlignRule.CenterInContainer, scalerContainer);
-                _settingContainer.SetVAlign(UIComponent.VAlignRule.TopInContainer, scalerContainer);
+                _settingContainer.SetHAlign(HAlignRule.CenterInContainer, scalerContainer);
+                _settingContainer.SetVAlign(VAlignRule.TopInContainer, scalerContainer);
                 _settingContainer.AddTo(scalerContainer);
 
                 _rotationList.Add(_settingContainer);
 
                 UIText settingText = new UIText(_contentManager, Localization.String_ControlScheme, ScreenManager.Font, Color.LightGray);
-                settingText.SetHAlign(UIComponent.HAlignRule.CenterInContainer, _settingContainer);
-                settingText.SetVAlign(8f, UIComponent.VAlignRule.TopInContainer, _settingContainer);
+                settingText.SetHAlign(HAlignRule.CenterInContainer, _settingContainer);
+                settingText.SetVAlign(8f, VAlignRule.TopInContainer, _settingContainer);
                 settingText.SetTextLayout(UIText.UITextLayout.DownScaleToFitX);
                 settingText.Scale = new Vector2(1.5f);
                 settingText.AddTo(_settingContainer);
 
                 _schemeContainer = new UIContainer(_contentManager);
-                _schemeContainer.SetLayout(new Vector2(400f, 144f), UIContainer.FlowRule.HorizontalListFlow);
+                _schemeContainer.SetLayout(new Vector2(400f, 144f), FlowRule.HorizontalListFlow);
                 _schemeContainer.SetDefaultSpacing(new Vector2(8f), new Vector2(8f));
-                _schemeContainer.SetHAlign(UIComponent.HAlignRule.CenterInContainer, _settingContainer);
-                _schemeContainer.SetVAlign(UIComponent.VAlignRule.BelowSibling, settingText);
+                _schemeContainer.SetHAlign(HAlignRule.CenterInContainer, _settingContainer);
+                _schemeContainer.SetVAlign(VAlignRule.BelowSibling, settingText);
                 _schemeContainer.BackgroundColor = Color.Black;
                 _schemeContainer.DrawRecessEdge = true;
                 _schemeContainer.HorizontalScrollAllowed = true;
@@ -158,17 +156,17 @@ namespace Renlevan
                 _armantoControl.AddTo(_schemeContainer);
 
                 _setting2Title = new UIText(_contentManager, Localization.String_DividerVisibility, ScreenManager.Font, Color.LightGray);
-                _setting2Title.SetHAlign(UIComponent.HAlignRule.CenterInContainer, _settingContainer);
-                _setting2Title.SetVAlign(16f, UIComponent.VAlignRule.BelowSibling, _schemeContainer);
+                _setting2Title.SetHAlign(HAlignRule.CenterInContainer, _settingContainer);
+                _setting2Title.SetVAlign(16f, VAlignRule.BelowSibling, _schemeContainer);
                 _setting2Title.SetTextLayout(UIText.UITextLayout.DownScaleToFitX);
                 _setting2Title.Scale = new Vector2(1.5f);
                 _setting2Title.AddTo(_settingContainer);
 
                 _infoContainer = new UIContainer(_contentManager);
-                _infoContainer.SetLayout(new Vector2(432f, 432f), UIContainer.FlowRule.VerticalListFlow);
+                _infoContainer.SetLayout(new Vector2(432f, 432f), FlowRule.VerticalListFlow);
                 _infoContainer.SetDefaultSpacing(new Vector2(16f), new Vector2(8f));
-                _infoContainer.SetHAlign(UIComponent.HAlignRule.CenterInContainer, scalerContainer);
-                _infoContainer.SetVAlign(UIComponent.VAlignRule.BottomInContainer, scalerContainer);
+                _infoContainer.SetHAlign(HAlignRule.CenterInContainer, scalerContainer);
+                _infoContainer.SetVAlign(VAlignRule.BottomInContainer, scalerContainer);
                 _infoContainer.BackgroundColor = Color.Black;
                 _infoContainer.DrawRecessEdge = true;
                 _infoContainer.VerticalScrollAllowed = true;
@@ -177,8 +175,8 @@ namespace Renlevan
                 _rotationList.Add(_infoContainer);
 
                 _infoTitle = new UIText(_contentManager);
-                _infoTitle.SetHAlign(UIComponent.HAlignRule.CenterInContainer, _infoContainer);
-                _infoTitle.SetVAlign(UIComponent.VAlignRule.TopInContainer, _infoContainer);
+                _infoTitle.SetHAlign(HAlignRule.CenterInContainer, _infoContainer);
+                _infoTitle.SetVAlign(VAlignRule.TopInContainer, _infoContainer);
                 _infoTitle.SetFont(ScreenManager.Font);
                 _infoTitle.SetText(Localization.String_DividerVisibility, Color.Teal);
                 _infoTitle.Scale = new Vector2(1.5f);
@@ -186,8 +184,8 @@ namespace Renlevan
                 _infoTitle.AddTo(_infoContainer);
 
                 _controlInfoGraphic = new UIControlInfoGraphic(_contentManager, texture, spriteMap);
-                _controlInfoGraphic.SetHAlign(UIComponent.HAlignRule.CenterInContainer, _infoContainer);
-                _controlInfoGraphic.SetVAlign(UIComponent.VAlignRule.TopInContainer, _infoContainer);
+                _controlInfoGraphic.SetHAlign(HAlignRule.CenterInContainer, _infoContainer);
+                _controlInfoGraphic.SetVAlign(VAlignRule.TopInContainer, _infoContainer);
                 _controlInfoGraphic.AddTo(_infoContainer);
 
                 // This is a placeholder until HighlightCurrentControl calls UpdateDescription with
@@ -195,8 +193,8 @@ namespace Renlevan
                 _controlInfoGraphic.SetControlSchemeGraphics(SnakeController.Scheme.TapSnakeHead);
 
                 _infoText = new UIText(_contentManager);
-                _infoText.SetHAlign(UIComponent.HAlignRule.CenterInContainer, _infoContainer);
-                _infoText.SetVAlign(UIComponent.VAlignRule.BelowSibling, _controlInfoGraphic);
+                _infoText.SetHAlign(HAlignRule.CenterInContainer, _infoContainer);
+                _infoText.SetVAlign(VAlignRule.BelowSibling, _controlInfoGraphic);
                 _infoText.SetFont(ScreenManager.Font);
                 // This is a non-empty placeholder until UpdateDescription supplies the real
                 // description.
@@ -234,22 +232,22 @@ namespace Renlevan
                 _setting2Title.CalculateDrawPosition(_settingContainer, _schemeContainer);
 
                 _guideOn = new UIGraphicLabelButton(_contentManager, Localization.String_On, ScreenManager.Font, "guide_on_ui", 1.5f);
-                _guideOn.SetHAlign(UIComponent.HAlignRule.LeftInContainer, _settingContainer);
-                _guideOn.SetVAlign(UIComponent.VAlignRule.BelowSibling, _setting2Title);
+                _guideOn.SetHAlign(HAlignRule.LeftInContainer, _settingContainer);
+                _guideOn.SetVAlign(VAlignRule.BelowSibling, _setting2Title);
                 _guideOn.SetClientEvent(VisibilityButton_Tapped);
                 _guideOn.IntData = 0;
                 _guideOn.AddTo(_settingContainer);
 
                 _guideFading = new UIGraphicLabelButton(_contentManager, Localization.String_Fading, ScreenManager.Font, "guide_fading_ui", 1.5f);
-                _guideFading.SetHAlign(UIComponent.HAlignRule.CenterInContainer, _settingContainer);
-                _guideFading.SetVAlign(UIComponent.VAlignRule.BelowSibling, _setting2Title);
+                _guideFading.SetHAlign(HAlignRule.CenterInContainer, _settingContainer);
+                _guideFading.SetVAlign(VAlignRule.BelowSibling, _setting2Title);
                 _guideFading.SetClientEvent(VisibilityButton_Tapped);
                 _guideFading.IntData = 1;
                 _guideFading.AddTo(_settingContainer);
 
                 _guideOff = new UIGraphicLabelButton(_contentManager, Localization.String_Off, ScreenManager.Font, "guide_off_ui", 1.5f);
-                _guideOff.SetHAlign(UIComponent.HAlignRule.RightInContainer, _settingContainer);
-                _guideOff.SetVAlign(UIComponent.VAlignRule.BelowSibling, _setting2Title);
+                _guideOff.SetHAlign(HAlignRule.RightInContainer, _settingContainer);
+                _guideOff.SetVAlign(VAlignRule.BelowSibling, _setting2Title);
                 _guideOff.SetClientEvent(VisibilityButton_Tapped);
                 _guideOff.IntData = 2;
                 _guideOff.AddTo(_settingContainer);
@@ -292,14 +290,14 @@ namespace Renlevan
                 RemoveGuideVisibilitySettings();
 
                 _minusButton = new UIGraphicButton(_contentManager, "minus_ui", 1.5f, new Vector2(72f, 128f));
-                _minusButton.SetHAlign(UIComponent.HAlignRule.LeftInContainer, _settingContainer);
-                _minusButton.SetVAlign(UIComponent.VAlignRule.BelowSibling, _setting2Title);
+                _minusButton.SetHAlign(HAlignRule.LeftInContainer, _settingContainer);
+                _minusButton.SetVAlign(VAlignRule.BelowSibling, _setting2Title);
                 _minusButton.SetClientEvent(MinusButton_Tapped);
                 _minusButton.AddTo(_settingContainer);
 
                 _plusButton = new UIGraphicButton(_contentManager, "plus_ui", 1.5f, new Vector2(72f, 128f));
-                _plusButton.SetHAlign(UIComponent.HAlignRule.RightInContainer, _settingContainer);
-                _plusButton.SetVAlign(UIComponent.VAlignRule.BelowSibling, _setting2Title);
+                _plusButton.SetHAlign(HAlignRule.RightInContainer, _settingContainer);
+                _plusButton.SetVAlign(VAlignRule.BelowSibling, _setting2Title);
                 _plusButton.SetClientEvent(PlusButton_Tapped);
                 _plusButton.AddTo(_settingContainer);
 
@@ -307,8 +305,8 @@ namespace Renlevan
                 // GetAvailableWidth leaves between them. It has 5 steps, matching the 1–5 clamp in
                 // the tap handlers. A stored value of 3 fills three steps.
                 _progressBar = new UIProgressBar(_contentManager, 5, progress, new Vector2(_settingContainer.GetAvailableWidth(_minusButton, _plusButton), 128f), Color.Teal * 0.3f, Color.Teal);
-                _progressBar.SetHAlign(UIComponent.HAlignRule.CenterInContainer, _settingContainer);
-                _progressBar.SetVAlign(UIComponent.VAlignRule.BelowSibling, _setting2Title);
+                _progressBar.SetHAlign(HAlignRule.CenterInContainer, _settingContainer);
+                _progressBar.SetVAlign(VAlignRule.BelowSibling, _setting2Title);
                 _progressBar.AddTo(_settingContainer);
             }
             else
@@ -581,7 +579,7 @@ namespace Renlevan
             _infoText.SetText(infoText, Color.White);
             _infoText.CalculateDrawPosition(_infoContainer, _controlInfoGraphic);
 
-            _infoContainer.ResetChildrenBounds();
+            _infoContainer.ResetChildrenBounds(null, null);
         }
 
         protected void ControlSchemeButton_Tapped(object sender, UIEvent e)

@@ -9,7 +9,6 @@ using Microsoft.Xna.Framework.Input.Touch;
 using GameStateManagement;
 
 using Renlevan.Common.Localization;
-using Renlevan.Common.UI;
 
 namespace Renlevan
 {
@@ -729,7 +728,7 @@ namespace Renlevan
         {
             _audioPolicy.PlaySound(_buttonSound, 1f, 0f, false, true);
 
-            PlatformSupport.Launcher.LaunchApp(PlatformSupport.LauncherAppType.WebSite);
+            PlatformSupport.Launcher.LaunchApp(PlatformSupport.LauncherAppType.Web);
         }
 
         protected void RatingButton_Tapped(Object sender, UIEvent e)

@@ -100,9 +100,9 @@ namespace Renlevan
 
 				_adManager = (IAdManager)game.Services.GetService (typeof(IAdManager));
 
-				_adManager.CreateService (AdServiceID.EmbeddedAd);
-				_adManager.PrefetchAd (AdServiceID.EmbeddedAd, AdType.EmbeddedAd);
-				_adData = _adManager.GetEmbeddedAdData (AdServiceID.EmbeddedAd);
+				_adManager.CreateService (AdServiceID.RenlevanAd);
+				_adManager.PrefetchAd (AdServiceID.RenlevanAd, AdType.Embedded);
+				_adData = _adManager.GetEmbeddedAdData (AdServiceID.RenlevanAd);
 				
 				// Without cached data the screen waits for the ad manager callback; Unload and
 				// OnCancel clear it.
@@ -305,18 +305,18 @@ namespace Renlevan
 			// Both outcomes show content only when the delay has already run; otherwise the
 			// pending delay callback shows it.
 			if (callbackData.eventType == AdCallback.EventType.OnPromoCached) {
-				if (callbackData.adService == AdServiceID.EmbeddedAd ) {
+				if (callbackData.adService == AdServiceID.RenlevanAd ) {
 					switch (callbackData.adStatus) {
-						case AdStatus.AdStatusAvailable:
+						case AdStatus.AdAvailable:
 							_adNotAvailable = false;
-							_adData = _adManager.GetEmbeddedAdData (AdServiceID.EmbeddedAd);
+							_adData = _adManager.GetEmbeddedAdData (AdServiceID.RenlevanAd);
 							if (_descriptionDelayCompleted && !_adShown) {
 								//Show the promo since the delay has already completed
 								_adShown = true;
 								CreateAd (_adData);
 							} //else allow for a delay
 							break;
-						case AdStatus.AdStatusNotAvailable:
+						case AdStatus.AdNotAvailable:
 							_adNotAvailable = true;
 							_adData = null;
 							if (_descriptionDelayCompleted && !_adShown) {

@@ -11,6 +11,13 @@ namespace Renlevan
     public static class DirLookup
     {
         /// <summary>
+        /// Values of DirToHeading: the turn from a square's incoming side to its way out.
+        /// </summary>
+        public const int SNAKE_AHEAD = 0;
+        public const int SNAKE_TURN_LEFT = 1;
+        public const int SNAKE_TURN_RIGHT = 2;
+
+        /// <summary>
         /// Indexed by the direction bit: 1, 2, 4 or 8, with 0 for no movement. Other slots stay at
         /// the default (0,0).
         /// </summary>
@@ -78,9 +85,9 @@ namespace Renlevan
             DirToRotation[36] = MathHelper.ToRadians(180.0f);
             DirToRotation[72] = MathHelper.ToRadians(270.0f);
 
-            // 0 - corner
-            // 1 - y
-            // 2 - x
+            // 0 - ahead (SNAKE_AHEAD)
+            // 1 - left turn (SNAKE_TURN_LEFT)
+            // 2 - right turn (SNAKE_TURN_RIGHT)
             DirToHeading[0] = 0;
             // Shape codes follow the comment above and must stay in step with the DirToRotation
             // groups. Unset keys read as 0.

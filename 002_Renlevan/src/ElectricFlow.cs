@@ -2,11 +2,9 @@ using GameStateManagement;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
 using PlatformSupport;
-using PlatformSupport.Collision2D;
 using System;
 using System.Collections.Generic;
 
@@ -90,9 +88,9 @@ namespace Renlevan
                 // The same amount from 0 to 159 goes onto every channel, so the hue stays and only
                 // the brightness flickers.
                 int randNum = _random.Next(0, 160);
-                _spriteColor.R = (byte)(_baseColor.R + randNum);
-                _spriteColor.G = (byte)(_baseColor.G + randNum);
-                _spriteColor.B = (byte)(_baseColor.B + randNum);
+                _spriteColor.R = (byte)Math.Min(255, _baseColor.R + randNum);
+                _spriteColor.G = (byte)Math.Min(255, _baseColor.G + randNum);
+                _spriteColor.B = (byte)Math.Min(255, _baseColor.B + randNum);
             }
 
             for (int i = 0; i < _nodes.Count; i++)

@@ -255,7 +255,7 @@ namespace Renlevan
 				_playButtonContainer.AddChild(_rewindGraphic);
 
 				// Play text
-				_playText = new UIText(_contentManager, Localization.String_Replay, ScreenManager.Font);
+				_playText = new UIText(_contentManager, Localization.String_Replay, ScreenManager.Font, Color.White);
 				_playText.SetHAlign(HAlignRule.CenterOfSibling, playGraphic);
 				_playText.SetVAlign(VAlignRule.BelowSibling, playGraphic);
 				_playText.AddTo(_playButtonContainer);
@@ -505,7 +505,7 @@ namespace Renlevan
 		protected void StashButton_Tapped(object sender, UIEvent e)
 		{
 			_audioPolicy.PlaySound(_buttonSound);
-			ScreenManager.AddScreen(new StashUIScreen(MenuExit), ControllingPlayer);
+			ScreenManager.AddScreen(new StashUIScreen(MenuExit, 0), ControllingPlayer);
 		}
 
 		void MenuExit(object sender, MenuEvent menuEvent)

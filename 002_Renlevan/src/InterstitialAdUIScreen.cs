@@ -9,8 +9,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 
-using AudioPolicyManagement;
-using ScreenRotation;
 using GameStateManagement;
 using AdManagement;
 
@@ -79,7 +77,7 @@ namespace Renlevan
                 Microsoft.Xna.Framework.Game game = PlatformSupport.GlobalData.RenlevanGame;
                 _adManager = (IAdManager)game.Services.GetService(typeof(IAdManager));
 
-                if ( _adManager.GetAdStatus( AdServiceID.Renlevan, AdType.Interstitial) == AdStatus.Ready )
+                if ( _adManager.GetAdStatus( AdServiceID.RenlevanAd, AdType.Interstitial) == AdStatus.AdAvailable )
                 {
                     _adReceived = true;
 
@@ -88,22 +86,22 @@ namespace Renlevan
                     // The callback is registered before ShowAd so the Activated and Closed events
                     // reach this screen.
                     _adManager.SetClientCallback(AdManagerCallback);
-                    _adManager.ShowAd(AdServiceID.Renlevan, AdType.Interstitial, null);
+                    _adManager.ShowAd(AdServiceID.RenlevanAd, AdType.Interstitial, null);
                 }
                 else
                 {
                     _adManager.SetClientCallback(AdManagerCallback);
                 
-                    // A service still in the Previewed state has to be created before it can
+                    // A service still in the NotCreated state has to be created before it can
                     // prefetch. Otherwise the existing ad is refreshed.
-                    if ( _adManager.GetServiceStatus(AdServiceID.Renlevan) == AdServiceStatus.Previewed )
+                    if ( _adManager.GetServiceStatus(AdServiceID.RenlevanAd) == AdServiceStatus.NotCreated )
                     {
-                        _adManager.CreateService(AdServiceID.Renlevan);
-                        _adManager.PrefetchAd(AdServiceID.Renlevan, AdType.Interstitial);
+                        _adManager.CreateService(AdServiceID.RenlevanAd);
+                        _adManager.PrefetchAd(AdServiceID.RenlevanAd, AdType.Interstitial);
                     }
                     else
                     {
-                        _adManager.RefreshAd(AdServiceID.Renlevan, AdType.Interstitial);
+                        _adManager.RefreshAd(AdServiceID.RenlevanAd, AdType.Interstitial);
                     }
                 
                     CreateUI(_defaultAdSize);
@@ -383,7 +381,7 @@ namespace Renlevan
 
         protected void AdTapped(object sender, UIEvent e)
         {
-            _audioPolicy.PlaySound(_buttonSound, volume:1.0f, pitch:0f, looped:false, loopModeOverride:true);
+            _audioPolicy.PlaySound(_buttonSound, 1.0f, 0f, false, true);
 
             // After a tap this screen gets no more ad events, including Closed.
             _adManager.SetClientCallback(null);
@@ -396,11 +394,11 @@ namespace Renlevan
 
         private void AdManagerCallback(object sender, AdCallback callbackData)
         {
-            if (callbackData.eventType == AdCallback.EventType.Status)
+            if (callbackData.eventType == AdCallback.EventType.AdEvent)
             {
                 switch (callbackData.adStatus)
                 {
-                    case AdStatus.Ready:
+                    case AdStatus.AdAvailable:
                         {
                             // The ad has finished prefetching
                             if (!_adReceived)
@@ -409,7 +407,7 @@ namespace Renlevan
                                 // timeout cancel.
                                 _adReceived = true;
 
-                                if (callbackData.adService == AdServiceID.Renlevan)
+                                if (callbackData.adService == AdServiceID.RenlevanAd)
                                 {
                                     // The spinner UI is removed before the ad is shown
                                     // full-screen.
@@ -423,14 +421,14 @@ namespace Renlevan
                             }
                             break;
                         }
-                    case AdStatus.Activated:
+                    case AdStatus.AdOpened:
                         {
                             // The ad is being shown
                             _audioPolicy.SetSongVolume(0, 0);
                             this.ScreenManager.DisableDraw = true;
                             break;
                         }
-                    case AdStatus.Closed:
+                    case AdStatus.AdClosed:
                         {
                             // The way this screen closes once the ad is done
                             OnCancel();

@@ -208,7 +208,7 @@ namespace Renlevan
             ShadowObjectOffset = shadowObjectOffset;
         }
 
-        public void SetGradientColors(Color bgTopColor, Color bgMidColor, Color bgBottomColor, float bgTopRatio, float bgMidRatio, float bgBottomRatio, bool rotate)
+        public void SetGradientColors(Color bgTopColor, Color bgMidColor, Color bgBottomColor, float bgTopRatio, float bgMidRatio, float bgBottomRatio, bool rotate = false)
         {
             BgTopColor = bgTopColor;
             BgMidColor = bgMidColor;
@@ -272,7 +272,7 @@ namespace Renlevan
             WobbleTime = wobbleTime;
         }
 
-        public void SetFruitMagnet(BlendState effectBlendState, Color effectColor, Color plasmaBallColor, bool allowEffectColorRandom, bool drawLines, bool drawSprites, bool drawEndPoints)
+        public void SetFruitMagnet(BlendState effectBlendState, Color effectColor, Color plasmaBallColor, bool allowEffectColorRandom, bool drawLines = false, bool drawSprites = true, bool drawEndPoints = true)
         {
             EffectBlendState = effectBlendState;
             EffectColor = effectColor;

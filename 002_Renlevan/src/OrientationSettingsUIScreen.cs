@@ -4,7 +4,6 @@ namespace Renlevan
     using GameStateManagement;
     using Microsoft.Xna.Framework.Graphics;
     using Microsoft.Xna.Framework;
-    using Renlevan.Logging;
     using Renlevan.Common.Localization;
     using Renlevan.Common;
     using PlatformSupport;
@@ -39,7 +38,7 @@ namespace Renlevan
                 // The setting is stored as an int, so the default is cast to int and the result
                 // cast back; a stored value outside the enum still casts without error and then
                 // matches no button.
-                _savedOrientation = (DeviceOrientation)PlatformSupport.Settings.ReadSetting<int>("orientation", (int)DeviceOrientation.Auto);
+                _savedOrientation = (DeviceOrientation)PlatformSupport.Settings.ReadSetting<int>("orientation", (int)DeviceOrientation.Unknown);
 
                 // Create main container.
                 UIContainer mainContainer = new UIContainer(_contentManager);
@@ -74,7 +73,7 @@ namespace Renlevan
                 _autoButton.SetVAlign(32.0f,
                     VAlignRule.TopInContainer, settingsContainer);
                 _autoButton.SetClientEvent(Button_Tapped);
-                _autoButton.IntData = (int)DeviceOrientation.Auto;
+                _autoButton.IntData = (int)DeviceOrientation.Unknown;
                 _autoButton.AddTo(settingsContainer);
                 // Each button is styled right after it is added so that exactly the saved
                 // orientation appears selected on first display.
@@ -94,7 +93,7 @@ namespace Renlevan
                 _portraitButton.SetHAlign(HAlignRule.CenterInContainer, settingsContainer);
                 _portraitButton.SetVAlign(VAlignRule.BottomInContainer, settingsContainer);
                 _portraitButton.SetClientEvent(Button_Tapped);
-                _portraitButton.IntData = (int)DeviceOrientation.Portrait;
+                _portraitButton.IntData = (int)DeviceOrientation.PortraitUp;
                 _portraitButton.AddTo(settingsContainer);
                 UpdateButtonState(_portraitButton);
 

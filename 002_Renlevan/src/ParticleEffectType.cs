@@ -3,5 +3,5 @@ namespace Renlevan
     /// <summary>
     /// The default value is SnakeTrail.
     /// </summary>
-    public enum ParticleEffectType { SnakeTrail, FruitBreak }
+    public enum ParticleEffectType { SnakeTrail, FruitBreak, FruitSpawn }
 }

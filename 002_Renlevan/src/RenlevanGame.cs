@@ -12,7 +12,6 @@ namespace Renlevan
     using Android.Widget;
     using GameStateManagement;
 	using Microsoft.Xna.Framework;
-    using PlatformFonts;
     using Microsoft.Xna.Framework.Audio;
     using Microsoft.Xna.Framework.Content;
     using Microsoft.Xna.Framework.Graphics;
@@ -56,7 +55,7 @@ namespace Renlevan
             base.InitAdServices(testMode);
 
 			// init google analytics
-			adManager.InitService (AdServiceID.GOOGLEANALYTICS, AdType.GOOGLE_ANALYTICS, "snakerewind", null, null, null, null, testMode, false);
+			adManager.InitService (AdServiceID.GoogleAnalytics, AdType.GoogleAnalytics, "snakerewind", null, null, null, null, testMode, false);
 
 			// init banner
 			List<string> admob_banner_device_id = new List<string> ();
@@ -69,14 +68,14 @@ namespace Renlevan
 			}
 
 			string admob_id = "YOUR_BANNER_APP_ID";
-			adManager.InitService (AdServiceID.ADMOB_BANNER_BOTTOM, AdType.BANNER, admob_id, null, null, null, null, testMode, false);
+			adManager.InitService (AdServiceID.AdMob, AdType.Banner, admob_id, null, null, null, null, testMode, false);
 
 			// Set banner on
-			adManager.CreateService (AdServiceID.ADMOB_BANNER_BOTTOM);
+			adManager.CreateService (AdServiceID.AdMob);
 
 			// init aerserv banner
-			adManager.InitService (AdServiceID.AERSERV_BANNER, AdType.BANNER, "YOUR_AERSERV_APP_ID", null, null, null, null, testMode, false);
-			adManager.CreateService (AdServiceID.AERSERV_BANNER);
+			adManager.InitService (AdServiceID.AerServ, AdType.Banner, "YOUR_AERSERV_APP_ID", null, null, null, null, testMode, false);
+			adManager.CreateService (AdServiceID.AerServ);
         }
 
         //-----------------------------------------------------------------
@@ -85,17 +84,17 @@ namespace Renlevan
             base.InitPurchaseServices();
 
             // Supported stores
-            PurchaseServiceId supportedStores = PurchaseServiceId.ALL;
+            PurchaseServiceId supportedStores = PurchaseServiceId.All;
 
             purchaseManager.SetupSupportedStores(supportedStores);
             purchaseManager.SetupBaseAppID(PlatformSupport.GlobalData.GameBundleId);
 
             // Product ID catalog
-            purchaseManager.SetupProductID("fruit_s", PurchaseType.CONSUMABLE);
-            purchaseManager.SetupProductID("fruit_m", PurchaseType.CONSUMABLE);
-            purchaseManager.SetupProductID("fruit_l", PurchaseType.CONSUMABLE);
-            purchaseManager.SetupProductID("fruit_xl", PurchaseType.CONSUMABLE);
-            purchaseManager.SetupProductID("fruit_x2", PurchaseType.PERMANENT);
+            purchaseManager.SetupProductID("fruit_s", PurchaseType.Consumable);
+            purchaseManager.SetupProductID("fruit_m", PurchaseType.Consumable);
+            purchaseManager.SetupProductID("fruit_l", PurchaseType.Consumable);
+            purchaseManager.SetupProductID("fruit_xl", PurchaseType.Consumable);
+            purchaseManager.SetupProductID("fruit_x2", PurchaseType.NonConsumable);
 
             // License key for GooglePlay
             _licenseKey = new string[] { "LICENSE_KEY_PART_0", "LICENSE_KEY_PART_1", "LICENSE_KEY_PART_2", "LICENSE_KEY_PART_3", "LICENSE_KEY_PART_4", "LICENSE_KEY_PART_5", "LICENSE_KEY_PART_6", "LICENSE_KEY_PART_7" };
@@ -106,7 +105,7 @@ namespace Renlevan
             _replacementTable = new Dictionary<string, string>();
             _replacementTable.Add("KEY_FRAGMENT", "KEY_REPLACEMENT");
 
-            purchaseManager.SetupLicenseKey(PurchaseServiceId.GOOGLE, _licenseKey, _orderTable, _replacementTable);
+            purchaseManager.SetupLicenseKey(PurchaseServiceId.GooglePlay, _licenseKey, _orderTable, _replacementTable);
 
             // Start service
             purchaseManager.Start(supportedStores);

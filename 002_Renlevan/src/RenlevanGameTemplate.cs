@@ -140,9 +140,11 @@ namespace Renlevan
 
             // Initialize backend manager
 
+            // RENLEVAN_GAME_SERVER (e.g. http://127.0.0.1:5080) points the back end at another server.
+            string gameServer = Environment.GetEnvironmentVariable ("RENLEVAN_GAME_SERVER");
             _backEndManager = new BackEndManager();
-            _backEndManager.SetTableURI ("https://game-backend.example/tables");
-			_backEndManager.SetApiURI ("https://game-backend.example/api");
+            _backEndManager.SetTableURI (gameServer != null ? gameServer + "/tables" : "https://game-backend.example/tables");
+			_backEndManager.SetApiURI (gameServer != null ? gameServer + "/api" : "https://game-backend.example/api");
 			_backEndManager.AddWebRequestHeader ("X-ZUMO-APPLICATION", "YOUR_AZURE_APPLICATION_KEY");
 
 			Services.AddService(typeof(IBackEndManager), _backEndManager);
@@ -334,7 +336,7 @@ namespace Renlevan
 		    graphicsDeviceManager = new GraphicsDeviceManager (this);
 
 			// Go full screen Android style (without buttons bar)
-			graphicsDeviceManager.ToggleFullScreen ();
+			graphicsDeviceManager.IsFullScreen = true;
 
 			// Performance & antialiasing settings
             graphicsDeviceManager.PreferMultiSampling = false; 

@@ -2,6 +2,7 @@ using System;
 using GameStateManagement;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using PlatformSupport;
 using Renlevan.Common.Localization;
 
 namespace Renlevan

@@ -3,8 +3,6 @@ using System.Text;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using PlatformSupport;
-using PlatformSupport.MonoGame.Xna;
-using PlatformSupport.Serializer;
 using Renlevan.Common.Localization;
 
 namespace Renlevan

@@ -68,7 +68,7 @@ namespace Renlevan
         public virtual void Update(GameTime gameTime)
         {
             // A stopped phaser is not advanced.
-            if (_phaser.CurrentPhase != Phaser.Phase.Stopped)
+            if (_phaser.CurrentPhase != Phaser.PhaseType.None)
             {
                 _phaser.Update(gameTime);
             }

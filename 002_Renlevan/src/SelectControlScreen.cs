@@ -95,7 +95,7 @@ namespace Renlevan
                 _descriptionText.SetTextLayout(UIText.UITextLayout.SplitLines);
                 _descriptionText.AddTo(_selectionContainer);
 
-                _okButton = new UITextButton(_contentManager, Renlevan.Common.Localization.Localization.String_OK, ScreenManager.Font, 240, 80, Color.Turquoise);
+                _okButton = new UITextButton(_contentManager, Renlevan.Common.Localization.Localization.String_OK, ScreenManager.Font, 240, 80, Color.Turquoise, true);
                 _okButton.SetHAlign(HAlignRule.CenterInContainer, _selectionContainer);
                 _okButton.SetVAlign(VAlignRule.BottomInContainer, _selectionContainer);
                 _okButton.SetClientEvent(OkButton_Tapped);

@@ -47,7 +47,7 @@ namespace Renlevan
 	/// Reads the accelerometer to track device orientation, and supplies the rotation, scale and
 	/// alpha values the UI uses to draw each layout.
 	/// </summary>
-	public interface ISensorManager
+	public partial interface ISensorManager
 	{
 		/// <summary>
 		/// Tell accelerometer system to start reading

@@ -17,7 +17,7 @@ namespace Renlevan
 	/// The accelerometer feeds readings in, and StartOrientationChange starts the animated switch
 	/// to the orientation currently held.
 	/// </summary>
-	public interface ISensorManager
+	public partial interface ISensorManager
 	{
 		void StartOrientationChange();
 		void AccelerometerReadingChanged( float x, float y, float z );
@@ -51,7 +51,7 @@ namespace Renlevan
 		/// This starts paired with an identity orientation matrix, the same pair that PortraitUp
 		/// sets.
 		/// </summary>
-		private Matrix _inverseOrientationMatrix = Matrix.CreateRotationZ( MathHelper.ToRadians( 180f ) );
+		private Matrix _inverseOrientationMatrix = Matrix.Identity;
 
 		private DeviceOrientation _defaultOrientation = DeviceOrientation.PortraitUp;
 
@@ -115,7 +115,7 @@ namespace Renlevan
 			_landscapeRightAlphaPhaser.StartFloatPhaser( 0, 0f, 0f, Phaser.PhaseFunction.Linear );
 
 			//Update the member orientation with the saved user choice, or set it the the default start orientation
-			if( _savedOrientation != DeviceOrientation.Auto )
+			if( _savedOrientation != DeviceOrientation.Unknown )
 			{
 				_orientation = _savedOrientation;
 			}
@@ -274,7 +274,7 @@ namespace Renlevan
 			{
 				case( DeviceOrientation.PortraitUp ):
 					_orientationMatrix = Matrix.CreateRotationZ( 0f );
-					_inverseOrientationMatrix = Matrix.CreateRotationZ( MathHelper.ToRadians( 180f ) );
+					_inverseOrientationMatrix = Matrix.CreateRotationZ( 0f );
 					// When the current angle is past π, the target is 2π instead of 0, so the
 					// screen turns the short way back up instead of unwinding almost a full turn.
 					targetRotation = ( currentRotation > Math.PI ) ? _radians360 : 0f;
@@ -304,7 +304,7 @@ namespace Renlevan
 			_rotationPhaser.StartFloatPhaser( _transitionTime, currentRotation, targetRotation, Phaser.PhaseFunction.SmoothStep );
 			// The scale runs 1 to 0.8 over half the transition time and then returns, so the
 			// screen shrinks mid-turn and is back to full size when the rotation ends.
-			_rotationScalePhaser.StartFloatPhaser( 0, _transitionTime / 2, 1f, 0.8f, Phaser.PhaseFunction.SmoothStep, Phaser.PhaseRoutine.Return );
+			_rotationScalePhaser.StartFloatPhaser( 0, _transitionTime / 2, 1f, 0.8f, Phaser.PhaseFunction.SmoothStep, Phaser.PhaseRoutine.Return, null );
 			// Each fade starts from its current value, so a change that arrives mid-transition
 			// blends on without jumping.
 			_portraitUpAlphaPhaser.StartFloatPhaser( _transitionTime, _portraitUpAlphaPhaser.CurrentFloat, ( ( _orientation == DeviceOrientation.PortraitUp ) ? 1f : 0f ), Phaser.PhaseFunction.Linear );
@@ -316,7 +316,7 @@ namespace Renlevan
 		public void StartAccelerometer()
 		{
 			//we only want to start the accelerometer if it's running and only it the orientation is set to be Auto
-			if( !_accelerometerStarted && _savedOrientation == DeviceOrientation.Auto )
+			if( !_accelerometerStarted && _savedOrientation == DeviceOrientation.Unknown )
 			{
 				RenlevanGameActivity activity = (RenlevanGameActivity)GlobalData.Context;
 				_androidSensorManager.RegisterListener( activity, _androidSensorManager.GetDefaultSensor( SensorType.Accelerometer ), SensorDelay.Ui );
@@ -353,7 +353,7 @@ namespace Renlevan
 
 				// Auto removes the stored setting, and the current orientation stays put until the
 				// sensor reports a change.
-				if( orientation == DeviceOrientation.Auto )
+				if( orientation == DeviceOrientation.Unknown )
 				{
 					StartAccelerometer();
 					Settings.RemoveSetting<int>( "orientation" );

@@ -4,7 +4,6 @@ namespace Renlevan
     using GameStateManagement;
     using Microsoft.Xna.Framework.Graphics;
     using Microsoft.Xna.Framework;
-    using Renlevan.Logging;
     using PlatformSupport;
     using Renlevan.Common.Localization;
     using Renlevan.Common;

@@ -377,7 +377,7 @@ namespace Renlevan
                             _currentExpandedItem.Collapse();
                             _itemContainer.ChildUpdated(_currentExpandedItem);
                             _itemContainer.CalculateChildDrawPositions(_currentExpandedItem.GetIndex() + 1, 200);
-                            _itemContainer.ResetChildrenBounds();
+                            _itemContainer.ResetChildrenBounds(null, null);
                             _itemContainer.ScrollChildToVisible(_currentExpandedItem);
                         }
 
@@ -386,7 +386,7 @@ namespace Renlevan
                             stashItem.Expand(_stashManager.GetActiveItem(stashItem.ItemGroupId));
                             _itemContainer.ChildUpdated(stashItem);
                             _itemContainer.CalculateChildDrawPositions(stashItem.GetIndex() + 1, 200);
-                            _itemContainer.ResetChildrenBounds();
+                            _itemContainer.ResetChildrenBounds(null, null);
                             _itemContainer.ScrollChildToVisible(stashItem);
 
                             _currentExpandedItem = stashItem;
@@ -637,7 +637,7 @@ namespace Renlevan
 
                 if (dataRequested)
                 {
-                    _purchaseManager.RequestProductUIData(PurchaseServiceId.ALL);
+                    _purchaseManager.RequestProductUIData(PurchaseServiceId.All);
                 }
             }
             else
@@ -660,10 +660,10 @@ namespace Renlevan
         {
             _audioPolicy.PlaySound(_buttonSound);
 
-            bool isAvailable = _adManager.GetAdStatus(AdServiceID.ADSERVICEID_ADMOB_SCH, AdType.VIDEO) == AdStatus.READY;
+            bool isAvailable = _adManager.GetAdStatus(AdServiceID.AdMob, AdType.Video) == AdStatus.AdAvailable;
             if (isAvailable)
             {
-                _adManager.ShowAd(AdServiceID.ADSERVICEID_ADMOB_SCH, AdType.VIDEO, "ad_video");
+                _adManager.ShowAd(AdServiceID.AdMob, AdType.Video, "ad_video");
             }
             else
             {
@@ -704,7 +704,7 @@ namespace Renlevan
             _audioPolicy.PlaySound(_buttonSound);
 
             ProgressDialog.ShowDialog();
-            _purchaseManager.RestorePurchases(PurchaseServiceId.ALL);
+            _purchaseManager.RestorePurchases(PurchaseServiceId.All);
         }
 
         private void ProductDataReceived(PurchaseProductData data)
@@ -755,7 +755,7 @@ namespace Renlevan
             Color priceTextColor = Color.Yellow;
             string priceString = Localization.String_Purchase;
 
-            if (data.purchaseStatus == PurchaseStatus.PURCHASED && purchaseType != PurchaseType.CONSUMABLE)
+            if (data.purchaseStatus == PurchaseStatus.Purchased && purchaseType != PurchaseType.Consumable)
             {
                 active = false;
                 priceString = Localization.String_Purchased;
@@ -813,17 +813,17 @@ namespace Renlevan
         {
             switch (data.purchaseEvent)
             {
-                case PurchaseEvent.DATARECEIVED:
+                case PurchaseEvent.ProductDataReceived:
                 {
                     ProductDataReceived(data);
                 }
                 break;
-                case PurchaseEvent.DATAFAILED:
+                case PurchaseEvent.ProductDataFailed:
                 {
                     ProductDataFailed(data);
                 }
                 break;
-                case PurchaseEvent.PURCHASESUCCESS:
+                case PurchaseEvent.PurchaseSucceeded:
                 {
                     ProgressDialog.HideDialog();
 
@@ -838,8 +838,8 @@ namespace Renlevan
                     }
                 }
                 break;
-                case PurchaseEvent.CONSUMESUCCESS:
-                case PurchaseEvent.RESTORESUCCESS:
+                case PurchaseEvent.PurchaseConsumed:
+                case PurchaseEvent.RestoreSucceeded:
                 {
                     string productId = data.productID;
                     switch (productId)
@@ -867,7 +867,7 @@ namespace Renlevan
                     }
                 }
                 break;
-                case PurchaseEvent.STOREERROR:
+                case PurchaseEvent.PurchaseFailed:
                 {
                     ProgressDialog.HideDialog();
 
@@ -878,44 +878,44 @@ namespace Renlevan
                     }
                 }
                 break;
-                case PurchaseEvent.TIMEOUT:
+                case PurchaseEvent.Timeout:
                 {
                     ProgressDialog.HideDialog();
                 }
                 break;
-                case PurchaseEvent.RESTOREEND:
+                case PurchaseEvent.RestoreEnded:
                 {
                     ProgressDialog.HideDialog();
                 }
                 break;
                 default:
-                case PurchaseEvent.INVALID:
-                case PurchaseEvent.RESTORESTART:
-                case PurchaseEvent.RESTOREERROR:
-                case PurchaseEvent.PURCHASEERROR:
+                case PurchaseEvent.Unrecognized:
+                case PurchaseEvent.RestoreStarted:
+                case PurchaseEvent.RestoreFailed:
+                case PurchaseEvent.PurchaseCancelled:
                 break;
             }
         }
 
         private void AdManagerCallback(object sender, AdCallback data)
         {
-            if (data.adService == AdServiceID.ADSERVICEID_ADMOB_SCH || data.adType == AdType.VIDEO)
+            if (data.adService == AdServiceID.AdMob || data.adType == AdType.Video)
             {
                 switch (data.adStatus)
                 {
-                    case AdStatus.LEFTAPP:
+                    case AdStatus.AdLeftApp:
                     {
                     }
                     break;
 
-                    case AdStatus.PAUSED:
+                    case AdStatus.AdOpened:
                     {
                         _audioPolicy.SetSongVolume(0, 0);
                         ScreenManager.DisableDraw = true;
                     }
                     break;
 
-                    case AdStatus.RESUMED:
+                    case AdStatus.AdResumed:
                     {
                         _audioPolicy.SetSongVolume(1, 2000);
                         ScreenManager.DisableDraw = false;
@@ -936,7 +936,7 @@ namespace Renlevan
                     }
                     break;
 
-                    case AdStatus.CLOSED:
+                    case AdStatus.AdClosed:
                     {
                         if (data.adKey == "ad_video")
                         {
@@ -945,14 +945,14 @@ namespace Renlevan
                     }
                     break;
 
-                    case AdStatus.LOADED:
+                    case AdStatus.AdAvailable:
                     {
                     }
                     break;
 
-                    case AdStatus.CANCELLED:
+                    case AdStatus.AdNotAvailable:
                     {
-                        if (data.adService == AdServiceID.ADSERVICEID_ADMOB_SCH)
+                        if (data.adService == AdServiceID.AdMob)
                         {
                             UIStoreItem item = _storeItemList["ad_video"];
                             item.ShowStatusText(true, Localization.String_ItemNotAvailable, ScreenManager.Font, Color.LightGray);

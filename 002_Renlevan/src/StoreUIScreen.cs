@@ -5,10 +5,8 @@ using Microsoft.Xna;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Storage;
 
 using PurchaseManagement;
 using AdManagement;
@@ -192,9 +190,9 @@ namespace Renlevan
             else
             {
                 string notAvailableMessage = Common.Localization.Localization.String_IAPStoreNotAvailable;
-                UIText missingText = new UIText(_contentManager, notAvailableMessage, _font: ScreenManager.Font, color: Color.Gray);
+                UIText missingText = new UIText(_contentManager, notAvailableMessage, spriteFont: ScreenManager.Font, color: Color.Gray);
                 missingText.Scale = new Vector2(1f);
-                missingText.SetVAlign(64f, VAlignRule.TopInContainer);
+                missingText.SetVAlign(64f, VAlignRule.TopInContainer, null);
                 missingText.SetTextLayout(UIText.UITextLayout.SplitLines);
                 missingText.AddTo(_storeContainer);
             }
@@ -206,7 +204,7 @@ namespace Renlevan
             // Only Heyzap interstitials are checked and shown; the reward itself comes later
             // through the ad callbacks.
             AdStatus adStatus = _adManager.GetAdStatus(AdServiceID.Heyzap, AdType.Interstitial);
-            bool adsAvailable = (adStatus == AdStatus.Available);
+            bool adsAvailable = (adStatus == AdStatus.AdAvailable);
             if (adsAvailable == true)
             {
                 _adManager.ShowAd(AdServiceID.Heyzap, AdType.Interstitial, "fruit_ad");
@@ -314,7 +312,7 @@ namespace Renlevan
             string priceText = Common.Localization.Localization.String_Purchase;
 
             // Everything is ok, setup the item
-            if ((data.purchaseStatus == PurchaseStatus.Purchase) && (purchaseType != PurchaseType.Consumable))
+            if ((data.purchaseStatus == PurchaseStatus.Purchased) && (purchaseType != PurchaseType.Consumable))
             {
                 active = false;
                 priceText = Common.Localization.Localization.String_Purchased;
@@ -382,7 +380,7 @@ namespace Renlevan
                     ProductDataFailed(data);
                     break;
 
-                case PurchaseEvent.PurchaseSuccess:
+                case PurchaseEvent.PurchaseSucceeded:
                     // Deposits the fruit amount recorded on the item from its product data.
                     int amount = _storeItemList[data.productID].Currency;
                     _stash = _gameState.DepositCurrency(amount);
@@ -393,10 +391,10 @@ namespace Renlevan
                     }
                     break;
 
-                case PurchaseEvent.PurchaseRestored:
+                case PurchaseEvent.RestoreSucceeded:
                 // Restored or consumed purchases: the doubler is recorded as a setting. Other ids
                 // are consumed, and "*" is skipped.
-                case PurchaseEvent.ConsumeSuccess:
+                case PurchaseEvent.PurchaseConsumed:
                     string id = data.productID;
                     if (id == "fruit_x2")
                     {
@@ -427,15 +425,15 @@ namespace Renlevan
             {
                 switch (data.adStatus)
                 {
-                    case AdStatus.Available:
+                    case AdStatus.AdAvailable:
                         break;
 
-                    case AdStatus.Loaded:
-                    case AdStatus.Clicked:
-                    case AdStatus.Completed:
+                    case AdStatus.AdLoaded:
+                    case AdStatus.AdClicked:
+                    case AdStatus.AdCompleted:
                         break;
 
-                    case AdStatus.DisplayStart:
+                    case AdStatus.AdOpened:
                         // Music is faded out and screen drawing stopped while the ad is on screen;
                         // DisplayEnd restores both.
                         _songVolume = _audioPolicy.GetSongVolume();
@@ -443,7 +441,7 @@ namespace Renlevan
                         ScreenManager.DisableDraw = true;
                         break;
 
-                    case AdStatus.DisplayEnd:
+                    case AdStatus.AdClosed:
                         _audioPolicy.SetSongVolume(_songVolume, 2000);
                         ScreenManager.DisableDraw = false;
                         // Fruit is given only if a custom offer for "fruit_ad" came before the
@@ -454,14 +452,14 @@ namespace Renlevan
                         }
                         break;
 
-                    case AdStatus.CustomOffer:
+                    case AdStatus.AdRewarded:
                         if (data.adKey == "fruit_ad")
                         {
                             _adFruitToGive = _adFruitReward;
                         }
                         break;
 
-                    case AdStatus.NotInitialized:
+                    case AdStatus.AdNotSupported:
                         PlatformSupport.InformationDialog.ShowDialog("NO ADS", "There's no ads available at the moment, please try again later", "OK");
                         break;
                     default:

@@ -10,10 +10,8 @@ using Microsoft.Xna.Framework.Graphics;
 using GameStateManagement;
 
 using PlatformSupport;
-using Renlevan.Definition;
 using Renlevan.Common.Localization;
 using System.IO.IsolatedStorage;
-using MelvavanGames.CommonGame;
 
 namespace Renlevan
 {
@@ -251,7 +249,7 @@ namespace Renlevan
 
 		public void WriteSerializedData()
 		{
-			GameStateData pausedStateData = _gameState.GetGameStateData();
+			SerializeData pausedStateData = _gameState.GetGameStateData();
 			this.SaveData();
 		}
 

@@ -50,10 +50,8 @@ namespace Renlevan
             // A dynamic boundary grows to enclose its outermost children plus padding.
             if (_dynamicSizeAllowed)
             {
-                // The vector's X is built from top edge minus Y padding and Y from left edge minus
-                // X padding.
-                _topLeftInParent = new Vector2(_topMostChild.TopEdgeOfSibling - _padding.Y, _leftMostChild.LeftEdgeOfSibling - _padding.X);
-                _bottomRightInParent = new Vector2(_bottomMostChild.BottomEdgeOfSibling + _padding.Y, _rightMostChild.RightEdgeOfSibling + _padding.X);
+                _topLeftInParent = new Vector2(_leftMostChild.LeftEdgeOfSibling - _padding.X, _topMostChild.TopEdgeOfSibling - _padding.Y);
+                _bottomRightInParent = new Vector2(_rightMostChild.RightEdgeOfSibling + _padding.X, _bottomMostChild.BottomEdgeOfSibling + _padding.Y);
             }
         }
 

@@ -209,7 +209,7 @@ namespace Renlevan
 		}
 
 		// Returns horizontal space left given the two children and defualt padding and spacing for this container.
-		public virtual float GetAvailableWidth(UIComponent leftChild, UIComponent rightChild)
+		public virtual float GetAvailableWidth(UIComponent leftChild = null, UIComponent rightChild = null)
 		{
 			// A null neighbour means the container edge with padding; a real neighbour means its
 			// edge with spacing. A negative result means the space is already overfilled.

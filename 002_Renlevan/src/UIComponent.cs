@@ -19,33 +19,6 @@ namespace Renlevan
 	/// </summary>
 	public abstract class UIComponent
 	{
-		
-		public enum HAlignRule
-		{
-			LeftInContainer,
-			CenterInContainer,
-			RightInContainer,
-			
-			LeftOfSibling,
-			LeftInSibling,
-			CenterOfSibling,
-			RightInSibling,
-			RightOfSibling,
-		}
-
-		public enum VAlignRule
-		{
-			TopInContainer,
-			CenterInContainer,
-			BottomInContainer,
-			
-			AboveSibling,
-			TopOfSibling,
-			VerticalCenterOfSibling,
-			BottomOfSibling,
-			BelowSibling,
-		}
-
 		protected HAlignRule _hAlignRule = HAlignRule.CenterInContainer;
 		protected VAlignRule _vAlignRule = VAlignRule.CenterInContainer;
 		protected UIComponent _hAlignComponent;
@@ -213,7 +186,7 @@ namespace Renlevan
 		/// <summary>
 		/// With a transition time of zero, no glide duration is requested.
 		/// </summary>
-		public virtual void CalculateDrawPosition(UICollection parentContainer, UIComponent previousChild)
+		public virtual void CalculateDrawPosition(UICollection parentContainer, UIComponent previousChild = null)
 		{
 			CalculateDrawPosition(parentContainer, previousChild, 0);
 		}
@@ -299,7 +272,7 @@ namespace Renlevan
 				case VAlignRule.TopOfSibling:
 				_positionInParent.Y = _vAlignComponent.TopEdgeOfSibling + halfDrawSize.Y + _drawOffset.Y;
 				break;
-			case VAlignRule.VerticalCenterOfSibling:
+			case VAlignRule.CenterOfSibling:
 				_positionInParent.Y = _vAlignComponent.VerticalCenterOfSibling + _drawOffset.Y;
 				break;
 			case VAlignRule.BottomOfSibling:

@@ -17,7 +17,7 @@ namespace Renlevan
     {
         public UILeaderboardItem(ContentManager contentManager, Vector2 size, SpriteFont font, string index, string score, string rewindCount, string playerName, Color color) : base(contentManager)
         {
-            SetLayout(size, UIComponent.FlowRule.NoFlow);
+            SetLayout(size, FlowRule.NoFlow);
             SetDefaultSpacing(new Vector2(8, 0), Vector2.Zero);
 
 			float availableWidth			= 0;
@@ -25,13 +25,13 @@ namespace Renlevan
 			// The score is added before the name, so its width is known when the space left for
 			// the name is measured.
 			UIText leaderPointText			= new UIText(_contentManager, score, font, color); 
-			leaderPointText.SetHAlign(-8, UIComponent.HAlignRule.RightInContainer, this);
-			leaderPointText.SetVAlign(UIComponent.VAlignRule.CenterInContainer, this);
+			leaderPointText.SetHAlign(-8, HAlignRule.RightInContainer, this);
+			leaderPointText.SetVAlign(VAlignRule.CenterInContainer, this);
 			AddChild(leaderPointText);
 
 			UIText leaderIndexText          = new UIText(_contentManager, index, font, color);
-            leaderIndexText.SetHAlign(UIComponent.HAlignRule.LeftInContainer, this);
-			leaderIndexText.SetVAlign(UIComponent.VAlignRule.CenterInContainer, this);
+            leaderIndexText.SetHAlign(HAlignRule.LeftInContainer, this);
+			leaderIndexText.SetVAlign(VAlignRule.CenterInContainer, this);
 			AddChild(leaderIndexText);
 
             // The 72 pixels taken off leave room for the rank column on the left of the name.
@@ -41,8 +41,8 @@ namespace Renlevan
 			// upper-cased.
 			string internalPlayerName		= playerName == null ? Localization.String_DefaultPlayerName : playerName.ToUpper();
             UIText leaderNameText			= new UIText(_contentManager, internalPlayerName, font, color); 
-			leaderNameText.SetHAlign(64, UIComponent.HAlignRule.LeftInContainer, leaderIndexText);
-			leaderNameText.SetVAlign(UIComponent.VAlignRule.CenterInContainer, this);
+			leaderNameText.SetHAlign(64, HAlignRule.LeftInContainer, leaderIndexText);
+			leaderNameText.SetVAlign(VAlignRule.CenterInContainer, this);
 			leaderNameText.SetAvailableWidth(availableWidth);
             // Cropping keeps a long name from running into the score.
             leaderNameText.SetTextLayout(UIText.UITextLayout.Crop);

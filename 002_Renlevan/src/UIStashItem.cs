@@ -123,8 +123,8 @@ namespace Renlevan
 			UIText descText = new UIText( _contentManager, generalDescription, font, new Color( 180, 180, 180 ) );
 			descText.SetAvailableWidth( availableWidth );
 			descText.SetTextLayout( UIText.UITextLayout.SplitLines );
-			descText.SetHAlign( UIComponent.HAlignRule.LeftInSibling, titleText );
-			descText.SetVAlign( -10f, UIComponent.VAlignRule.BelowSibling, titleText );
+			descText.SetHAlign( HAlignRule.LeftInSibling, titleText );
+			descText.SetVAlign( -10f, VAlignRule.BelowSibling, titleText );
 			descText.Scale = new Vector2( 1f );
 
 			descText.IsTappable = true;
@@ -163,7 +163,7 @@ namespace Renlevan
 			else
 			{
 				//Add buttons to purchase item and activate
-				_purchaseButton = new UIPurchaseButton( contentManager, null, null, font, 172f, Color.LightGreen, Color.White, Color.LightGreen );
+				_purchaseButton = new UIPurchaseButton( contentManager, null, null, font, 172f, Color.LightGreen, Color.White, Color.LightGreen, true );
 				_purchaseButton.SetHAlign( HAlignRule.LeftInContainer, this );
 				_purchaseButton.SetVAlign( 128f, VAlignRule.TopInContainer, this );
 				_purchaseButton.SetClientEvent( new EventHandler<UIEvent>( this.PurchaseButton_Tapped ) );

@@ -8,6 +8,14 @@ namespace PlatformSupport
     {
         private static AlertDialog.Builder _informationDialogInstance;
 
+        /// <summary>
+        /// Shows the dialog with no callback for its button.
+        /// </summary>
+        public static void ShowDialog(string title, string text, string buttonText)
+        {
+            ShowDialog(title, text, buttonText, null);
+        }
+
         public static void ShowDialog(string title, string text, string buttonText, EventHandler<EventArgs> dialogCallback)
         {
             // The builder field acts as a busy flag: while set, further calls are dropped, even

@@ -7,6 +7,14 @@ namespace PlatformSupport
     {
         private static Android.App.ProgressDialog _progressDialogInstance;
 
+        /// <summary>
+        /// Shows the progress dialog with no title and no text.
+        /// </summary>
+        public static void ShowDialog()
+        {
+            ShowDialog(null, null);
+        }
+
         public static void ShowDialog(string title, string text)
         {
             // A second call while one is shown is ignored, keeping its old title and text.

@@ -41,6 +41,16 @@ namespace PlatformSupport
 		}
 
 		/// <summary>
+		/// Tells you if a setting exists, whatever its type.
+		/// </summary>
+		/// <param name="key">The key name of the setting</param>
+		/// <returns>TRUE if the value exists.</returns>
+        public static bool ExistsSetting(string key)
+        {
+            return ExistsSetting<object>(key);
+        }
+
+		/// <summary>
 		/// Removes an existing setting.
 		/// </summary>
 		/// <typeparam name="type"> The type of the setting</typeparam>
@@ -154,6 +164,17 @@ namespace PlatformSupport
             return result;
         }
 
+        /// <summary>
+        /// Reads the setting, or the type's default value (null for a string) if it does not exist.
+        /// </summary>
+        /// <typeparam name="type">The type of the setting</typeparam>
+        /// <param name="key">The key name of the setting</param>
+        /// <returns></returns>
+        public static type ReadSetting<type>(string key)
+        {
+            return ReadSetting<type>(key, default(type));
+        }
+
         #endregion //Atomic Methods
 
         #region Transactional Methods 
@@ -195,6 +216,14 @@ namespace PlatformSupport
                     _prefsEditor = _prefs.Edit();
                 }
             }
+        }
+
+        /// <summary>
+        /// Begins an atomic operation for writing settings of any type.
+        /// </summary>
+        public static void BeginAtomicSetting()
+        {
+            BeginAtomicSetting(true);
         }
 
         /// <summary>

@@ -144,4 +144,36 @@ namespace PurchaseManagement
         //     UI in Google Play.
         public static String ItemIdList { get { return "ITEM_ID_LIST"; } }
     }
+
+    public sealed class Response
+    {
+        private Response()
+        {
+        }
+
+        //
+        // Summary:
+        //     Billing response code (int) in every response bundle and in the purchase result intent.
+        public static String Code { get { return "RESPONSE_CODE"; } }
+        //
+        // Summary:
+        //     PendingIntent that opens the checkout, in the getBuyIntent response.
+        public static String BuyIntent { get { return "BUY_INTENT"; } }
+        //
+        // Summary:
+        //     Purchase data (JSON) in the purchase result intent.
+        public static String InAppPurchaseData { get { return "INAPP_PURCHASE_DATA"; } }
+        //
+        // Summary:
+        //     Signature of the purchase data in the purchase result intent.
+        public static String InAppDataSignature { get { return "INAPP_DATA_SIGNATURE"; } }
+        //
+        // Summary:
+        //     Owned product ids (String list) in the getPurchases response.
+        public static String InAppPurchaseItemList { get { return "INAPP_PURCHASE_ITEM_LIST"; } }
+        //
+        // Summary:
+        //     Purchase data of the owned products (String list) in the getPurchases response.
+        public static String InAppPurchaseDataList { get { return "INAPP_PURCHASE_DATA_LIST"; } }
+    }
 }

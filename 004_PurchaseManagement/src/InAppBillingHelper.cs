@@ -61,15 +61,15 @@ namespace PurchaseManagement
                    var responseCode = GetResponseCodeFromBundle(response);
                    switch (responseCode)
                    {
-                       case (int)ResultCode.Ok:
+                       case (int)BillingResult.OK:
                            IList<string> dataList = null;
                            if (response.ContainsKey(Constants.SkuDetailsList)){
                                dataList = response.GetStringArrayList(Constants.SkuDetailsList);
                            }
                            return dataList;
                       
-                       case (int)ResultCode.UserCanceled :
-                       case (int)ResultCode.Error:
+                       case (int)BillingResult.UserCancelled :
+                       case (int)BillingResult.Error:
                        default:
                           return null;
                    }
@@ -130,7 +130,7 @@ namespace PurchaseManagement
             _payload = payload;
             bool success = false;
             Bundle buyIntentBundle = _billingService.GetBuyIntent (Constants.APIVersion, _activity.PackageName, sku, itemType, payload);
-            int result = (int)ResultCode.Error;
+            int result = (int)BillingResult.Error;
             // A null bundle from the service counts as Error and is reported as a failure.
             if (buyIntentBundle != null){
                 result = this.GetResponseCodeFromBundle (buyIntentBundle);
@@ -138,7 +138,7 @@ namespace PurchaseManagement
             switch (result) {
                 // The purchase UI is started only when the bundle holds a PendingIntent. Otherwise
                 // this returns false without notifying the manager.
-                case (int)ResultCode.Ok:
+                case (int)BillingResult.OK:
                 {
                     PendingIntent pendingIntent = buyIntentBundle.GetParcelable (Response.BuyIntent) as PendingIntent;
                     if(pendingIntent != null){
@@ -148,13 +148,13 @@ namespace PurchaseManagement
                 }
                 break;
 
-                case (int)ResultCode.UserCanceled:
+                case (int)BillingResult.UserCancelled:
                 {
                     this._purchaseManager.ProductPurchaseCancelled(sku,PurchaseServiceId.GooglePlay);
                 }
                 break;                
 
-                case (int)ResultCode.ItemAlreadyOwned:
+                case (int)BillingResult.ItemAlreadyOwned:
                 {
                     PurchaseProductData productData = this._purchaseManager.GetProductData(sku);
                     // A consumable with no stored purchase token cannot be consumed. Restoring
@@ -195,11 +195,11 @@ namespace PurchaseManagement
                     var result = _billingService.ConsumePurchase(Constants.APIVersion,_activity.PackageName,token);
 
                     switch(result){
-                        case (int)InAppBillingConsumeResponse.ResultDeveloperError:
-                        case (int)InAppBillingConsumeResponse.ResultItemUnavailable:
-                        case (int)InAppBillingConsumeResponse.ResultServiceUnavailable:
+                        case (int)BillingResult.DeveloperError:
+                        case (int)BillingResult.ItemUnavailable:
+                        case (int)BillingResult.NetworkUnavailable:
                             break;
-                        case (int)InAppBillingConsumeResponse.ResultOk:
+                        case (int)BillingResult.OK:
                             success = true;
                             _purchaseManager.ProductPurchaseConsumed(productId,PurchaseServiceId.GooglePlay);
                             break;
@@ -216,12 +216,12 @@ namespace PurchaseManagement
             bool success = false;
             Bundle ownedItems = _billingService.GetPurchases(Constants.APIVersion,_activity.PackageName,itemType,null);
                  
-            int response = (int)ResultCode.Error;
+            int response = (int)BillingResult.Error;
             if(ownedItems != null){
                 response = GetResponseCodeFromBundle(ownedItems);
             }
             switch(response){
-                case (int)ResultCode.Ok:
+                case (int)BillingResult.OK:
                     if(ownedItems != null){
                         var ownedSkus = ownedItems.GetStringArrayList(Response.InAppPurchaseItemList);
                         var purchaseDataList = ownedItems.GetStringArrayList(Response.InAppPurchaseDataList);
@@ -299,7 +299,7 @@ namespace PurchaseManagement
         public void HandleActivityResult(int requestCode, Result resultCode, Intent data)
         {
            
-            int responseCode = (int)ResultCode.Error;
+            int responseCode = (int)BillingResult.Error;
             string purchaseData = null;
             string purchaseSignature = null;
 
@@ -314,7 +314,7 @@ namespace PurchaseManagement
                     if (requestCode != PurchaseRequestCode)
                         return;
                     if( data != null){
-                        responseCode = data.GetIntExtra(Response.Code, (int)ResultCode.Error);
+                        responseCode = data.GetIntExtra(Response.Code, (int)BillingResult.Error);
                         purchaseData = data.GetStringExtra(Response.InAppPurchaseData);
                         purchaseSignature = data.GetStringExtra(Response.InAppDataSignature);
                     }
@@ -356,10 +356,10 @@ namespace PurchaseManagement
                 }
             }
             switch (responseCode){
-                case (int)ResultCode.Ok:
+                case (int)BillingResult.OK:
                 // ItemAlreadyOwned goes through the same payload and signature checks as a fresh
                 // purchase.
-                case (int)ResultCode.ItemAlreadyOwned:
+                case (int)BillingResult.ItemAlreadyOwned:
                      
                     // The payload was set when the purchase flow was launched. A response carrying
                     // any other payload is reported as a failure. The placeholder
@@ -395,7 +395,7 @@ namespace PurchaseManagement
                     }
                     break;
 
-                case (int)ResultCode.UserCanceled:
+                case (int)BillingResult.UserCancelled:
                     this._purchaseManager.ProductPurchaseCancelled(productId,PurchaseServiceId.GooglePlay);
                     break;
 
@@ -407,12 +407,12 @@ namespace PurchaseManagement
 
         int GetReponseCodeFromIntent(Intent intent)
         {
-            int responseCode  = (int)ResultCode.Error;
+            int responseCode  = (int)BillingResult.Error;
             if( intent != null){
                 object o = intent.Extras.Get(Response.Code);         
                 if (o == null)
                 {
-                    responseCode = (int)ResultCode.Ok;
+                    responseCode = (int)BillingResult.OK;
                 }
 
                 if (o is Java.Lang.Number){
@@ -430,7 +430,7 @@ namespace PurchaseManagement
             if (bundle != null) {
                 object o = bundle.Get (Response.Code);
                 if (o == null) {
-                    return (int)ResultCode.Ok;
+                    return (int)BillingResult.OK;
                 }
 
                 if (o is Java.Lang.Number) {
@@ -438,7 +438,7 @@ namespace PurchaseManagement
                     return v;
                 }
             }
-            return ((int)ResultCode.Error);
+            return ((int)BillingResult.Error);
         }
 
         /// <summary>

@@ -87,5 +87,20 @@ namespace PurchaseManagement
         /// Checking if purchase services are available.
         /// </summary>
         ServiceCheckingAvailability,
+
+        /// <summary>
+        /// A store request got no answer in time.
+        /// </summary>
+        Timeout,
+
+        /// <summary>
+        /// Restoring the purchases has started.
+        /// </summary>
+        RestoreStarted,
+
+        /// <summary>
+        /// Restoring the purchases has ended.
+        /// </summary>
+        RestoreEnded,
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using PlatformSupport;
 
@@ -317,12 +316,12 @@ namespace PurchaseManagement
                         switch (storeServiceStatus)
                         {
                             case PurchaseEvent.ServiceAvailable:
-                                this.SendProductStatusEvent(null, storeServiceStatus, null, store_id);
+                                this.SendProductStatusEvent((PurchaseProductData)null, storeServiceStatus, null, store_id);
 
                                 break;
 
                             case PurchaseEvent.ServiceCheckingAvailability:
-                                this.SendProductStatusEvent(null, storeServiceStatus, null, store_id);
+                                this.SendProductStatusEvent((PurchaseProductData)null, storeServiceStatus, null, store_id);
 
                                 break;
 
@@ -345,7 +344,7 @@ namespace PurchaseManagement
         {
             if (storeInstance != null)
             {
-                this.SendProductStatusEvent(null, storeInstance.GetStatus(), null, storeId);
+                this.SendProductStatusEvent((PurchaseProductData)null, storeInstance.GetStatus(), null, storeId);
             }
         }
 
@@ -761,7 +760,7 @@ namespace PurchaseManagement
         public virtual void StoreStatusCallback(PurchaseServiceId storeID, IPurchaseService storeInstance)
         {
 
-            this.SendProductStatusEvent(null, storeInstance.GetStatus(), null, storeID);
+            this.SendProductStatusEvent((PurchaseProductData)null, storeInstance.GetStatus(), null, storeID);
         }
 
         public virtual PurchaseProductData GetProductData(String productID)

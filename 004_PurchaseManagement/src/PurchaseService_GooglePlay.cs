@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Android.App;
-using Microsoft.Xna.Framework.GamerServices;
 using PlatformSupport;
 using Android.Content.PM;
 using Android.Content;

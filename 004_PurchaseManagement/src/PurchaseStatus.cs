@@ -30,5 +30,10 @@ namespace PurchaseManagement
         /// Specifies that a purchase request for this product has been made.
         /// </summary>
         PurchaseRequested,
+
+        /// <summary>
+        /// Specifies that a consumable product was bought and is waiting to be consumed.
+        /// </summary>
+        PurchaseConsumable,
     }
 }

@@ -1,5 +1,4 @@
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.GamerServices;
 using System;
 
 namespace GameStateManagement

@@ -2645,6 +2645,15 @@ namespace Renlevan.Common.Localization {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Fruit Stash [n]{0}.
+        /// </summary>
+        internal static string String_StashLabelSplit {
+            get {
+                return ResourceManager.GetString("String_StashLabelSplit", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Stop Rewinding.
         /// </summary>
         internal static string String_StopRewinding {

@@ -141,4 +141,41 @@ namespace Com.Unity3d.Ads.Android.Cache
 			get { return p0; }
 		}
 	}
+
+	/// <summary>
+	/// Java-side object that forwards the two download callbacks to .NET handlers, each raised with
+	/// the stored sender.
+	/// </summary>
+	[global::Android.Runtime.RegisterAttribute ("mono/com/unity3d/ads/android/cache/IUnityAdsDownloadListenerImplementor")]
+	internal sealed class IUnityAdsDownloadListenerImplementor : global::Java.Lang.Object, global::Com.Unity3d.Ads.Android.Cache.IUnityAdsDownloadListener {
+
+		object sender;
+
+		public IUnityAdsDownloadListenerImplementor (object sender)
+			: base (
+				global::Android.Runtime.JNIEnv.StartCreateInstance ("mono/com/unity3d/ads/android/cache/IUnityAdsDownloadListenerImplementor", "()V"),
+				JniHandleOwnership.TransferLocalRef)
+		{
+			global::Android.Runtime.JNIEnv.FinishCreateInstance (Handle, "()V");
+			this.sender = sender;
+		}
+
+
+		public global::System.EventHandler<FileDownloadCancelledEventArgs> OnFileDownloadCancelledHandler;
+		public void OnFileDownloadCancelled (string p0)
+		{
+			var __h = OnFileDownloadCancelledHandler;
+			if (__h != null)
+				__h (sender, new FileDownloadCancelledEventArgs (p0));
+		}
+
+
+		public global::System.EventHandler<FileDownloadCompletedEventArgs> OnFileDownloadCompletedHandler;
+		public void OnFileDownloadCompleted (string p0)
+		{
+			var __h = OnFileDownloadCompletedHandler;
+			if (__h != null)
+				__h (sender, new FileDownloadCompletedEventArgs (p0));
+		}
+	}
 }

@@ -9,9 +9,9 @@ namespace Renlevan
 {
     /// <summary>
     /// Draws dynamic 2D lighting over the scene. It keeps casters and lights keyed by caller ids,
-    /// and rebuilds the shadow map and light map on every Draw.
+    /// and rebuilds the shadow map and light map on every Draw while it is phased in.
     /// </summary>
-    public class ScreenShadowEffect_Android : ScreenEffect
+    public class ScreenShadowEffect : ScreenEffect
     {
         Random random = new Random();
         Vector2 lightPosition;
@@ -37,7 +37,7 @@ namespace Renlevan
         Dictionary<int, ShadowCaster> _shadowCasterList;
         Dictionary<int, LightSource_Android> _lightSourceList;
 
-        public ScreenShadowEffect_Android(GraphicsDevice graphicsDevice, SpriteBatch spriteBatch, Texture2D commonSpriteSheet, Rectangle lightRect)
+        public ScreenShadowEffect(GraphicsDevice graphicsDevice, SpriteBatch spriteBatch, Texture2D commonSpriteSheet, Rectangle lightRect)
             : base(graphicsDevice, spriteBatch)
         {
             _shadowCasterList = new Dictionary<int, ShadowCaster>();
@@ -151,10 +151,17 @@ namespace Renlevan
         int frameCounter;
         public void Draw(ScreenBuffers screenBuffers, Color drawColor)
         {
-            _graphicsDevice.Clear(Color.CornflowerBlue);
+            // Called every frame: it draws only while the effect is phased in.
+            if (_phaser.CurrentFloat == 0.0f)
+            {
+                return;
+            }
 
             _shadowCasterMap.StartGeneratingShadowCasteMap(false);
-            _shadowCasterMap.AddShadowCaster(testTexture, Vector2.Zero, testTexture.Width, testTexture.Height);
+            foreach (ShadowCaster shadowCaster in _shadowCasterList.Values)
+            {
+                _shadowCasterMap.AddShadowCaster(shadowCaster.Texture, shadowCaster.Position - shadowCaster.Origin, shadowCaster.Texture.Width, shadowCaster.Texture.Height);
+            }
             _shadowCasterMap.EndGeneratingShadowCasterMap();
 
             // With the increment below, the counter runs 1 to 241 and then wraps back to 1.
@@ -165,11 +172,9 @@ namespace Renlevan
 
             if (_lightSourceList.Count > 0)
             {
-                // The indexer looks up key i, so this expects light ids to be exactly 0 to
-                // Count-1.
-                for (int i = 0; i < _lightSourceList.Count; i++)
+                foreach (LightSource_Android lightSource in _lightSourceList.Values)
                 {
-                    _shadowmapResolverA.ResolveShadows(_shadowCasterMap, _lightSourceList[i], PostEffect.Only_BlurLow, lightPosition);
+                    _shadowmapResolverA.ResolveShadows(_shadowCasterMap, lightSource, PostEffect.Only_BlurLow, lightSource.Position);
                 }
             }
 
@@ -179,13 +184,15 @@ namespace Renlevan
             // stay black.
             _graphicsDevice.SetRenderTarget(lightMapBuffer);
             _graphicsDevice.Clear(Color.Black);
-            _spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive, null, null, null, null);
-            for (int i = 0; i < _lightSourceList.Count; i++)
+            _spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive, null, null, null, null, _camera.GetGameMatrix(Vector2.One));
+            foreach (LightSource_Android lightSource in _lightSourceList.Values)
             {
-                _lightSourceList[i].Draw(_spriteBatch);
+                lightSource.Draw(_spriteBatch);
             }
             _spriteBatch.End();
-            lightsFX.PrintLightsOverTexture(null, _spriteBatch, _graphicsDevice, lightMapBuffer, screenBuffers.InBuffer, 0.95f);
+            // The lit scene goes to OutBuffer; after the swap it is the InBuffer the next draws use.
+            lightsFX.PrintLightsOverTexture(screenBuffers.OutBuffer, _spriteBatch, _graphicsDevice, lightMapBuffer, screenBuffers.InBuffer, 0.95f * _phaser.CurrentFloat);
+            screenBuffers.Swap();
         }
     }
 }

@@ -1,0 +1,516 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.IsolatedStorage;
+using System.Linq;
+using System.Reflection;
+using AdManagement;
+using GameStateManagement;
+using Microsoft.Xna.Framework;
+using PlatformSupport;
+using PurchaseManagement;
+using Xunit;
+
+namespace Renlevan.Tests
+{
+    /// <summary>
+    /// These tests set the process-wide GlobalData and create a Game (a window: run under Xvfb),
+    /// so they run alone, after the other collections.
+    /// </summary>
+    [CollectionDefinition("Progress", DisableParallelization = true)]
+    public class ProgressCollection { }
+
+    /// <summary>
+    /// The player's progress as RenlevanGameTemplate joins it: LevelManager, MissionManager(3) and
+    /// GameState as services of the game, settings in the host's shared preferences (a temporary
+    /// folder) and the saved files in isolated storage.
+    /// </summary>
+    [Collection("Progress")]
+    public class ProgressTests : IDisposable
+    {
+        static readonly string[] SavedFiles = { "gamestate.xml", "missionstate.xml", "stash_settings" };
+
+        readonly string _prefsFolder = Path.Combine(Path.GetTempPath(), "renlevan-progress-" + Guid.NewGuid().ToString("N"));
+        readonly string _previousFolder = Environment.GetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR");
+        readonly object _previousContext = GlobalData.Context;
+        readonly List<MissionEvent> _missionEvents = new List<MissionEvent>();
+        Game _game;
+
+        public ProgressTests()
+        {
+            Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", _prefsFolder);
+            GlobalData.Context = new AndroidGameActivity();
+            DeleteSavedFiles();
+        }
+
+        public void Dispose()
+        {
+            if (_game != null)
+            {
+                _game.Dispose();
+            }
+            DeleteSavedFiles();
+            GlobalData.Context = _previousContext;
+            Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", _previousFolder);
+            if (Directory.Exists(_prefsFolder))
+            {
+                Directory.Delete(_prefsFolder, true);
+            }
+        }
+
+        static void DeleteSavedFiles()
+        {
+            using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
+            {
+                foreach (string file in SavedFiles)
+                {
+                    if (store.FileExists(file)) { store.DeleteFile(file); }
+                }
+            }
+        }
+
+        /// <summary>
+        /// A new start of the app: the activity reads the preferences again from their file.
+        /// </summary>
+        static void Restart()
+        {
+            GlobalData.Context = new AndroidGameActivity();
+        }
+
+        /// <summary>
+        /// The missions as RenlevanGameTemplate.Initialize sets them up: the saved state, else
+        /// the missions of the last unlocked level.
+        /// </summary>
+        MissionManager StartMissions(LevelManager levels, GameState gameState)
+        {
+            MissionManager missions = new MissionManager(3);
+            missions.InitMissions();
+            missions.SetClientEvent((sender, e) => _missionEvents.Add(e));
+            missions.Deserialize();
+            if (missions.GetCurrentActiveMissions() < 3)
+            {
+                Level level = levels.GetLevel(gameState.GetLastUnlockedLevel());
+                missions.ActivateMission(level.Mission0Id);
+                missions.ActivateMission(level.Mission1Id);
+                missions.ActivateMission(level.Mission2Id);
+            }
+            return missions;
+        }
+
+        static LevelManager StartLevels()
+        {
+            LevelManager levels = new LevelManager();
+            levels.InitLevels();
+            return levels;
+        }
+
+        /// <summary>
+        /// GameState finds the level of the active missions through the game's services.
+        /// </summary>
+        Game GameWith(LevelManager levels, MissionManager missions)
+        {
+            _game = new Game();
+            _game.Services.AddService(typeof(ILevelManager), levels);
+            // IMissionManager is internal to the game: register under it as the game does.
+            _game.Services.AddService(typeof(MissionManager).GetInterface("Renlevan.IMissionManager"), missions);
+            return _game;
+        }
+
+        static void Repeat(MissionManager missions, Mission.Action action, int times)
+        {
+            for (int i = 0; i < times; i++) { missions.ActionDone(action); }
+        }
+
+        // ---------------------------------------------------------------------------------------
+        // Missions and levels
+        // ---------------------------------------------------------------------------------------
+
+        [Fact]
+        public void CompletingTheLevelMissionsUnlocksTheNextLevel()
+        {
+            LevelManager levels = StartLevels();
+            GameState gameState = new GameState();
+            MissionManager missions = StartMissions(levels, gameState);
+            Game game = GameWith(levels, missions);
+
+            // Level 0: 25 fruit, 3 crashes, 500 squares.
+            Assert.Equal(new[] { 11, 12, 13 }, Enumerable.Range(0, 3).Select(i => missions.GetActiveMission(i).Id));
+            Assert.Equal(0, gameState.MissionsBelongToLevel(game));
+
+            missions.ActionDone(Mission.Action.FruitCollected, 24);
+            Repeat(missions, Mission.Action.Crashed, 3);
+            Repeat(missions, Mission.Action.SquaresMoved, 500);
+            Assert.False(missions.IsAllActiveMissionsCompleted());
+            Assert.Equal(1, missions.GetUncompletedMissionCount());
+
+            missions.ActionDone(Mission.Action.FruitCollected);
+            Assert.True(missions.IsAllActiveMissionsCompleted());
+            Assert.Equal(new[] { 12, 13, 11 }, _missionEvents.Select(e => e.Id));
+            Assert.Equal(0, missions.GetActiveMissionsPrice());
+            // A completed mission counts no more.
+            missions.ActionDone(Mission.Action.Crashed);
+            Assert.Equal(3, missions.GetActiveMission(1).CurrentCounters[Mission.Action.Crashed]);
+
+            // LevelUIScreen's Unlock: the level after the current one, then that level's missions.
+            Assert.True(gameState.UnlockLevel(1));
+            Assert.True(gameState.IsLevelUnlocked(1));
+            Assert.False(gameState.IsLevelUnlocked(2));
+            missions.DeactivateAllMissions();
+            Level level1 = levels.GetLevel(gameState.GetLastUnlockedLevel());
+            missions.ActivateMission(level1.Mission0Id);
+            missions.ActivateMission(level1.Mission1Id);
+            missions.ActivateMission(level1.Mission2Id);
+            Assert.Equal(1, gameState.MissionsBelongToLevel(game));
+            Assert.False(missions.IsAnyActiveMissionCompleted());
+        }
+
+        [Fact]
+        public void LevelsUnlockOneAtATimeAndStayUnlocked()
+        {
+            GameState gameState = new GameState();
+
+            Assert.False(gameState.UnlockLevel(2));
+            Assert.False(gameState.UnlockLevel(0));
+            Assert.True(gameState.UnlockLevel(1));
+            Assert.False(gameState.UnlockLevel(1));
+            Assert.True(gameState.UnlockLevel(2));
+
+            Restart();
+            GameState next = new GameState();
+            Assert.Equal(2, next.GetLastUnlockedLevel());
+            Assert.True(next.IsLevelUnlocked(0));
+            Assert.False(next.IsLevelUnlocked(3));
+        }
+
+        [Fact]
+        public void AMissionWithARestrictionCompletesOnlyInsideItsWindowInOneGame()
+        {
+            // Mission 32: crash after more than 400 and less than 600 squares, in one game.
+            MissionManager missions = new MissionManager(3);
+            missions.InitMissions();
+            missions.SetClientEvent((sender, e) => _missionEvents.Add(e));
+            Mission mission = missions.ActivateMission(32);
+
+            Repeat(missions, Mission.Action.SquaresMoved, 300);
+            missions.ActionDone(Mission.Action.Crashed);
+            Assert.False(mission.IsCompleted);
+
+            // The next game starts counting from zero.
+            missions.ActionDone(Mission.Action.GamesFinished);
+            Repeat(missions, Mission.Action.SquaresMoved, 650);
+            missions.ActionDone(Mission.Action.Crashed);
+            Assert.False(mission.IsCompleted);
+
+            missions.ActionDone(Mission.Action.GamesFinished);
+            Repeat(missions, Mission.Action.SquaresMoved, 450);
+            missions.ActionDone(Mission.Action.Crashed);
+            Assert.True(mission.IsCompleted);
+            Assert.Equal(32, Assert.Single(_missionEvents).Id);
+        }
+
+        [Fact]
+        public void OnceTheLastLevelIsUnlockedThreeDifferentRewardMissionsAreGiven()
+        {
+            LevelManager levels = StartLevels();
+            MissionManager missions = new MissionManager(3);
+            missions.InitMissions();
+            missions.ActivateMission(11);
+
+            missions.ActivateRewardMissions();
+
+            List<Mission> active = Enumerable.Range(0, 3).Select(i => missions.GetActiveMission(i)).ToList();
+            Assert.Equal(3, missions.GetCurrentActiveMissions());
+            Assert.All(active, m => Assert.Equal(Mission.Difficulty.Reward, m.DifficultyLevel));
+            Assert.Equal(3, active.Select(m => m.Id).Distinct().Count());
+            Assert.NotNull(missions.GetMission(11));
+            Assert.Equal(-1, missions.GetActiveMissionIndex(11));
+        }
+
+        // ---------------------------------------------------------------------------------------
+        // Saved and read back
+        // ---------------------------------------------------------------------------------------
+
+        [Fact]
+        public void FruitBalanceIsKeptAcrossRunsAndAnAlteredBalanceIsNotTrusted()
+        {
+            GameState gameState = new GameState();
+            // The first run starts with 100 fruit.
+            Assert.Equal(100, gameState.GetCurrencyBalance());
+            Assert.Equal(350, gameState.DepositCurrency(250));
+            Assert.Equal(300, gameState.WithdrawCurrency(50));
+
+            Restart();
+            Assert.Equal(300, new GameState().GetCurrencyBalance());
+
+            string stored = Settings.ReadSetting<string>("currency", null);
+            Settings.WriteSetting<string>("currency", "99999" + stored.Substring(stored.IndexOf('-')));
+            Restart();
+            Assert.Equal(0, new GameState().GetCurrencyBalance());
+        }
+
+        [Fact]
+        public void PausedRunIsRestoredOnceAndAnAlteredOneIsRejected()
+        {
+            GameState gameState = new GameState();
+            SerializeData run = gameState.GetGameStateData();
+            run.GameFruitCollected = 42;
+            run.GamePointsCollected = 1234;
+            run.SnakeTargetLength = 7;
+            run.FruitPositionList = new List<Point> { new Point(3, 4), new Point(5, 6) };
+            Assert.True(gameState.Serialize());
+
+            GameState next = new GameState();
+            Assert.True(next.Deserialize());
+            Assert.Equal(42, next.GetGameStateData().GameFruitCollected);
+            Assert.Equal(1234, next.GetGameStateData().GamePointsCollected);
+            Assert.Equal(new Point(5, 6), next.GetGameStateData().FruitPositionList[1]);
+            // The saved run is gone once read.
+            Assert.False(new GameState().Deserialize());
+
+            Assert.True(gameState.Serialize());
+            using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
+            {
+                string xml;
+                using (StreamReader reader = new StreamReader(store.OpenFile("gamestate.xml", FileMode.Open)))
+                {
+                    xml = reader.ReadToEnd();
+                }
+                using (StreamWriter writer = new StreamWriter(store.OpenFile("gamestate.xml", FileMode.Create)))
+                {
+                    writer.Write(xml.Replace("<GameFruitCollected>42<", "<GameFruitCollected>4200<"));
+                }
+            }
+            Assert.False(new GameState().Deserialize());
+        }
+
+        [Fact]
+        public void MissionProgressIsSavedAndReadBackOnTheNextStart()
+        {
+            LevelManager levels = StartLevels();
+            GameState gameState = new GameState();
+            MissionManager missions = StartMissions(levels, gameState);
+            missions.ActionDone(Mission.Action.FruitCollected, 25);
+            Repeat(missions, Mission.Action.Crashed, 2);
+            missions.Serialize();
+
+            _missionEvents.Clear();
+            MissionManager next = StartMissions(levels, gameState);
+            Assert.Equal(new[] { 11, 12, 13 }, Enumerable.Range(0, 3).Select(i => next.GetActiveMission(i).Id));
+            Assert.True(next.GetActiveMission(0).IsCompleted);
+            Assert.False(next.GetActiveMission(1).IsCompleted);
+            Assert.Equal(2, next.GetActiveMission(1).CurrentCounters[Mission.Action.Crashed]);
+
+            // The count goes on from where it was saved.
+            next.ActionDone(Mission.Action.Crashed);
+            Assert.True(next.GetActiveMission(1).IsCompleted);
+            Assert.Equal(12, Assert.Single(_missionEvents).Id);
+        }
+
+        [Fact]
+        public void StashLevelsAndActiveItemsAreReadBackAndAnAlteredFileIsDiscarded()
+        {
+            StashManager stash = new StashManager();
+            Assert.Equal(0, stash.GetItemLevel("fruitmagnet"));
+            Assert.Equal(5, stash.GetItemMaxLevel("fruitmagnet"));
+            stash.SetItemLevel("fruitmagnet", 2);
+            stash.SetItemLevel("scoremultiplier", 1);
+            stash.SetActiveItem("snakehead", "cathead");
+
+            StashManager next = new StashManager();
+            Assert.Equal(2, next.GetItemLevel("fruitmagnet"));
+            Assert.Equal(1, next.GetItemLevel("scoremultiplier"));
+            Assert.Equal("cathead", next.GetActiveItem("snakehead"));
+
+            using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
+            {
+                string xml;
+                using (StreamReader reader = new StreamReader(store.OpenFile("stash_settings", FileMode.Open)))
+                {
+                    xml = reader.ReadToEnd();
+                }
+                using (StreamWriter writer = new StreamWriter(store.OpenFile("stash_settings", FileMode.Create)))
+                {
+                    writer.Write(xml.Replace("fruitmagnet#2", "fruitmagnet#5"));
+                }
+            }
+            StashManager altered = new StashManager();
+            Assert.Equal(0, altered.GetItemLevel("fruitmagnet"));
+            Assert.Null(altered.GetActiveItem("snakehead"));
+        }
+    }
+
+    /// <summary>
+    /// Buying from the stash as the player does it: the stash screen, its purchase dialog and the
+    /// fruit store, with the services RenlevanGameTemplate gives them (a real window: run under
+    /// Xvfb). The player's taps are the buttons' own tap handlers.
+    /// </summary>
+    [Collection("Progress")]
+    public class StashScreenTests : IDisposable
+    {
+        class StashGame : Game
+        {
+            public GameState GameState;
+            public StashManager Stash;
+            public ScreenManager Screens;
+            readonly int _fruit;
+
+            public StashGame(int fruit)
+            {
+                _fruit = fruit;
+                new GraphicsDeviceManager(this);
+                IsFixedTimeStep = false;
+                Content.RootDirectory = "Android/Assets/Content";
+            }
+
+            protected override void Initialize()
+            {
+                GlobalData.RenlevanGame = this;
+                GlobalData.Camera = new Camera2D(GraphicsDevice.Viewport, new Vector2(Constants.nativeViewWidth, Constants.nativeViewHeight));
+
+                AudioPolicy audioPolicy = new AudioPolicy(this);
+                Components.Add(audioPolicy);
+                Services.AddService(typeof(IAudioPolicy), audioPolicy);
+                Stash = new StashManager();
+                // IStashManager is internal to the game: register under it as the game does.
+                Services.AddService(typeof(StashManager).GetInterface("Renlevan.IStashManager"), Stash);
+                GameState = new GameState();
+                GameState.SetCurrency(_fruit);
+                Services.AddService(typeof(IGameState), GameState);
+                SensorManager sensorManager = new SensorManager(this);
+                Services.AddService(typeof(ISensorManager), sensorManager);
+                Components.Add(sensorManager);
+                Screens = new ScreenManager(this);
+                Components.Add(Screens);
+                Services.AddService(typeof(IPurchaseManager), new PurchaseManager());
+                Services.AddService(typeof(IAdManager), new AdManager(this, GlobalData.Context, GlobalData.Layout));
+
+                base.Initialize();
+            }
+        }
+
+        readonly string _prefsFolder = Path.Combine(Path.GetTempPath(), "renlevan-stash-" + Guid.NewGuid().ToString("N"));
+        readonly string _previousFolder = Environment.GetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR");
+        readonly object _previousContext = GlobalData.Context;
+        StashGame _game;
+
+        public StashScreenTests()
+        {
+            Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", _prefsFolder);
+            GlobalData.Context = new AndroidGameActivity();
+            DeleteStashFile();
+        }
+
+        public void Dispose()
+        {
+            if (_game != null)
+            {
+                _game.Dispose();
+            }
+            DeleteStashFile();
+            GlobalData.Context = _previousContext;
+            Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", _previousFolder);
+            if (Directory.Exists(_prefsFolder))
+            {
+                Directory.Delete(_prefsFolder, true);
+            }
+        }
+
+        static void DeleteStashFile()
+        {
+            using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
+            {
+                if (store.FileExists("stash_settings")) { store.DeleteFile("stash_settings"); }
+            }
+        }
+
+        /// <summary>
+        /// StashUIScreen is internal to the game.
+        /// </summary>
+        static readonly Type StashScreen = typeof(PurchaseUIScreen).Assembly.GetType("Renlevan.StashUIScreen");
+
+        GameScreen OpenStash(int fruit)
+        {
+            _game = new StashGame(fruit);
+            _game.RunOneFrame();
+            GameScreen stash = (GameScreen)Activator.CreateInstance(StashScreen, new object[] { null, 0 });
+            _game.Screens.AddScreen(stash, PlayerIndex.One);
+            _game.RunOneFrame();
+            return stash;
+        }
+
+        static T Field<T>(object target, string name)
+        {
+            for (Type type = target.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
+                if (field != null) { return (T)field.GetValue(target); }
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
+        }
+
+        /// <summary>
+        /// The player taps a button whose tap handler is the named method of target.
+        /// </summary>
+        void Tap(object target, string handler, object sender = null)
+        {
+            target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(target, new object[] { sender ?? target, null });
+            _game.RunOneFrame();
+        }
+
+        UIStashItem ShownItem(GameScreen stash, string itemId)
+        {
+            UIContainer items = Field<UIContainer>(stash, "_itemContainer");
+            for (int i = 0; items.GetChild(i) != null; i++)
+            {
+                if (items.GetChild(i) is UIStashItem item && item.ItemId == itemId) { return item; }
+            }
+            throw new InvalidOperationException(itemId + " is not shown");
+        }
+
+        GameScreen TopScreen()
+        {
+            return _game.Screens.GetScreens().Last();
+        }
+
+        [Fact]
+        public void UpgradingABoosterAndBuyingAnExtraTakeTheirPriceInFruit()
+        {
+            GameScreen stash = OpenStash(2000);
+
+            // Fruit magnet, level 0 to 1: 500 fruit.
+            Tap(ShownItem(stash, "fruitmagnet"), "UpgradeButton_Tapped");
+            PurchaseUIScreen confirm = Assert.IsType<PurchaseUIScreen>(TopScreen());
+            Tap(confirm, "PurchaseButton_Tapped");
+            Assert.Equal(1500, _game.GameState.GetCurrencyBalance());
+            Assert.Equal(1, _game.Stash.GetItemLevel("fruitmagnet"));
+            Assert.Equal(1000, ShownItem(stash, "fruitmagnet").GetPurchasePrice());
+
+            // An extra is bought once and becomes the active choice of its group.
+            UIComponent extrasButton = Field<List<UIComponent>>(stash, "_rotationList").OfType<UIGraphicLabelButton>().ElementAt(1);
+            Tap(stash, "ExtrasButton_Tapped", extrasButton);
+            // Red head: 1000 fruit.
+            Tap(ShownItem(stash, "redhead"), "PurchaseButton_Tapped");
+            Tap(Assert.IsType<PurchaseUIScreen>(TopScreen()), "PurchaseButton_Tapped");
+            Assert.Equal(500, _game.GameState.GetCurrencyBalance());
+            Assert.Equal(1, _game.Stash.GetItemLevel("redhead"));
+            Assert.Equal("redhead", _game.Stash.GetActiveItem("snakehead"));
+        }
+
+        [Fact]
+        public void WithoutEnoughFruitNothingIsTakenAndTheFruitStoreOpens()
+        {
+            GameScreen stash = OpenStash(499);
+
+            Tap(ShownItem(stash, "fruitmagnet"), "UpgradeButton_Tapped");
+            Tap(Assert.IsType<PurchaseUIScreen>(TopScreen()), "PurchaseButton_Tapped");
+
+            Assert.Equal(499, _game.GameState.GetCurrencyBalance());
+            Assert.Equal(0, _game.Stash.GetItemLevel("fruitmagnet"));
+            GameScreen store = TopScreen();
+            Assert.IsType(StashScreen, store);
+            Assert.NotSame(stash, store);
+            Assert.Equal(500, Field<int>(store, "_missingFruit"));
+        }
+    }
+}
