@@ -1,0 +1,207 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.IsolatedStorage;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Xunit;
+
+namespace Renlevan.Tests
+{
+    /// <summary>
+    /// Shadow lighting with the content's effects (a real window and GraphicsDevice: run under
+    /// Xvfb). Native coordinates are centred on the screen at one pixel per unit here.
+    /// </summary>
+    [Collection("GraphicsDevice")]
+    public class ShadowTests : IDisposable
+    {
+        class TestGame : Game
+        {
+            public TestGame()
+            {
+                new GraphicsDeviceManager(this);
+                Content.RootDirectory = "Android/Assets/Content";
+            }
+        }
+
+        readonly TestGame _game;
+        readonly GraphicsDevice _device;
+        readonly SpriteBatch _spriteBatch;
+
+        public ShadowTests()
+        {
+            _game = new TestGame();
+            _game.RunOneFrame();
+            _device = _game.GraphicsDevice;
+            _spriteBatch = new SpriteBatch(_device);
+            PlatformSupport.GlobalData.RenlevanGame = _game;
+            PlatformSupport.GlobalData.Camera = new Camera2D(_device.Viewport, new Vector2(_device.Viewport.Width, _device.Viewport.Height));
+        }
+
+        public void Dispose()
+        {
+            _game.Dispose();
+        }
+
+        static Color TexelAt(RenderTarget2D target, int x, int y)
+        {
+            Color[] texel = new Color[1];
+            target.GetData(0, new Rectangle(x, y, 1, 1), texel, 0, 1);
+            return texel[0];
+        }
+
+        /// <summary>
+        /// Draws the effect over an all-white scene; returns the target left bound and the texel
+        /// at the scene's top-left corner, far from every light.
+        /// </summary>
+        Color DrawOverWhiteScene(ScreenShadowEffect effect, ScreenBuffers buffers, out RenderTarget2D boundAfter)
+        {
+            _device.SetRenderTarget(buffers.InBuffer);
+            _device.Clear(Color.White);
+            effect.Draw(buffers, Color.White);
+            boundAfter = (RenderTarget2D)_device.GetRenderTargets()[0].RenderTarget;
+            _device.SetRenderTarget(null);
+            return TexelAt(buffers.InBuffer, 0, 0);
+        }
+
+        [Fact]
+        public void LightAndCasterAddedMovedAndRemovedByIdAreDrawnOverTheScene()
+        {
+            ScreenShadowEffect effect = new ScreenShadowEffect(_device, _spriteBatch, null, Rectangle.Empty);
+            effect.LoadContent(_game.Content);
+            ScreenBuffers buffers = new ScreenBuffers(_device, 30, 5, 90);
+            List<Vector2> square = new List<Vector2> { new Vector2(-10, -10), new Vector2(10, -10), new Vector2(10, 10), new Vector2(-10, 10) };
+
+            // Id 1, as the game's snake head light.
+            effect.AddLightSource(1, Vector2.Zero, Color.OrangeRed, 150f);
+            effect.AddShadowCaster(7, square, new Vector2(60, 0));
+            effect.MoveLightSource(1, new Vector2(-20, 10));
+            effect.AddShadowCaster(7, null, new Vector2(80, 0));
+
+            // Not phased in: the scene stays as it was drawn.
+            RenderTarget2D bound;
+            Assert.Equal(Color.White, DrawOverWhiteScene(effect, buffers, out bound));
+            Assert.Same(buffers.InBuffer, bound);
+
+            effect.PhaseIn(1);
+            effect.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(16)));
+            RenderTarget2D sceneBefore = buffers.InBuffer;
+            Color unlit = DrawOverWhiteScene(effect, buffers, out bound);
+
+            // The lit scene is the new InBuffer, still bound for the draws that follow, and the
+            // light map keeps 5 percent of what no light reaches.
+            Assert.NotSame(sceneBefore, buffers.InBuffer);
+            Assert.Same(buffers.InBuffer, bound);
+            Assert.InRange(unlit.R, 10, 15);
+            Assert.Equal(unlit.R, unlit.B);
+
+            effect.RemoveShadowCaster(7);
+            effect.Reset();
+            effect.AddLightSource(1, new Vector2(300, 200), Color.White, 80f);
+            Assert.InRange(DrawOverWhiteScene(effect, buffers, out bound).R, 10, 15);
+        }
+
+        [Fact]
+        public void CasterIsFilledInsideItsOutlineWhereTheCameraPutsIt()
+        {
+            ShadowCasterMap map = new ShadowCasterMap(PrecisionSettings.VeryHigh, _device, _spriteBatch);
+            // An L: the notch at its inner corner is outside the outline.
+            List<Vector2> outline = new List<Vector2> { new Vector2(-10, -10), new Vector2(10, -10), new Vector2(10, -4),
+                new Vector2(-4, -4), new Vector2(-4, 10), new Vector2(-10, 10) };
+            ShadowCaster caster = new ShadowCaster(_game, outline, Color.White, new Vector2(100, 50));
+
+            map.StartGeneratingShadowCasteMap(false);
+            map.AddShadowCaster(caster.Texture, caster.Position - caster.Origin, caster.Texture.Width, caster.Texture.Height);
+            map.EndGeneratingShadowCasterMap();
+
+            // Native (100, 50) is that far from the screen's centre.
+            int x = _device.Viewport.Width / 2 + 100;
+            int y = _device.Viewport.Height / 2 + 50;
+            Assert.Equal(255, TexelAt(map.Map, x - 7, y - 7).A);
+            Assert.Equal(255, TexelAt(map.Map, x + 8, y - 8).A);
+            Assert.Equal(255, TexelAt(map.Map, x - 8, y + 8).A);
+            Assert.Equal(0, TexelAt(map.Map, x + 5, y + 5).A);
+            Assert.Equal(0, TexelAt(map.Map, x - 13, y).A);
+        }
+    }
+
+    /// <summary>
+    /// The whole game, started as the host starts it, on its first level (it has the Shadow
+    /// effect).
+    /// </summary>
+    [Collection("GraphicsDevice")]
+    public class ShadowLevelTests
+    {
+        [Fact]
+        public void LevelWithTheShadowEffectDrawsFrames()
+        {
+            // Fresh settings and no saved game: a new game on level 0. A control scheme is chosen
+            // and today's reward taken, so no popup stops the game before its effects phase in.
+            using (IsolatedStorageFile storageFile = IsolatedStorageFile.GetUserStoreForApplication())
+            {
+                if (storageFile.FileExists("gamestate.xml"))
+                {
+                    storageFile.DeleteFile("gamestate.xml");
+                }
+            }
+            string prefsDir = Environment.GetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR");
+            Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", Path.Combine(Path.GetTempPath(), "shadowtests-" + Guid.NewGuid()));
+            PlatformSupport.GlobalData.RenlevanGame = null;
+            RenlevanGameActivity activity = new RenlevanGameActivity();
+            PlatformSupport.GlobalData.Context = activity;
+            PlatformSupport.Settings.WriteSetting<int>("controlscheme", 0);
+            PlatformSupport.Settings.WriteSetting<int>("lastrewardday", DateTime.Today.DayOfYear);
+            // Earlier tests' games left their GL contexts for the next game loop to delete, on a
+            // display closed since: deleting them there crashes. They are left alone instead.
+            ((List<IntPtr>)typeof(GraphicsDevice).GetField("_disposeContexts", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+
+            ScreenShadowEffect effect = null;
+            FieldInfo frameCounter = typeof(ScreenShadowEffect).GetField("frameCounter", BindingFlags.NonPublic | BindingFlags.Instance);
+            bool stopped = false;
+
+            // Watches the game from outside its thread, and ends it once the game screen's shadow
+            // effect has drawn a few frames (its frame counter moves only on the frames it draws).
+            Thread watcher = new Thread(() =>
+            {
+                DateTime end = DateTime.Now.AddSeconds(60);
+                while (!stopped && DateTime.Now < end && (effect == null || (int)frameCounter.GetValue(effect) < 3))
+                {
+                    Thread.Sleep(100);
+                    try
+                    {
+                        RenlevanGameTemplate game = PlatformSupport.GlobalData.RenlevanGame as RenlevanGameTemplate;
+                        MatoPeliScreen screen = game == null || game.screenManager == null ? null : game.screenManager.GetScreens().OfType<MatoPeliScreen>().FirstOrDefault();
+                        if (screen != null)
+                        {
+                            effect = (ScreenShadowEffect)typeof(MatoPeliScreen).GetField("_screenShadowEffect", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
+                        }
+                    }
+                    catch (ArgumentException)
+                    {
+                        // The screen list changed while it was read.
+                    }
+                }
+                PlatformSupport.GlobalData.RenlevanGame?.Exit();
+            });
+            watcher.Start();
+            try
+            {
+                Stubs.AndroidHost.Run(activity);
+            }
+            finally
+            {
+                stopped = true;
+                watcher.Join();
+                Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", prefsDir);
+                PlatformSupport.GlobalData.RenlevanGame?.Dispose();
+            }
+
+            Assert.NotNull(effect);
+            Assert.True(effect.IsActive);
+            Assert.InRange((int)frameCounter.GetValue(effect), 3, 241);
+        }
+    }
+}
