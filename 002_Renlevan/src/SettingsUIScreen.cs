@@ -529,7 +529,7 @@ namespace Renlevan
 			CurrentOrientationIconText(out graphicIcon, out textLabel);
 			_orientationButton.SetLabel(textLabel, Xna.Color.White);
 
-			_socialTitle.SetText(Localization.String_Friends, Xna.Color.White);
+			_socialTitle.SetText(Localization.String_FriendsMe, Xna.Color.White);
 			_socialTitle.CalculateDrawPosition(_settingsContainer2, null);
 			// The connection state is read again so the re-localized label matches the current
 			// authentication.

@@ -488,7 +488,7 @@ namespace Renlevan
 
             if (_missingFruit > 0)
             {
-                UIText text = new UIText(_contentManager, Localization.String_NotEnoughFruit, this.ScreenManager.Font, Color.Orange);
+                UIText text = new UIText(_contentManager, String.Format(Localization.String_NotEnoughFruit, _missingFruit + Localization.String_FruitSymbol), this.ScreenManager.Font, Color.Orange);
                 text.SetTextLayout(UIText.UITextLayout.SplitLines);
                 text.AddTo(_itemContainer);
             }

@@ -53,6 +53,7 @@ namespace Microsoft.Xna.Framework
             // The mouse is the touch screen (the touch panel exists once the game's window does).
             TouchPanel.EnableMouseTouchPoint = true;
             TouchPanel.EnableMouseGestures = true;
+            MouseTouch.Watch ();
             game.Components.Add (new UiThreadPump (game, this));
             // Started and resumed once, before the device is created; if the game has made its device
             // already, before its components are initialized.
@@ -65,6 +66,10 @@ namespace Microsoft.Xna.Framework
             // There is no window manager here to make a window full screen: the window takes the screen's size.
             if (graphics != null && graphics.GraphicsDevice == null)
                 graphics.PreparingDeviceSettings += (sender, e) => FillScreen (graphics, e.GraphicsDeviceInformation.PresentationParameters);
+            // MonoGame deletes a disposed device's GL context at its game's next frame; the contexts of games
+            // closed before this one went with their SDL session, and deleting them now would crash (the
+            // tests start several games in one process).
+            ((System.Collections.Generic.List<IntPtr>) typeof (GraphicsDevice).GetField ("_disposeContexts", BindingFlags.Static | BindingFlags.NonPublic).GetValue (null)).Clear ();
             game.Deactivated += (sender, e) => Leave ();
             game.Activated += (sender, e) => ComeBack ();
             game.Exiting += (sender, e) => Destroy ();
@@ -130,7 +135,6 @@ namespace Microsoft.Xna.Framework
         {
             readonly AndroidGameActivity activity;
             bool backDown;
-            bool touchDown;
 
             public UiThreadPump (Game game, AndroidGameActivity activity)
                 : base (game)
@@ -152,24 +156,6 @@ namespace Microsoft.Xna.Framework
                 if (down && !backDown)
                     activity.OnBackPressed ();
                 backDown = down;
-                TouchFromMouse ();
-            }
-
-            /// <summary>
-            /// The mouse is the touch screen: DesktopGL makes no touch of the mouse, so the left button's
-            /// press, moves and release go to the window's touch panel (MonoGame's internal AddEvent) here.
-            /// </summary>
-            void TouchFromMouse ()
-            {
-                MouseState mouse = Mouse.GetState ();
-                bool down = mouse.LeftButton == ButtonState.Pressed && Game.IsActive;
-                if (down || touchDown) {
-                    object touchPanel = typeof (GameWindow).GetField ("TouchPanelState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue (Game.Window);
-                    TouchLocationState state = !touchDown ? TouchLocationState.Pressed : down ? TouchLocationState.Moved : TouchLocationState.Released;
-                    typeof (TouchPanelState).GetMethod ("AddEvent", BindingFlags.Instance | BindingFlags.NonPublic, new Type[] { typeof (int), typeof (TouchLocationState), typeof (Vector2), typeof (bool) })
-                        .Invoke (touchPanel, new object[] { 0, state, new Vector2 (mouse.X, mouse.Y), true });
-                }
-                touchDown = down;
             }
         }
     }

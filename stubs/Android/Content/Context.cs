@@ -112,10 +112,12 @@ namespace Android.Content
             }
         }
 
-        /// <summary>No other app is installed to take an intent (browser, mail), so starting one fails as on Android.</summary>
+        /// <summary>The device's browser or mail app takes the intent and shows it on the console; an intent no app takes fails as on Android.</summary>
         public virtual void StartActivity (Intent intent)
         {
-            throw new ActivityNotFoundException ("No Activity found to handle " + intent);
+            if (!Android.Content.PM.DevicePackageManager.HasActivityFor (intent))
+                throw new ActivityNotFoundException ("No Activity found to handle " + intent);
+            System.Console.WriteLine ("[" + intent.Action + "] " + intent.Data + " " + intent.GetStringExtra (Intent.ExtraSubject));
         }
 
         public virtual bool BindService (Intent service, IServiceConnection conn, Bind flags)

@@ -412,7 +412,7 @@ namespace Renlevan.Common.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to (£), (€), (¥), (₩), (₹), (₽).
+        ///   Looks up a localized string similar to ({0}).
         /// </summary>
         internal static string String_Brackets1 {
             get {
@@ -868,7 +868,7 @@ namespace Renlevan.Common.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Player can claim extra fruit once a day..
+        ///   Looks up a localized string similar to Player can claim {0} extra fruit once a day..
         /// </summary>
         internal static string String_DailyReward_Description {
             get {
@@ -1703,7 +1703,7 @@ namespace Renlevan.Common.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to New high score {0}!.
+        ///   Looks up a localized string similar to New high score!.
         /// </summary>
         internal static string String_NewHighScore {
             get {
@@ -1991,7 +1991,7 @@ namespace Renlevan.Common.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Collect {0} trail blazers.
+        ///   Looks up a localized string similar to Collect trail blazers for points instead of fruit.
         /// </summary>
         internal static string String_PointBlazer_Description {
             get {
@@ -2090,7 +2090,7 @@ namespace Renlevan.Common.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Are you sure you want to purchase all missions for {0}?.
+        ///   Looks up a localized string similar to Are you sure you want to purchase all missions?.
         /// </summary>
         internal static string String_PurchaseMissionsQuestion {
             get {
@@ -2099,7 +2099,7 @@ namespace Renlevan.Common.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Global Rank {0}/{1}.
+        ///   Looks up a localized string similar to Global Rank (↓ out of top {0}).
         /// </summary>
         internal static string String_RankGlobalDownTopN {
             get {
@@ -2324,7 +2324,7 @@ namespace Renlevan.Common.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Are you sure you want to rewind snake {0} times for {1}?.
+        ///   Looks up a localized string similar to Are you sure you want to rewind snake?.
         /// </summary>
         internal static string String_RewindSnakeQuestion {
             get {
@@ -2405,7 +2405,7 @@ namespace Renlevan.Common.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Score.
+        ///   Looks up a localized string similar to Score {0}.
         /// </summary>
         internal static string String_ScoreLabel {
             get {
@@ -2636,7 +2636,7 @@ namespace Renlevan.Common.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Fruit Stash available to plant in the garden and save it before game end!.
+        ///   Looks up a localized string similar to Fruit Stash {0}.
         /// </summary>
         internal static string String_StashLabel {
             get {
@@ -2807,7 +2807,7 @@ namespace Renlevan.Common.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Go.
+        ///   Looks up a localized string similar to {0} to go.
         /// </summary>
         internal static string String_ToGo {
             get {
@@ -2939,7 +2939,7 @@ namespace Renlevan.Common.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Are you sure you want to upgrade {0} for {1}?.
+        ///   Looks up a localized string similar to Are you sure you want to upgrade {0}?.
         /// </summary>
         internal static string String_UpgradeBoosterQuestion {
             get {
@@ -2999,7 +2999,7 @@ namespace Renlevan.Common.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to With.
+        ///   Looks up a localized string similar to With {0}.
         /// </summary>
         internal static string String_With {
             get {

@@ -1,6 +1,6 @@
 // Stands in for Android's android.content.pm.PackageManager (Mono.Android): what the device has
-// installed. No other app is installed here, so no activity answers an intent; services are those the
-// bound-service stand-ins register (Android.Content.BoundServices).
+// installed. Beside the game there are a web browser and a mail app (they show on the console what they
+// are asked to open); services are those the bound-service stand-ins register (Android.Content.BoundServices).
 using System.Collections.Generic;
 
 namespace Android.Content.PM
@@ -39,7 +39,19 @@ namespace Android.Content.PM
     {
         public override IList<ResolveInfo> QueryIntentActivities (Intent intent, PackageInfoFlags flags)
         {
-            return new List<ResolveInfo> ();
+            List<ResolveInfo> found = new List<ResolveInfo> ();
+            if (HasActivityFor (intent))
+                found.Add (new ResolveInfo ());
+            return found;
+        }
+
+        /// <summary>The browser takes http(s) links to view, the mail app mailto links to send to.</summary>
+        internal static bool HasActivityFor (Intent intent)
+        {
+            string uri = intent.Data == null ? "" : intent.Data.ToString ();
+            if (intent.Action == Intent.ActionView)
+                return uri.StartsWith ("http://") || uri.StartsWith ("https://");
+            return intent.Action == Intent.ActionSendto && uri.StartsWith ("mailto:");
         }
 
         public override IList<ResolveInfo> QueryIntentServices (Intent intent, PackageInfoFlags flags)
