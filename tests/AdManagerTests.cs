@@ -1,9 +1,4 @@
-using System;
-using System.Collections.Generic;
 using AdManagement;
-using Microsoft.Xna.Framework;
-using PlatformSupport;
-using Xunit;
 
 namespace Renlevan.Tests
 {
@@ -11,20 +6,9 @@ namespace Renlevan.Tests
     /// AdManager set up as RenlevanGameTemplate and RenlevanGame.InitAdServices do.
     /// </summary>
     [Collection("GlobalData.Context")]
-    public class AdManagerTests : IDisposable
+    public class AdManagerTests : HostTest
     {
-        readonly object previousContext = GlobalData.Context;
         readonly List<AdCallback> delivered = new List<AdCallback>();
-
-        public AdManagerTests()
-        {
-            GlobalData.Context = new AndroidGameActivity();
-        }
-
-        public void Dispose()
-        {
-            GlobalData.Context = previousContext;
-        }
 
         AdManager StartAsRenlevanGame()
         {

@@ -1,80 +1,12 @@
-using System;
-using System.Collections.Concurrent;
-using System.Collections.Generic;
-using System.IO;
-using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Microsoft.Xna.Framework;
-using PlatformSupport;
-using Xunit;
-
 namespace Renlevan.Tests
 {
-    /// <summary>
-    /// The game thread of a test: work posted to it (back end and social events) runs when the test
-    /// pumps it.
-    /// </summary>
-    sealed class TestGameThread : SynchronizationContext, IDisposable
-    {
-        readonly BlockingCollection<Action> _pending = new BlockingCollection<Action>();
-        SynchronizationContext _previous;
-
-        /// <summary>
-        /// Makes the calling thread the game thread until disposed; a test enters it in its own body,
-        /// as the context is the thread's.
-        /// </summary>
-        public TestGameThread Enter()
-        {
-            _previous = Current;
-            SetSynchronizationContext(this);
-            return this;
-        }
-
-        public override void Post(SendOrPostCallback d, object state)
-        {
-            _pending.Add(() => d(state));
-        }
-
-        /// <summary>Runs posted work until the condition holds (10 s at most).</summary>
-        public void RunUntil(Func<bool> condition)
-        {
-            DateTime deadline = DateTime.UtcNow.AddSeconds(10);
-            while (!condition())
-            {
-                Action action = null;
-                TimeSpan left = deadline - DateTime.UtcNow;
-                Assert.True(left > TimeSpan.Zero && _pending.TryTake(out action, left), "nothing arrived on the game thread");
-                action();
-            }
-        }
-
-        public void Dispose()
-        {
-            SetSynchronizationContext(_previous);
-        }
-
-        public static string FreeLocalUrl()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return "http://127.0.0.1:" + port;
-        }
-    }
-
     /// <summary>
     /// BackEndManager as RenlevanGameTemplate sets it up, against the game server stand-in started
     /// on a free local port. Settings live in a temporary folder (process-wide, hence the collection).
     /// </summary>
     [Collection("GlobalData.Context")]
-    public class BackEndTests : IDisposable
+    public class BackEndTests : HostTest
     {
-        readonly string _folder = Path.Combine(Path.GetTempPath(), "renlevan-backend-" + Guid.NewGuid().ToString("N"));
-        readonly string _previousFolder = Environment.GetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR");
-        readonly object _previousContext = GlobalData.Context;
         readonly string _url = TestGameThread.FreeLocalUrl();
         readonly Stubs.GameServer _server = new Stubs.GameServer();
         readonly TestGameThread _gameThread = new TestGameThread();
@@ -82,20 +14,13 @@ namespace Renlevan.Tests
 
         public BackEndTests()
         {
-            Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", _folder);
-            GlobalData.Context = new AndroidGameActivity();
             _server.Start(_url);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             _server.Stop();
-            GlobalData.Context = _previousContext;
-            Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", _previousFolder);
-            if (Directory.Exists(_folder))
-            {
-                Directory.Delete(_folder, true);
-            }
+            base.Dispose();
         }
 
         BackEndManager StartBackEnd(string url)

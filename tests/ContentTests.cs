@@ -1,13 +1,8 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using System.Reflection;
-using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Media;
-using Xunit;
+using Renlevan.Common.Localization;
 
 namespace Renlevan.Tests
 {
@@ -18,15 +13,6 @@ namespace Renlevan.Tests
     [Collection("GraphicsDevice")]
     public class ContentTests : IDisposable
     {
-        class TestGame : Game
-        {
-            public TestGame()
-            {
-                new GraphicsDeviceManager(this);
-                Content.RootDirectory = "Android/Assets/Content";
-            }
-        }
-
         readonly TestGame _game;
 
         public ContentTests()
@@ -122,7 +108,7 @@ namespace Renlevan.Tests
     /// </summary>
     public class LocalizationTests
     {
-        static readonly Type LocalizationType = typeof(Renlevan.Common.Localization.LocalizationUtils).Assembly.GetType("Renlevan.Common.Localization.Localization");
+        static readonly Type LocalizationType = typeof(Localization);
 
         static string Text(string property)
         {

@@ -1,9 +1,3 @@
-using System;
-using System.IO;
-using Microsoft.Xna.Framework;
-using PlatformSupport;
-using Xunit;
-
 namespace Renlevan.Tests
 {
     /// <summary>
@@ -11,28 +5,8 @@ namespace Renlevan.Tests
     /// GlobalData.Context and the folder are process-wide, so these tests share one collection.
     /// </summary>
     [Collection("GlobalData.Context")]
-    public class PlatformSupportTests : IDisposable
+    public class PlatformSupportTests : HostTest
     {
-        readonly string folder = Path.Combine(Path.GetTempPath(), "renlevan-prefs-" + Guid.NewGuid().ToString("N"));
-        readonly string previousFolder = Environment.GetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR");
-        readonly object previousContext = GlobalData.Context;
-
-        public PlatformSupportTests()
-        {
-            Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", folder);
-            GlobalData.Context = new AndroidGameActivity();
-        }
-
-        public void Dispose()
-        {
-            GlobalData.Context = previousContext;
-            Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", previousFolder);
-            if (Directory.Exists(folder))
-            {
-                Directory.Delete(folder, true);
-            }
-        }
-
         [Fact]
         public void EachStoredTypeIsWrittenReadBackAndExists()
         {

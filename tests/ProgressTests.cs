@@ -1,15 +1,5 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
-using System.IO.IsolatedStorage;
-using System.Linq;
-using System.Reflection;
 using AdManagement;
-using GameStateManagement;
-using Microsoft.Xna.Framework;
-using PlatformSupport;
 using PurchaseManagement;
-using Xunit;
 
 namespace Renlevan.Tests
 {
@@ -26,47 +16,15 @@ namespace Renlevan.Tests
     /// folder) and the saved files in isolated storage.
     /// </summary>
     [Collection("Progress")]
-    public class ProgressTests : IDisposable
+    public class ProgressTests : HostTest
     {
-        static readonly string[] SavedFiles = { "gamestate.xml", "missionstate.xml", "stash_settings" };
-
-        readonly string _prefsFolder = Path.Combine(Path.GetTempPath(), "renlevan-progress-" + Guid.NewGuid().ToString("N"));
-        readonly string _previousFolder = Environment.GetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR");
-        readonly object _previousContext = GlobalData.Context;
         readonly List<MissionEvent> _missionEvents = new List<MissionEvent>();
         Game _game;
 
-        public ProgressTests()
+        public override void Dispose()
         {
-            Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", _prefsFolder);
-            GlobalData.Context = new AndroidGameActivity();
-            DeleteSavedFiles();
-        }
-
-        public void Dispose()
-        {
-            if (_game != null)
-            {
-                _game.Dispose();
-            }
-            DeleteSavedFiles();
-            GlobalData.Context = _previousContext;
-            Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", _previousFolder);
-            if (Directory.Exists(_prefsFolder))
-            {
-                Directory.Delete(_prefsFolder, true);
-            }
-        }
-
-        static void DeleteSavedFiles()
-        {
-            using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
-            {
-                foreach (string file in SavedFiles)
-                {
-                    if (store.FileExists(file)) { store.DeleteFile(file); }
-                }
-            }
+            _game?.Dispose();
+            base.Dispose();
         }
 
         /// <summary>
@@ -111,9 +69,25 @@ namespace Renlevan.Tests
         {
             _game = new Game();
             _game.Services.AddService(typeof(ILevelManager), levels);
-            // IMissionManager is internal to the game: register under it as the game does.
-            _game.Services.AddService(typeof(MissionManager).GetInterface("Renlevan.IMissionManager"), missions);
+            _game.Services.AddService(typeof(IMissionManager), missions);
             return _game;
+        }
+
+        /// <summary>Someone edits a saved file by hand.</summary>
+        static void AlterSavedFile(string file, string text, string replacement)
+        {
+            using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
+            {
+                string xml;
+                using (StreamReader reader = new StreamReader(store.OpenFile(file, FileMode.Open)))
+                {
+                    xml = reader.ReadToEnd();
+                }
+                using (StreamWriter writer = new StreamWriter(store.OpenFile(file, FileMode.Create)))
+                {
+                    writer.Write(xml.Replace(text, replacement));
+                }
+            }
         }
 
         static void Repeat(MissionManager missions, Mission.Action action, int times)
@@ -268,18 +242,7 @@ namespace Renlevan.Tests
             Assert.False(new GameState().Deserialize());
 
             Assert.True(gameState.Serialize());
-            using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
-            {
-                string xml;
-                using (StreamReader reader = new StreamReader(store.OpenFile("gamestate.xml", FileMode.Open)))
-                {
-                    xml = reader.ReadToEnd();
-                }
-                using (StreamWriter writer = new StreamWriter(store.OpenFile("gamestate.xml", FileMode.Create)))
-                {
-                    writer.Write(xml.Replace("<GameFruitCollected>42<", "<GameFruitCollected>4200<"));
-                }
-            }
+            AlterSavedFile("gamestate.xml", "<GameFruitCollected>42<", "<GameFruitCollected>4200<");
             Assert.False(new GameState().Deserialize());
         }
 
@@ -321,18 +284,7 @@ namespace Renlevan.Tests
             Assert.Equal(1, next.GetItemLevel("scoremultiplier"));
             Assert.Equal("cathead", next.GetActiveItem("snakehead"));
 
-            using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
-            {
-                string xml;
-                using (StreamReader reader = new StreamReader(store.OpenFile("stash_settings", FileMode.Open)))
-                {
-                    xml = reader.ReadToEnd();
-                }
-                using (StreamWriter writer = new StreamWriter(store.OpenFile("stash_settings", FileMode.Create)))
-                {
-                    writer.Write(xml.Replace("fruitmagnet#2", "fruitmagnet#5"));
-                }
-            }
+            AlterSavedFile("stash_settings", "fruitmagnet#2", "fruitmagnet#5");
             StashManager altered = new StashManager();
             Assert.Equal(0, altered.GetItemLevel("fruitmagnet"));
             Assert.Null(altered.GetActiveItem("snakehead"));
@@ -345,9 +297,9 @@ namespace Renlevan.Tests
     /// Xvfb). The player's taps are the buttons' own tap handlers.
     /// </summary>
     [Collection("Progress")]
-    public class StashScreenTests : IDisposable
+    public class StashScreenTests : HostTest
     {
-        class StashGame : Game
+        class StashGame : TestGame
         {
             public GameState GameState;
             public StashManager Stash;
@@ -357,9 +309,6 @@ namespace Renlevan.Tests
             public StashGame(int fruit)
             {
                 _fruit = fruit;
-                new GraphicsDeviceManager(this);
-                IsFixedTimeStep = false;
-                Content.RootDirectory = "Android/Assets/Content";
             }
 
             protected override void Initialize()
@@ -371,8 +320,7 @@ namespace Renlevan.Tests
                 Components.Add(audioPolicy);
                 Services.AddService(typeof(IAudioPolicy), audioPolicy);
                 Stash = new StashManager();
-                // IStashManager is internal to the game: register under it as the game does.
-                Services.AddService(typeof(StashManager).GetInterface("Renlevan.IStashManager"), Stash);
+                Services.AddService(typeof(IStashManager), Stash);
                 GameState = new GameState();
                 GameState.SetCurrency(_fruit);
                 Services.AddService(typeof(IGameState), GameState);
@@ -388,64 +336,22 @@ namespace Renlevan.Tests
             }
         }
 
-        readonly string _prefsFolder = Path.Combine(Path.GetTempPath(), "renlevan-stash-" + Guid.NewGuid().ToString("N"));
-        readonly string _previousFolder = Environment.GetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR");
-        readonly object _previousContext = GlobalData.Context;
         StashGame _game;
 
-        public StashScreenTests()
+        public override void Dispose()
         {
-            Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", _prefsFolder);
-            GlobalData.Context = new AndroidGameActivity();
-            DeleteStashFile();
+            _game?.Dispose();
+            base.Dispose();
         }
-
-        public void Dispose()
-        {
-            if (_game != null)
-            {
-                _game.Dispose();
-            }
-            DeleteStashFile();
-            GlobalData.Context = _previousContext;
-            Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", _previousFolder);
-            if (Directory.Exists(_prefsFolder))
-            {
-                Directory.Delete(_prefsFolder, true);
-            }
-        }
-
-        static void DeleteStashFile()
-        {
-            using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
-            {
-                if (store.FileExists("stash_settings")) { store.DeleteFile("stash_settings"); }
-            }
-        }
-
-        /// <summary>
-        /// StashUIScreen is internal to the game.
-        /// </summary>
-        static readonly Type StashScreen = typeof(PurchaseUIScreen).Assembly.GetType("Renlevan.StashUIScreen");
 
         GameScreen OpenStash(int fruit)
         {
             _game = new StashGame(fruit);
             _game.RunOneFrame();
-            GameScreen stash = (GameScreen)Activator.CreateInstance(StashScreen, new object[] { null, 0 });
+            GameScreen stash = new StashUIScreen(null, 0);
             _game.Screens.AddScreen(stash, PlayerIndex.One);
             _game.RunOneFrame();
             return stash;
-        }
-
-        static T Field<T>(object target, string name)
-        {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
-                if (field != null) { return (T)field.GetValue(target); }
-            }
-            throw new MissingFieldException(target.GetType().Name, name);
         }
 
         /// <summary>
@@ -453,8 +359,7 @@ namespace Renlevan.Tests
         /// </summary>
         void Tap(object target, string handler, object sender = null)
         {
-            target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(target, new object[] { sender ?? target, null });
+            Call(target, handler, sender ?? target, null);
             _game.RunOneFrame();
         }
 
@@ -508,7 +413,7 @@ namespace Renlevan.Tests
             Assert.Equal(499, _game.GameState.GetCurrencyBalance());
             Assert.Equal(0, _game.Stash.GetItemLevel("fruitmagnet"));
             GameScreen store = TopScreen();
-            Assert.IsType(StashScreen, store);
+            Assert.IsType<StashUIScreen>(store);
             Assert.NotSame(stash, store);
             Assert.Equal(500, Field<int>(store, "_missingFruit"));
         }

@@ -1,16 +1,7 @@
-using System;
-using System.Collections.Concurrent;
-using System.Collections.Generic;
-using System.IO;
-using System.Linq;
 using System.Security.Cryptography;
-using System.Threading;
 using Android.App;
-using Microsoft.Xna.Framework;
-using PlatformSupport;
 using PlayStoreBilling;
 using PurchaseManagement;
-using Xunit;
 
 namespace Renlevan.Tests
 {
@@ -19,65 +10,22 @@ namespace Renlevan.Tests
     /// Store billing stand-in. The test thread is the UI thread: it runs what the flow posts to it.
     /// </summary>
     [Collection("GlobalData.Context")]
-    public class PurchaseManagerTests : IDisposable
+    public class PurchaseManagerTests : HostTest
     {
-        readonly string folder = Path.Combine(Path.GetTempPath(), "renlevan-prefs-" + Guid.NewGuid().ToString("N"));
-        readonly string previousFolder = Environment.GetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR");
-        readonly object previousContext = GlobalData.Context;
-        readonly SynchronizationContext previousSyncContext = SynchronizationContext.Current;
-        readonly UiQueue uiThread = new UiQueue();
+        readonly TestGameThread uiThread = new TestGameThread();
         readonly List<PurchaseProductData> events = new List<PurchaseProductData>();
 
-        /// <summary>The UI thread's queue: what is posted to it runs when the test pumps it.</summary>
-        sealed class UiQueue : SynchronizationContext
-        {
-            readonly BlockingCollection<Action> pending = new BlockingCollection<Action>();
-
-            public override void Post(SendOrPostCallback d, object state)
-            {
-                pending.Add(() => d(state));
-            }
-
-            public void RunUntil(Func<bool> done)
-            {
-                DateTime deadline = DateTime.UtcNow.AddSeconds(10);
-                while (!done())
-                {
-                    Action action;
-                    if (pending.TryTake(out action, 50))
-                    {
-                        action();
-                    }
-                    else
-                    {
-                        Assert.True(DateTime.UtcNow < deadline, "timed out");
-                    }
-                }
-            }
-        }
-
-        public PurchaseManagerTests()
-        {
-            Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", folder);
-            GlobalData.Context = new AndroidGameActivity();
-        }
-
-        public void Dispose()
+        public override void Dispose()
         {
             PlayStoreBillingService.SigningKey = null;
-            SynchronizationContext.SetSynchronizationContext(previousSyncContext);
-            GlobalData.Context = previousContext;
-            Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", previousFolder);
-            if (Directory.Exists(folder))
-            {
-                Directory.Delete(folder, true);
-            }
+            uiThread.Dispose();
+            base.Dispose();
         }
 
         /// <summary>As RenlevanGame.InitPurchaseServices, then waits until the store is bound.</summary>
         PurchaseManager StartAsRenlevanGame()
         {
-            SynchronizationContext.SetSynchronizationContext(uiThread);
+            uiThread.Enter();
             PurchaseManager purchaseManager = new PurchaseManager();
             purchaseManager.SetupSupportedStores(PurchaseServiceId.All);
             purchaseManager.SetupBaseAppID("com.allalin.snake");

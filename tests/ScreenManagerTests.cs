@@ -1,11 +1,5 @@
-using System;
-using System.Collections.Generic;
-using System.Reflection;
-using GameStateManagement;
-using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
-using Xunit;
 
 namespace Renlevan.Tests
 {
@@ -15,17 +9,6 @@ namespace Renlevan.Tests
     [Collection("GraphicsDevice")]
     public class ScreenManagerTests : IDisposable
     {
-        class TestGame : Game
-        {
-            public TestGame()
-            {
-                new GraphicsDeviceManager(this);
-                // One update per frame, as in the game.
-                IsFixedTimeStep = false;
-                Content.RootDirectory = "Android/Assets/Content";
-            }
-        }
-
         /// <summary>
         /// A screen that records what the screen system does to it in a log shared by all.
         /// </summary>
@@ -95,6 +78,21 @@ namespace Renlevan.Tests
             for (int i = 0; i < count; i++) { _game.RunOneFrame(); }
         }
 
+        /// <summary>Adds the screen for player one and runs a frame.</summary>
+        LogScreen Shown(LogScreen screen)
+        {
+            _screenManager.AddScreen(screen, PlayerIndex.One);
+            RunFrames(1);
+            return screen;
+        }
+
+        /// <summary>Runs frames while the condition holds, 5 s at most.</summary>
+        void RunFramesWhile(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(5);
+            while (condition() && DateTime.Now < end) { RunFrames(1); }
+        }
+
         /// <summary>
         /// Holds the Escape key down or lets it go, as the window's key events do.
         /// </summary>
@@ -108,9 +106,7 @@ namespace Renlevan.Tests
         [Fact]
         public void AddedScreenIsActivatedGetsInputAndDrawsAfterPreDraw()
         {
-            LogScreen screen = new LogScreen("a", true, 0, GestureType.Tap);
-            _screenManager.AddScreen(screen, PlayerIndex.One);
-            RunFrames(1);
+            LogScreen screen = Shown(new LogScreen("a", true, 0, GestureType.Tap));
 
             Assert.Equal(new[] { "a Activate False", "a HandleInput True", "a PreDraw", "a Draw True" }, LogScreen.Log);
             Assert.True(screen.IsActive);
@@ -143,17 +139,14 @@ namespace Renlevan.Tests
         [Fact]
         public void ExitScreenRemovesTheScreenAfterItsTransition()
         {
-            LogScreen screen = new LogScreen("a", true, 0.2, GestureType.None);
-            _screenManager.AddScreen(screen, PlayerIndex.One);
-            RunFrames(1);
+            LogScreen screen = Shown(new LogScreen("a", true, 0.2, GestureType.None));
 
             screen.ExitScreen();
             RunFrames(1);
             Assert.Contains(screen, _screenManager.GetScreens());
             Assert.DoesNotContain("a Unload", LogScreen.Log);
 
-            DateTime end = DateTime.Now.AddSeconds(5);
-            while (_screenManager.GetScreens().Length > 0 && DateTime.Now < end) { RunFrames(1); }
+            RunFramesWhile(() => _screenManager.GetScreens().Length > 0);
             Assert.Empty(_screenManager.GetScreens());
             Assert.Contains("a Unload", LogScreen.Log);
         }
@@ -161,9 +154,7 @@ namespace Renlevan.Tests
         [Fact]
         public void EscapeCallsOnCancelOnlyWhileBackIsEnabled()
         {
-            LogScreen screen = new LogScreen("a", true, 0, GestureType.None);
-            _screenManager.AddScreen(screen, PlayerIndex.One);
-            RunFrames(1);
+            LogScreen screen = Shown(new LogScreen("a", true, 0, GestureType.None));
 
             SetEscape(true);
             RunFrames(3);
@@ -180,17 +171,14 @@ namespace Renlevan.Tests
         [Fact]
         public void LoadingScreenBringsItsScreensInOnceTheOthersAreGone()
         {
-            LogScreen old = new LogScreen("old", true, 0.3, GestureType.None);
-            _screenManager.AddScreen(old, PlayerIndex.One);
-            RunFrames(1);
+            LogScreen old = Shown(new LogScreen("old", true, 0.3, GestureType.None));
 
             LogScreen next = new LogScreen("next", true, 0, GestureType.None);
             LoadingScreen.Load(_screenManager, true, PlayerIndex.One, next);
             RunFrames(1);
             Assert.DoesNotContain(next, _screenManager.GetScreens());
 
-            DateTime end = DateTime.Now.AddSeconds(5);
-            while (!LogScreen.Log.Contains("next Activate False") && DateTime.Now < end) { RunFrames(1); }
+            RunFramesWhile(() => !LogScreen.Log.Contains("next Activate False"));
 
             Assert.True(LogScreen.Log.IndexOf("old Unload") < LogScreen.Log.IndexOf("next Activate False"));
             Assert.Equal(new GameScreen[] { next }, _screenManager.GetScreens());

@@ -1,13 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
-using System.IO.IsolatedStorage;
-using System.Linq;
-using System.Reflection;
-using System.Threading;
-using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Xunit;
 
 namespace Renlevan.Tests
 {
@@ -18,15 +9,6 @@ namespace Renlevan.Tests
     [Collection("GraphicsDevice")]
     public class ShadowTests : IDisposable
     {
-        class TestGame : Game
-        {
-            public TestGame()
-            {
-                new GraphicsDeviceManager(this);
-                Content.RootDirectory = "Android/Assets/Content";
-            }
-        }
-
         readonly TestGame _game;
         readonly GraphicsDevice _device;
         readonly SpriteBatch _spriteBatch;
@@ -133,75 +115,25 @@ namespace Renlevan.Tests
     /// effect).
     /// </summary>
     [Collection("GraphicsDevice")]
-    public class ShadowLevelTests
+    public class ShadowLevelTests : GameHarness
     {
         [Fact]
         public void LevelWithTheShadowEffectDrawsFrames()
         {
-            // Fresh settings and no saved game: a new game on level 0. A control scheme is chosen
-            // and today's reward taken, so no popup stops the game before its effects phase in.
-            using (IsolatedStorageFile storageFile = IsolatedStorageFile.GetUserStoreForApplication())
-            {
-                if (storageFile.FileExists("gamestate.xml"))
-                {
-                    storageFile.DeleteFile("gamestate.xml");
-                }
-            }
-            string prefsDir = Environment.GetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR");
-            Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", Path.Combine(Path.GetTempPath(), "shadowtests-" + Guid.NewGuid()));
-            PlatformSupport.GlobalData.RenlevanGame = null;
-            RenlevanGameActivity activity = new RenlevanGameActivity();
-            PlatformSupport.GlobalData.Context = activity;
-            PlatformSupport.Settings.WriteSetting<int>("controlscheme", 0);
-            PlatformSupport.Settings.WriteSetting<int>("lastrewardday", DateTime.Today.DayOfYear);
-            // Earlier tests' games left their GL contexts for the next game loop to delete, on a
-            // display closed since: deleting them there crashes. They are left alone instead.
-            ((List<IntPtr>)typeof(GraphicsDevice).GetField("_disposeContexts", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-
+            // A new game on level 0, with no popup to stop the game before its effects phase in. The
+            // game ends once the game screen's shadow effect has drawn a few frames (its frame counter
+            // moves only on the frames it draws).
             ScreenShadowEffect effect = null;
-            FieldInfo frameCounter = typeof(ScreenShadowEffect).GetField("frameCounter", BindingFlags.NonPublic | BindingFlags.Instance);
-            bool stopped = false;
-
-            // Watches the game from outside its thread, and ends it once the game screen's shadow
-            // effect has drawn a few frames (its frame counter moves only on the frames it draws).
-            Thread watcher = new Thread(() =>
+            ReturningPlayer();
+            Play(() =>
             {
-                DateTime end = DateTime.Now.AddSeconds(60);
-                while (!stopped && DateTime.Now < end && (effect == null || (int)frameCounter.GetValue(effect) < 3))
-                {
-                    Thread.Sleep(100);
-                    try
-                    {
-                        RenlevanGameTemplate game = PlatformSupport.GlobalData.RenlevanGame as RenlevanGameTemplate;
-                        MatoPeliScreen screen = game == null || game.screenManager == null ? null : game.screenManager.GetScreens().OfType<MatoPeliScreen>().FirstOrDefault();
-                        if (screen != null)
-                        {
-                            effect = (ScreenShadowEffect)typeof(MatoPeliScreen).GetField("_screenShadowEffect", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
-                        }
-                    }
-                    catch (ArgumentException)
-                    {
-                        // The screen list changed while it was read.
-                    }
-                }
-                PlatformSupport.GlobalData.RenlevanGame?.Exit();
+                MatoPeliScreen play = Screens().OfType<MatoPeliScreen>().First();
+                WaitUntil(() => OnGame(() => (effect = Field<ScreenShadowEffect>(play, "_screenShadowEffect")) != null && Field<int>(effect, "frameCounter") >= 3), 60);
             });
-            watcher.Start();
-            try
-            {
-                Stubs.AndroidHost.Run(activity);
-            }
-            finally
-            {
-                stopped = true;
-                watcher.Join();
-                Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", prefsDir);
-                PlatformSupport.GlobalData.RenlevanGame?.Dispose();
-            }
 
             Assert.NotNull(effect);
             Assert.True(effect.IsActive);
-            Assert.InRange((int)frameCounter.GetValue(effect), 3, 241);
+            Assert.InRange(Field<int>(effect, "frameCounter"), 3, 241);
         }
     }
 }

@@ -1,176 +1,17 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
-using System.IO.IsolatedStorage;
-using System.Linq;
-using System.Reflection;
-using System.Threading;
-using GameStateManagement;
-using PlatformSupport;
 using Renlevan.Common.Localization;
-using Xunit;
 
 namespace Renlevan.Tests
 {
     /// <summary>
     /// The store, the settings, the top lists, the credits and the screens that open a new game, in
-    /// the whole game started as the host starts it (a real window: run under Xvfb). The test acts on
-    /// the game's thread, as the player's taps do: the buttons' own tap handlers.
+    /// the whole game as the host starts it, tapped through the buttons' own tap handlers.
     /// </summary>
     [Collection("GraphicsDevice")]
-    public class ShopSettingsJobsTests : IDisposable
+    public class ShopSettingsJobsTests : GameHarness
     {
-        readonly string _prefsFolder = Path.Combine(Path.GetTempPath(), "renlevan-shop-" + Guid.NewGuid().ToString("N"));
-        RenlevanGameActivity _activity;
-        RenlevanGameTemplate _game;
-
-        /// <summary>
-        /// A player with a control scheme chosen and, unless the setup says otherwise, today's reward
-        /// taken; the script plays from another thread once the game screen is up, and the game ends.
-        /// </summary>
-        void Play(Action setup, Action script)
+        public ShopSettingsJobsTests()
         {
-            DeleteSavedFiles();
-            Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", _prefsFolder);
-            GlobalData.RenlevanGame = null;
-            _activity = new RenlevanGameActivity();
-            GlobalData.Context = _activity;
-            Settings.WriteSetting<int>("controlscheme", 0);
-            Settings.WriteSetting<int>("lastrewardday", DateTime.Today.DayOfYear);
-            setup?.Invoke();
-            // Earlier tests' games left their GL contexts for the next game loop to delete, on a
-            // display closed since: deleting them there crashes. They are left alone instead.
-            ((List<IntPtr>)typeof(Microsoft.Xna.Framework.Graphics.GraphicsDevice).GetField("_disposeContexts", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-
-            Exception failure = null;
-            Thread player = new Thread(() =>
-            {
-                try
-                {
-                    WaitUntil(() => (_game = GlobalData.RenlevanGame as RenlevanGameTemplate) != null && _game.screenManager != null, 30);
-                    WaitUntil(() => OnGame(() => _game.screenManager.GetScreens()).OfType<MatoPeliScreen>().Any(), 60);
-                    script();
-                }
-                catch (Exception e)
-                {
-                    failure = e;
-                }
-                if (_game != null)
-                {
-                    _activity.RunOnUiThread(() => _game.Exit());
-                }
-            });
-            player.Start();
-            try
-            {
-                Stubs.AndroidHost.Run(_activity);
-            }
-            finally
-            {
-                player.Join();
-                GlobalData.RenlevanGame?.Dispose();
-            }
-            if (failure != null)
-            {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
-            }
-        }
-
-        public void Dispose()
-        {
-            DeleteSavedFiles();
-            Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", null);
-            Environment.SetEnvironmentVariable("RENLEVAN_GAME_SERVER", null);
-            if (Directory.Exists(_prefsFolder))
-            {
-                Directory.Delete(_prefsFolder, true);
-            }
-        }
-
-        static void DeleteSavedFiles()
-        {
-            using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
-            {
-                foreach (string file in store.GetFileNames("*"))
-                {
-                    if (file.EndsWith(".xml") || file.StartsWith("stash_settings") || file.StartsWith("leaderboard_")) { store.DeleteFile(file); }
-                }
-            }
-        }
-
-        T OnGame<T>(Func<T> action)
-        {
-            T result = default(T);
-            Exception error = null;
-            using (ManualResetEventSlim done = new ManualResetEventSlim())
-            {
-                _activity.RunOnUiThread(() =>
-                {
-                    try { result = action(); }
-                    catch (Exception e) { error = e; }
-                    done.Set();
-                });
-                Assert.True(done.Wait(30000), "the game thread did not answer");
-            }
-            if (error != null) { throw new TargetInvocationException(error); }
-            return result;
-        }
-
-        static void WaitUntil(Func<bool> condition, int seconds)
-        {
-            DateTime end = DateTime.Now.AddSeconds(seconds);
-            while (!condition())
-            {
-                Assert.True(DateTime.Now < end, "timed out");
-                Thread.Sleep(100);
-            }
-        }
-
-        GameScreen TopScreen()
-        {
-            return OnGame(() => _game.screenManager.GetScreens().LastOrDefault());
-        }
-
-        /// <summary>Waits until a screen of the named type, other than the one given, is on top and shown.</summary>
-        GameScreen WaitFor(string type, int seconds, GameScreen other = null)
-        {
-            GameScreen screen = null;
-            WaitUntil(() => (screen = TopScreen()) != null && screen.GetType().Name == type && screen != other && screen.IsActive, seconds);
-            return screen;
-        }
-
-        static T Field<T>(object target, string name)
-        {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Static);
-                if (field != null) { return (T)field.GetValue(target); }
-            }
-            throw new MissingFieldException(target.GetType().Name, name);
-        }
-
-        static object Call(object target, string method, params object[] args)
-        {
-            return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
-        }
-
-        /// <summary>The player taps a button whose tap handler is the named method of target.</summary>
-        void Tap(object target, string handler, object sender = null)
-        {
-            OnGame(() => Call(target, handler, sender ?? target, null));
-        }
-
-        void Back(GameScreen screen)
-        {
-            OnGame(() => Call(screen, "OnCancel"));
-        }
-
-        /// <summary>The game ends as the pause screen's "End Game" ends it.</summary>
-        GameScreen EndGame()
-        {
-            MatoPeliScreen play = (MatoPeliScreen)WaitFor("MatoPeliScreen", 60);
-            OnGame(() => Call(play, "MenuExit", null, new MenuEvent(MenuEvent.MenuItem.Exit)));
-            return WaitFor("GameOverUIScreen", 10);
+            ReturningPlayer();
         }
 
         UIGraphicLabelButton TabButton(GameScreen screen, int index)
@@ -196,25 +37,25 @@ namespace Renlevan.Tests
         [Fact]
         public void StoreSendsTheShortPlayerToFruitPacksThatStayUnpaidAndActivatesABoughtHead()
         {
-            Play(null, () =>
+            Play(() =>
             {
-                IGameState gameState = (IGameState)_game.Services.GetService(typeof(IGameState));
-                object stashManager = _game.Services.GetService(typeof(StashManager).GetInterface("Renlevan.IStashManager"));
-                PurchaseManagement.IPurchaseManager store = (PurchaseManagement.IPurchaseManager)_game.Services.GetService(typeof(PurchaseManagement.IPurchaseManager));
+                IGameState gameState = Service<IGameState>();
+                IStashManager stashManager = Service<IStashManager>();
+                PurchaseManagement.IPurchaseManager store = Service<PurchaseManagement.IPurchaseManager>();
                 GameScreen over = EndGame();
                 OnGame(() => { gameState.SetCurrency(1999); return 0; });
                 WaitUntil(() => OnGame(() => store.IsStoreAvailable()), 30);
                 Tap(over, "StashButton_Tapped");
-                GameScreen stash = WaitFor("StashUIScreen", 10);
+                GameScreen stash = WaitFor<StashUIScreen>(10);
                 Tap(stash, "ExtrasButton_Tapped", TabButton(stash, 1));
                 UIStashItem head = OnGame(() => Enumerable.Range(0, 20).Select(i => Field<UIContainer>(stash, "_itemContainer").GetChild(i))
                     .OfType<UIStashItem>().First(item => item.ItemId == "renlevanhead"));
 
                 // The head costs 2000: short of fruit, the fruit store opens and tells what is needed.
                 Tap(head, "PurchaseButton_Tapped");
-                GameScreen confirm = WaitFor("PurchaseUIScreen", 10);
+                GameScreen confirm = WaitFor<PurchaseUIScreen>(10);
                 Tap(confirm, "PurchaseButton_Tapped");
-                GameScreen fruitStore = WaitFor("StashUIScreen", 10, stash);
+                GameScreen fruitStore = WaitFor<StashUIScreen>(10, stash);
                 Assert.Contains("2000", OnGame(() => ((UIText)Field<UIContainer>(fruitStore, "_itemContainer").GetChild(0)).Text));
 
                 // The fruit packs come from the store; buying one and restoring end unpaid, with nothing given.
@@ -225,18 +66,18 @@ namespace Renlevan.Tests
                 Tap(fruitStore, "RestoreButton_Tapped");
                 WaitUntil(() => !ProgressShown(), 30);
                 Assert.Equal(1999, OnGame(() => gameState.GetCurrencyBalance()));
-                Assert.Equal(0, OnGame(() => (int)Call(stashManager, "GetItemLevel", "fruitmultiplier")));
+                Assert.Equal(0, OnGame(() => stashManager.GetItemLevel("fruitmultiplier")));
 
                 // With enough fruit the head is bought and becomes the active one; it is deactivated and
                 // activated again.
                 OnGame(() => { gameState.SetCurrency(3000); return 0; });
                 Back(fruitStore);
-                Back(WaitFor("PurchaseUIScreen", 10));
-                WaitFor("StashUIScreen", 10);
+                Back(WaitFor<PurchaseUIScreen>(10));
+                WaitFor<StashUIScreen>(10);
                 Tap(head, "PurchaseButton_Tapped");
-                Tap(WaitFor("PurchaseUIScreen", 10, confirm), "PurchaseButton_Tapped");
+                Tap(WaitFor<PurchaseUIScreen>(10, confirm), "PurchaseButton_Tapped");
                 Assert.Equal(1000, OnGame(() => gameState.GetCurrencyBalance()));
-                Func<string> activeHead = () => OnGame(() => (string)Call(stashManager, "GetActiveItem", "snakehead"));
+                Func<string> activeHead = () => OnGame(() => stashManager.GetActiveItem("snakehead"));
                 Assert.Equal("renlevanhead", activeHead());
                 Tap(head, "DeactivateButton_Tapped");
                 Assert.Null(activeHead());
@@ -248,44 +89,44 @@ namespace Renlevan.Tests
         [Fact]
         public void SettingsKeepTheChosenLanguageControlAndTypedPlayerName()
         {
-            Play(null, () =>
+            Play(() =>
             {
                 GameScreen over = EndGame();
                 Tap(over, "SettingsButton_Tapped");
-                GameScreen settings = WaitFor("SettingsUIScreen", 10);
+                GameScreen settings = WaitFor<SettingsUIScreen>(10);
 
                 // The language screen offers the automatic choice and the cultures that have texts.
                 Tap(settings, "LanguageButton_Tapped");
-                GameScreen languages = WaitFor("LanguageSettingsUIScreen", 10);
+                GameScreen languages = WaitFor<LanguageSettingsUIScreen>(10);
                 UILanguageButton[] choices = Field<List<UIComponent>>(languages, "_rotationList").OfType<UILanguageButton>().ToArray();
                 Assert.Equal(new[] { "auto", "en" }, choices.Select(choice => choice.CultureID));
                 Tap(languages, "LanguageButton_Tapped", choices[1]);
-                WaitFor("SettingsUIScreen", 10);
+                WaitFor<SettingsUIScreen>(10);
                 Assert.Equal("en", Setting<string>("language", null));
                 Assert.Equal("ENGLISH", OnGame(() => Caption(Field<UIGraphicLabelButton>(settings, "_languageButton"))));
                 Assert.Equal(Localization.String_FriendsMe, OnGame(() => Field<UIText>(settings, "_socialTitle").Text));
 
                 // A scheme chosen in the controls screen is saved with its divider, and labels the tile.
                 Tap(settings, "ControlButton_Tapped");
-                GameScreen controls = WaitFor("ControlSettingsUIScreen", 10);
+                GameScreen controls = WaitFor<ControlSettingsUIScreen>(10);
                 Tap(controls, "ControlSchemeButton_Tapped", Field<UIGraphicLabelButton>(controls, "_swipeControl"));
                 Tap(controls, "PlusButton_Tapped");
                 Assert.Equal(1, Setting<int>("controlscheme", -1));
                 Assert.Equal(1, Setting<int>("controldivider", -1));
                 Assert.Equal(4, Setting<int>("swipesensitivity", -1));
                 Back(controls);
-                WaitFor("SettingsUIScreen", 10);
+                WaitFor<SettingsUIScreen>(10);
                 Assert.Equal(Localization.String_Swipe, OnGame(() => Caption(Field<UIGraphicLabelButton>(settings, "_controlButton"))));
 
                 // The name typed in the keyboard dialog is kept, upper-case and at most 15 letters.
                 Tap(settings, "SocialButton_Tapped");
-                GameScreen me = WaitFor("SocialSettingsUIScreen", 10);
+                GameScreen me = WaitFor<SocialSettingsUIScreen>(10);
                 OnGame(() => Call(me, "KbdNameResult", null, new KeyboardResult { KeyboardBuffer = "snake charmer of c" }));
                 Assert.Equal("SNAKE CHARMER O", Setting<string>("playername", null));
                 Back(me);
-                WaitFor("SettingsUIScreen", 10);
+                WaitFor<SettingsUIScreen>(10);
                 Tap(settings, "SocialButton_Tapped");
-                Assert.Equal("SNAKE CHARMER O", OnGame(() => Field<UIText>(WaitFor("SocialSettingsUIScreen", 10), "_nameText").Text));
+                Assert.Equal("SNAKE CHARMER O", OnGame(() => Field<UIText>(WaitFor<SocialSettingsUIScreen>(10), "_nameText").Text));
             });
         }
 
@@ -297,12 +138,13 @@ namespace Renlevan.Tests
             server.Start(url);
             try
             {
-                Play(() => Environment.SetEnvironmentVariable("RENLEVAN_GAME_SERVER", url), () =>
+                Environment.SetEnvironmentVariable("RENLEVAN_GAME_SERVER", url);
+                Play(() =>
                 {
-                    ILeaderboardManager leaderboards = (ILeaderboardManager)_game.Services.GetService(typeof(ILeaderboardManager));
+                    ILeaderboardManager leaderboards = Service<ILeaderboardManager>();
                     GameScreen over = EndGame();
                     Tap(over, "LeaderboardButton_Tapped");
-                    GameScreen top = WaitFor("LeaderboardUIScreen", 10);
+                    GameScreen top = WaitFor<LeaderboardUIScreen>(10);
                     Leaderboard local = OnGame(() => leaderboards.GetLeaderboard(LeaderboardCategory.Local));
                     Assert.True(local.ScoreList.Single().IsMyScore);
 
@@ -316,23 +158,25 @@ namespace Renlevan.Tests
                     UIGraphicLabelButton login = OnGame(() => (UIGraphicLabelButton)Field<UIContainer>(top, "_listContainer").GetChild(0));
                     Assert.Equal(Localization.String_NotConnected, OnGame(() => Caption(login)));
                     Tap(top, "SocialServiceButton_Tapped", login);
-                    WaitFor("SocialSettingsUIScreen", 10);
+                    WaitFor<SocialSettingsUIScreen>(10);
                 });
             }
             finally
             {
                 server.Stop();
+                Environment.SetEnvironmentVariable("RENLEVAN_GAME_SERVER", null);
             }
         }
 
         [Fact]
         public void ANewDayPaysTheDailyRewardCreditsOpenAndTheInterstitialGivesUpWithoutAnAd()
         {
-            Play(() => Settings.WriteSetting<int>("lastrewardday", DateTime.Today.AddDays(-1).DayOfYear), () =>
+            Settings.WriteSetting<int>("lastrewardday", DateTime.Today.AddDays(-1).DayOfYear);
+            Play(() =>
             {
-                IGameState gameState = (IGameState)_game.Services.GetService(typeof(IGameState));
+                IGameState gameState = Service<IGameState>();
                 int fruit = OnGame(() => gameState.GetCurrencyBalance());
-                GameScreen reward = WaitFor("DailyRewardUIScreen", 30);
+                GameScreen reward = WaitFor<DailyRewardUIScreen>(30);
                 WaitUntil(() => Setting<int>("lastrewardday", 0) == DateTime.Today.DayOfYear, 60);
                 Assert.Equal(fruit + 20, OnGame(() => gameState.GetCurrencyBalance()));
                 Tap(reward, "RewardButton_Tapped");
@@ -340,7 +184,7 @@ namespace Renlevan.Tests
                 // The credits' links find no app to open them here, and the screen stays.
                 GameScreen over = EndGame();
                 Tap(over, "CreditsButton_Tapped");
-                GameScreen credits = WaitFor("CreditsUIScreen", 10);
+                GameScreen credits = WaitFor<CreditsUIScreen>(10);
                 Tap(credits, "RatingButton_Tapped");
                 Tap(credits, "TwitterButton_Tapped");
                 Assert.Same(credits, TopScreen());
@@ -348,11 +192,11 @@ namespace Renlevan.Tests
 
                 // With ads opted in, the next game opens on the interstitial, which gives up when no ad comes.
                 OnGame(() => { Settings.WriteSetting<string>("expirytime_interstitialad", DateTime.Now.AddHours(1).ToString()); return 0; });
-                GameScreen old = OnGame(() => _game.screenManager.GetScreens()[0]);
-                Tap(WaitFor("GameOverUIScreen", 10), "PlayButton_Tapped");
-                GameScreen interstitial = WaitFor("InterstitialAdUIScreen", 60);
-                WaitFor("MatoPeliScreen", 60, old);
-                Assert.DoesNotContain(interstitial, OnGame(() => _game.screenManager.GetScreens()));
+                GameScreen old = Screens()[0];
+                Tap(WaitFor<GameOverUIScreen>(10), "PlayButton_Tapped");
+                GameScreen interstitial = WaitFor<InterstitialAdUIScreen>(60);
+                WaitFor<MatoPeliScreen>(60, old);
+                Assert.DoesNotContain(interstitial, Screens());
             });
         }
     }

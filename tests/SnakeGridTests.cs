@@ -1,9 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using Microsoft.Xna.Framework;
-using Xunit;
-
 namespace Renlevan.Tests
 {
     /// <summary>
@@ -14,14 +8,6 @@ namespace Renlevan.Tests
     [Collection("GraphicsDevice")]
     public class SnakeGridTests : IDisposable
     {
-        class TestGame : Game
-        {
-            public TestGame()
-            {
-                new GraphicsDeviceManager(this);
-            }
-        }
-
         readonly TestGame _game;
         readonly MatoGrid _grid;
         readonly Fruits _fruits;
@@ -103,6 +89,15 @@ namespace Renlevan.Tests
             return count;
         }
 
+        /// <summary>The snake crashes from one square into an obstacle next to it, and is then crashed.</summary>
+        void AssertCrash(GridEvent crash, Point from, Point into, MatoObjectType obstacle)
+        {
+            Assert.Equal(from, crash.MatoObject.GridPosition);
+            Assert.Equal(obstacle, _grid.GetObject(into.X, into.Y).ObjectType);
+            RunUntil(GridEventType.SnakeCrashed);
+            Assert.Equal(Snake.State.Crashed, _snake.GetState());
+        }
+
         // ---- Snake movement ----
 
         [Fact]
@@ -153,10 +148,7 @@ namespace Renlevan.Tests
             GridEvent crash = RunUntil(GridEventType.SnakeCrashing);
 
             // The last free row is 20; row 21 is the wall.
-            Assert.Equal(new Point(6, 20), crash.MatoObject.GridPosition);
-            Assert.Equal(MatoObjectType.Wall, _grid.GetObject(6, 21).ObjectType);
-            RunUntil(GridEventType.SnakeCrashed);
-            Assert.Equal(Snake.State.Crashed, _snake.GetState());
+            AssertCrash(crash, new Point(6, 20), new Point(6, 21), MatoObjectType.Wall);
         }
 
         [Fact]
@@ -172,10 +164,7 @@ namespace Renlevan.Tests
             GridEvent crash = RunUntil(GridEventType.SnakeCrashing, GridEventType.SnakeHeadMoved);
 
             Assert.Equal(GridEventType.SnakeCrashing, crash.EventType);
-            Assert.Equal(new Point(7, 6), crash.MatoObject.GridPosition);
-            Assert.Equal(MatoObjectType.Snake, _grid.GetObject(6, 6).ObjectType);
-            RunUntil(GridEventType.SnakeCrashed);
-            Assert.Equal(Snake.State.Crashed, _snake.GetState());
+            AssertCrash(crash, new Point(7, 6), new Point(6, 6), MatoObjectType.Snake);
         }
 
         // ---- Fruit ----

@@ -1,13 +1,6 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Linq;
 using Android.Gms.Common;
 using Android.Gms.Common.Apis;
 using Android.OS;
-using Microsoft.Xna.Framework;
-using PlatformSupport;
-using Xunit;
 
 namespace Renlevan.Tests
 {
@@ -17,7 +10,7 @@ namespace Renlevan.Tests
     /// It creates a Game (a window: run under Xvfb) and sets process-wide state, so it runs alone.
     /// </summary>
     [Collection("Progress")]
-    public class SocialTests : IDisposable
+    public class SocialTests : HostTest
     {
         /// <summary>The game's activity: Play services answers through it.</summary>
         sealed class GameActivity : AndroidGameActivity, IGoogleApiClientConnectionCallbacks, IGoogleApiClientOnConnectionFailedListener
@@ -29,33 +22,22 @@ namespace Renlevan.Tests
             public void OnConnectionFailed(ConnectionResult result) { Social.GooglePlay_ConnectionFailed(result); }
         }
 
-        readonly string _folder = Path.Combine(Path.GetTempPath(), "renlevan-social-" + Guid.NewGuid().ToString("N"));
-        readonly string _previousFolder = Environment.GetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR");
-        readonly object _previousContext = GlobalData.Context;
-        readonly GameActivity _activity = new GameActivity();
+        readonly GameActivity _activity;
         readonly TestGameThread _gameThread = new TestGameThread();
         readonly List<SocialEvent> _events = new List<SocialEvent>();
         Game _game;
 
         public SocialTests()
         {
-            Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", _folder);
+            _activity = new GameActivity();
             GlobalData.Context = _activity;
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             Stubs.GooglePlayServices.SignOut();
-            if (_game != null)
-            {
-                _game.Dispose();
-            }
-            GlobalData.Context = _previousContext;
-            Environment.SetEnvironmentVariable("ANDROID_SHARED_PREFS_DIR", _previousFolder);
-            if (Directory.Exists(_folder))
-            {
-                Directory.Delete(_folder, true);
-            }
+            _game?.Dispose();
+            base.Dispose();
         }
 
         /// <summary>The template's Initialize for the social part, with OnStart already called.</summary>
@@ -71,7 +53,7 @@ namespace Renlevan.Tests
             BackEndManager backEnd = new BackEndManager();
             backEnd.SetTableURI(url + "/tables");
             backEnd.SetApiURI(url + "/api");
-            _game.Services.AddService(typeof(BackEndManager).GetInterface("Renlevan.IBackEndManager"), backEnd);
+            _game.Services.AddService(typeof(IBackEndManager), backEnd);
 
             SocialManager social = new SocialManager(_game);
             _activity.Social = social;
