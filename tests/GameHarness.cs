@@ -69,6 +69,23 @@ namespace Renlevan.Tests
         {
             return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
         }
+
+        /// <summary>A screen's tab: the index-th labelled button of its rotation list.</summary>
+        protected static UIGraphicLabelButton TabButton(GameScreen screen, int index)
+        {
+            return Field<List<UIComponent>>(screen, "_rotationList").OfType<UIGraphicLabelButton>().ElementAt(index);
+        }
+
+        /// <summary>The stash screen's item of that id, as shown in its list.</summary>
+        protected static UIStashItem ShownItem(GameScreen stash, string itemId)
+        {
+            UIContainer items = Field<UIContainer>(stash, "_itemContainer");
+            for (int i = 0; items.GetChild(i) != null; i++)
+            {
+                if (items.GetChild(i) is UIStashItem item && item.ItemId == itemId) { return item; }
+            }
+            throw new InvalidOperationException(itemId + " is not shown");
+        }
     }
 
     /// <summary>

@@ -363,16 +363,6 @@ namespace Renlevan.Tests
             _game.RunOneFrame();
         }
 
-        UIStashItem ShownItem(GameScreen stash, string itemId)
-        {
-            UIContainer items = Field<UIContainer>(stash, "_itemContainer");
-            for (int i = 0; items.GetChild(i) != null; i++)
-            {
-                if (items.GetChild(i) is UIStashItem item && item.ItemId == itemId) { return item; }
-            }
-            throw new InvalidOperationException(itemId + " is not shown");
-        }
-
         GameScreen TopScreen()
         {
             return _game.Screens.GetScreens().Last();
@@ -392,8 +382,7 @@ namespace Renlevan.Tests
             Assert.Equal(1000, ShownItem(stash, "fruitmagnet").GetPurchasePrice());
 
             // An extra is bought once and becomes the active choice of its group.
-            UIComponent extrasButton = Field<List<UIComponent>>(stash, "_rotationList").OfType<UIGraphicLabelButton>().ElementAt(1);
-            Tap(stash, "ExtrasButton_Tapped", extrasButton);
+            Tap(stash, "ExtrasButton_Tapped", TabButton(stash, 1));
             // Red head: 1000 fruit.
             Tap(ShownItem(stash, "redhead"), "PurchaseButton_Tapped");
             Tap(Assert.IsType<PurchaseUIScreen>(TopScreen()), "PurchaseButton_Tapped");

@@ -14,11 +14,6 @@ namespace Renlevan.Tests
             ReturningPlayer();
         }
 
-        UIGraphicLabelButton TabButton(GameScreen screen, int index)
-        {
-            return Field<List<UIComponent>>(screen, "_rotationList").OfType<UIGraphicLabelButton>().ElementAt(index);
-        }
-
         static string Caption(UIGraphicLabelButton button)
         {
             return Field<UIText>(button, "_buttonGraphicLabel").Text;
@@ -48,8 +43,7 @@ namespace Renlevan.Tests
                 Tap(over, "StashButton_Tapped");
                 GameScreen stash = WaitFor<StashUIScreen>(10);
                 Tap(stash, "ExtrasButton_Tapped", TabButton(stash, 1));
-                UIStashItem head = OnGame(() => Enumerable.Range(0, 20).Select(i => Field<UIContainer>(stash, "_itemContainer").GetChild(i))
-                    .OfType<UIStashItem>().First(item => item.ItemId == "renlevanhead"));
+                UIStashItem head = OnGame(() => ShownItem(stash, "renlevanhead"));
 
                 // The head costs 2000: short of fruit, the fruit store opens and tells what is needed.
                 Tap(head, "PurchaseButton_Tapped");

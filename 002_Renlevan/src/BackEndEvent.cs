@@ -23,13 +23,12 @@ namespace Renlevan
     #region CLASS WebEventArgs
 
     /// <summary>
-    /// The outcome of one web request: the request it answers (its Ok member), the HTTP status and
-    /// text of the reply, or the error text when there was no usable reply.
+    /// The outcome of one web request: the request it answers (its Ok member), the text of the
+    /// reply, or the error text when there was no usable reply.
     /// </summary>
     public class WebEventArgs : EventArgs
     {
         public BackEndEventType EventType;
-        public int StatusCode;
         public string Text;
         public string Error;
 

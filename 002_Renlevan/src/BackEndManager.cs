@@ -166,47 +166,58 @@ namespace Renlevan
                 _ongoingRequestList.Add(eventType);
             }
 
-            SynchronizationContext context = SynchronizationContext.Current;
-            BackEndWebRequestHandler handler = WebRequestCompleted;
             string json = body == null ? null : JsonConvert.SerializeObject(body, _jsonSettings);
+            SendHttpRequest(() =>
+            {
+                HttpRequestMessage request = new HttpRequestMessage(method, uri);
+                foreach (KeyValuePair<string, string> header in _webRequestHeaders)
+                {
+                    request.Headers.TryAddWithoutValidation(header.Key, header.Value);
+                }
+                request.Headers.TryAddWithoutValidation("Accept", "application/json");
+                if (json != null)
+                {
+                    request.Content = new StringContent(json, Encoding.UTF8, "application/json");
+                }
+                return request;
+            }, (text, error) => WebRequestCompleted(this, new WebEventArgs(eventType) { Text = text, Error = error }));
+        }
 
+        /// <summary>
+        /// Builds and sends a request on a pool thread; done gets the reply's text, and the error text
+        /// when there was no successful reply, on the calling thread's synchronization context (or on
+        /// the pool thread when there is none). SocialManager sends its Graph API requests through it.
+        /// </summary>
+        internal static void SendHttpRequest(Func<HttpRequestMessage> createRequest, Action<string, string> done)
+        {
+            SynchronizationContext context = SynchronizationContext.Current;
             Task.Run(async () =>
             {
-                WebEventArgs e = new WebEventArgs(eventType);
+                string text = null;
+                string error = null;
                 try
                 {
-                    HttpRequestMessage request = new HttpRequestMessage(method, uri);
-                    foreach (KeyValuePair<string, string> header in _webRequestHeaders)
+                    using (HttpResponseMessage response = await _httpClient.SendAsync(createRequest()))
                     {
-                        request.Headers.TryAddWithoutValidation(header.Key, header.Value);
-                    }
-                    request.Headers.TryAddWithoutValidation("Accept", "application/json");
-                    if (json != null)
-                    {
-                        request.Content = new StringContent(json, Encoding.UTF8, "application/json");
-                    }
-                    using (HttpResponseMessage response = await _httpClient.SendAsync(request))
-                    {
-                        e.StatusCode = (int)response.StatusCode;
-                        e.Text = await response.Content.ReadAsStringAsync();
+                        text = await response.Content.ReadAsStringAsync();
                         if (!response.IsSuccessStatusCode)
                         {
-                            e.Error = e.StatusCode + " " + response.ReasonPhrase + ": " + e.Text;
+                            error = (int)response.StatusCode + " " + response.ReasonPhrase + ": " + text;
                         }
                     }
                 }
                 catch (Exception ex)
                 {
-                    e.Error = ex.Message;
+                    error = ex.Message;
                 }
 
                 if (context != null)
                 {
-                    context.Post(state => handler(this, e), null);
+                    context.Post(state => done(text, error), null);
                 }
                 else
                 {
-                    handler(this, e);
+                    done(text, error);
                 }
             });
         }

@@ -72,10 +72,12 @@ namespace Renlevan
                 new Vector2((float)width / texture.Width, (float)height / texture.Height), SpriteEffects.None, 0f);
         }
 
+        /// <summary>
+        /// The map stays the render target: whoever draws next sets its own.
+        /// </summary>
         public void EndGeneratingShadowCasterMap()
         {
             _spriteBatch.End();
-            _graphicsDevice.SetRenderTarget(null);
         }
     }
 }

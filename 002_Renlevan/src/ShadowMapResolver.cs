@@ -27,6 +27,9 @@ namespace Renlevan
         private RenderTarget2D _blurRT;
         private List<ShadowMapReductionStep> _reductionSteps;
 
+        // The DrawShadows technique of each attenuation group, in PostEffect order.
+        private static readonly string[] _drawShadowsTechniques = { "DrawShadows", "DrawShadowsLinearAttenuation", "DrawShadowsCurveAttenuation" };
+
         public ShadowMapResolver(GraphicsDevice graphicsDevice, LightsFX lightsFX, int baseSize)
         {
             _graphicsDevice = graphicsDevice;
@@ -54,6 +57,7 @@ namespace Renlevan
 
         /// <summary>
         /// lightPosition is the light's centre in native coordinates, as the casters were given.
+        /// The light's render target is left bound.
         /// </summary>
         public void ResolveShadows(ShadowCasterMap shadowCasterMap, LightSource_Android light, PostEffect postEffect, Vector2 lightPosition)
         {
@@ -96,16 +100,15 @@ namespace Renlevan
             // it the blur.
             int attenuation = (int)postEffect / 4;
             int blur = (int)postEffect % 4;
-            string[] drawShadows = { "DrawShadows", "DrawShadowsLinearAttenuation", "DrawShadowsCurveAttenuation" };
 
             _graphicsDevice.SamplerStates[0] = SamplerState.LinearClamp;
             if (blur == 0)
             {
-                ExecuteTechnique(shadowMap, light.RenderTarget, _lightsFX.ResolveShadowsEffect, drawShadows[attenuation]);
+                ExecuteTechnique(shadowMap, light.RenderTarget, _lightsFX.ResolveShadowsEffect, _drawShadowsTechniques[attenuation]);
             }
             else
             {
-                ExecuteTechnique(shadowMap, _shadowsRT, _lightsFX.ResolveShadowsEffect, drawShadows[attenuation]);
+                ExecuteTechnique(shadowMap, _shadowsRT, _lightsFX.ResolveShadowsEffect, _drawShadowsTechniques[attenuation]);
                 EffectParameter blurDistance = _lightsFX.ResolveShadowsEffect.Parameters["BlurDistance"];
                 if (blurDistance != null)
                 {
@@ -114,7 +117,6 @@ namespace Renlevan
                 ExecuteTechnique(_shadowsRT, _blurRT, _lightsFX.ResolveShadowsEffect, "BlurHorizontally");
                 ExecuteTechnique(_blurRT, light.RenderTarget, _lightsFX.ResolveShadowsEffect, "BlurVertically");
             }
-            _graphicsDevice.SetRenderTarget(null);
         }
 
         /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
-using System.Threading;
-using System.Threading.Tasks;
 
 using Microsoft.Xna.Framework;
 
@@ -38,7 +36,6 @@ namespace Renlevan
 		private const int GooglePlayResolutionRequestCode = 1002;
 		private const string FacebookLoginUri = "https://www.facebook.com/dialog/oauth";
 		private const string FacebookGraphUri = "https://graph.facebook.com/";
-		private static readonly HttpClient _httpClient = new HttpClient();
 		
 		private IBackEndManager _backEndManager;
 		private EventHandler<SocialEvent> _clientCallback;
@@ -224,9 +221,9 @@ namespace Renlevan
 		}
 		
 		/// <summary>
-		/// Sends a Graph API request with the token on a pool thread; the reply is read on the calling
-		/// thread's synchronization context (the game thread) and ends in okType with what read gives,
-		/// or in failType with the error text.
+		/// Sends a Graph API request with the token through BackEndManager.SendHttpRequest; the reply
+		/// is read on the calling thread's synchronization context (the game thread) and ends in
+		/// okType with what read gives, or in failType with the error text.
 		/// </summary>
 		private void Facebook_GraphRequest(string path, SocialEventType okType, SocialEventType failType, Func<string, object> read)
 		{
@@ -237,59 +234,29 @@ namespace Renlevan
 			}
 			_ongoingRequestList.Add(okType);
 			
-			SynchronizationContext context = SynchronizationContext.Current;
 			string uri = FacebookGraphUri + path + "&access_token=" + Uri.EscapeDataString(_facebookToken);
-			Task.Run(async () =>
+			BackEndManager.SendHttpRequest(() => new HttpRequestMessage(HttpMethod.Get, uri), (text, error) =>
 			{
-				string text = null;
-				string error = null;
-				try
+				_ongoingRequestList.Remove(okType);
+				object data = null;
+				if (error == null)
 				{
-					using (HttpResponseMessage response = await _httpClient.GetAsync(uri))
+					try
 					{
-						text = await response.Content.ReadAsStringAsync();
-						if (!response.IsSuccessStatusCode)
-						{
-							error = (int)response.StatusCode + " " + response.ReasonPhrase + ": " + text;
-						}
+						data = read(text);
+					}
+					catch (Exception ex) when (ex is JsonException || ex is InvalidCastException || ex is NullReferenceException)
+					{
+						error = ex.Message;
 					}
 				}
-				catch (Exception ex)
+				if (error == null)
 				{
-					error = ex.Message;
-				}
-				
-				SendOrPostCallback done = state =>
-				{
-					_ongoingRequestList.Remove(okType);
-					object data = null;
-					if (error == null)
-					{
-						try
-						{
-							data = read(text);
-						}
-						catch (Exception ex) when (ex is JsonException || ex is InvalidCastException || ex is NullReferenceException)
-						{
-							error = ex.Message;
-						}
-					}
-					if (error == null)
-					{
-						SendClientCallback(okType, data);
-					}
-					else
-					{
-						SendClientCallback(failType, error);
-					}
-				};
-				if (context != null)
-				{
-					context.Post(done, null);
+					SendClientCallback(okType, data);
 				}
 				else
 				{
-					done(null);
+					SendClientCallback(failType, error);
 				}
 			});
 		}

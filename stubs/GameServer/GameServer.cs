@@ -117,8 +117,10 @@ namespace Stubs
                 return GameStats (request);
             if (method == "POST" && (path == "/api/globalleaderboard" || path == "/api/socialleaderboard")) {
                 Player player = PlayerOf ((string) request ["playerId"]);
+                if (request ["highScore"] != null)
+                    Score (player, (int) request ["highScore"], 0);
                 HashSet<Player> among = path == "/api/socialleaderboard" ? Friends (request, "facebookIds", "googleIds", "gamecenterIds") : null;
-                return Rows (Ranking (player, request, among), player);
+                return Rows (Ranking (player, among), player);
             }
             status = 404;
             return new JsonObject { ["error"] = method + " " + path + " is not a route of this server" };
@@ -155,11 +157,11 @@ namespace Stubs
             else
                 Score (player, (int) request ["highScore"], (int) request ["highScoreRewindCount"]);
 
-            List<Player> global = Ranking (player, request, null);
+            List<Player> global = Ranking (player, null);
             HashSet<Player> friends = Friends (request, "facebookIds", "googlePlayIds", "gamecenterIds");
             JsonObject position = new JsonObject { ["global_position"] = global.IndexOf (player) + 1, ["social_position"] = 0, ["next_name"] = null, ["next_score"] = 0 };
             if (friends.Count > 0) {
-                List<Player> social = Ranking (player, request, friends);
+                List<Player> social = Ranking (player, friends);
                 int index = social.IndexOf (player);
                 position ["social_position"] = index + 1;
                 if (index > 0) {
@@ -198,10 +200,8 @@ namespace Stubs
         }
 
         /// <summary>The ranked players (all, or the player and its friends), best score first, earlier first on a tie.</summary>
-        List<Player> Ranking (Player player, JsonObject request, HashSet<Player> among)
+        List<Player> Ranking (Player player, HashSet<Player> among)
         {
-            if (request ["highScore"] != null)
-                Score (player, (int) request ["highScore"], 0);
             return players.Values
                 .Where (p => p.Ranked && (among == null || p == player || among.Contains (p)))
                 .OrderByDescending (p => p.HighScore).ThenBy (p => p.RankedSince)

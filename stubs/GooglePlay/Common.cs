@@ -14,13 +14,11 @@ namespace Android.Gms.Common
     public static class CommonStatusCodes
     {
         public const int Success = 0;
-        public const int SignInRequired = 4;
     }
 
     /// <summary>Why a connection failed.</summary>
     public class ConnectionResult : Java.Lang.Object
     {
-        public const int Success = 0;
         public const int SignInRequired = 4;
 
         public ConnectionResult (int errorCode)
@@ -47,23 +45,11 @@ namespace Android.Gms.Common.Apis
     /// <summary>A Play services API a client can be built with.</summary>
     public sealed class Api : Java.Lang.Object
     {
-        public Api (string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; private set; }
     }
 
     /// <summary>An OAuth scope a client asks for.</summary>
     public sealed class Scope : Java.Lang.Object
     {
-        public Scope (string uri)
-        {
-            Uri = uri;
-        }
-
-        public string Uri { get; private set; }
     }
 
     public interface IGoogleApiClient : IJavaObject
@@ -117,13 +103,11 @@ namespace Android.Gms.Common.Apis
 
         public GoogleApiClientBuilder AddApi (Api api)
         {
-            client.Apis.Add (api);
             return this;
         }
 
         public GoogleApiClientBuilder AddScope (Scope scope)
         {
-            client.Scopes.Add (scope);
             return this;
         }
 
@@ -148,8 +132,6 @@ namespace Android.Gms.Common.Apis
     /// <summary>Connects to Play services on this device: connected when an account is signed in there, else failed with SignInRequired.</summary>
     sealed class PlayServicesClient : Java.Lang.Object, IGoogleApiClient
     {
-        internal readonly List<Api> Apis = new List<Api> ();
-        internal readonly List<Scope> Scopes = new List<Scope> ();
         internal readonly List<IGoogleApiClientConnectionCallbacks> ConnectionCallbacks = new List<IGoogleApiClientConnectionCallbacks> ();
         internal readonly List<IGoogleApiClientOnConnectionFailedListener> FailedListeners = new List<IGoogleApiClientOnConnectionFailedListener> ();
         volatile bool connected;

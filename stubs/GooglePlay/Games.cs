@@ -8,8 +8,8 @@ namespace Android.Gms.Games
 {
     public static class GamesClass
     {
-        public static readonly Api API = new Api ("Games.API");
-        public static readonly Scope ScopeGames = new Scope ("https://www.googleapis.com/auth/games");
+        public static readonly Api API = new Api ();
+        public static readonly Scope ScopeGames = new Scope ();
         public static readonly Achievement.IAchievements Achievements = new Achievement.AchievementsApi ();
     }
 }

@@ -56,11 +56,7 @@ namespace Stubs
         /// <summary>Runs an answer later on the calling thread's context (the UI thread), else on a pool thread.</summary>
         internal static void Post (Action answer)
         {
-            SynchronizationContext context = SynchronizationContext.Current;
-            if (context != null)
-                context.Post (_ => answer (), null);
-            else
-                ThreadPool.QueueUserWorkItem (_ => answer ());
+            (SynchronizationContext.Current ?? new SynchronizationContext ()).Post (_ => answer (), null);
         }
 
         sealed class Person : Java.Lang.Object, IPerson, IPersonName

@@ -12,8 +12,8 @@ namespace Android.Gms.Plus
 {
     public static class PlusClass
     {
-        public static readonly Api API = new Api ("Plus.API");
-        public static readonly Scope ScopePlusLogin = new Scope ("https://www.googleapis.com/auth/plus.login");
+        public static readonly Api API = new Api ();
+        public static readonly Scope ScopePlusLogin = new Scope ();
         public static readonly IPeople PeopleApi = new PeopleApi ();
     }
 

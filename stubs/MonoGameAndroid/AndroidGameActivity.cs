@@ -58,14 +58,16 @@ namespace Microsoft.Xna.Framework
             // Started and resumed once, before the device is created; if the game has made its device
             // already, before its components are initialized.
             GraphicsDeviceManager graphics = game.Services.GetService (typeof (IGraphicsDeviceManager)) as GraphicsDeviceManager;
-            // Full screen on Android is the device's screen itself: no display mode is changed.
-            if (graphics != null)
+            if (graphics != null) {
+                // Full screen on Android is the device's screen itself: no display mode is changed.
                 graphics.HardwareModeSwitch = false;
-            if (graphics != null && graphics.GraphicsDevice == null)
-                graphics.PreparingDeviceSettings += (sender, e) => Start ();
-            // There is no window manager here to make a window full screen: the window takes the screen's size.
-            if (graphics != null && graphics.GraphicsDevice == null)
-                graphics.PreparingDeviceSettings += (sender, e) => FillScreen (graphics, e.GraphicsDeviceInformation.PresentationParameters);
+                // There is no window manager here to make a window full screen: the window takes the screen's size.
+                if (graphics.GraphicsDevice == null)
+                    graphics.PreparingDeviceSettings += (sender, e) => {
+                        Start ();
+                        FillScreen (graphics, e.GraphicsDeviceInformation.PresentationParameters);
+                    };
+            }
             // MonoGame deletes a disposed device's GL context at its game's next frame; the contexts of games
             // closed before this one went with their SDL session, and deleting them now would crash (the
             // tests start several games in one process).

@@ -13,7 +13,6 @@ namespace Android.App
     {
         Canceled = 0,
         Ok = -1,
-        FirstUser = 1,
     }
 
     public class Activity : Context
@@ -21,8 +20,6 @@ namespace Android.App
         readonly IWindowManager windowManager = new WindowManager ();
         static int uiThreadId;
         static SynchronizationContext uiContext;
-
-        public View ContentView { get; private set; }
 
         public virtual IWindowManager WindowManager {
             get { return windowManager; }
@@ -33,9 +30,9 @@ namespace Android.App
             get { return this; }
         }
 
+        /// <summary>The game's window shows the game: nothing else is drawn.</summary>
         public void SetContentView (View view)
         {
-            ContentView = view;
         }
 
         /// <summary>Marks the calling thread as the UI thread and gives it the context that queues work for it.</summary>

@@ -18,7 +18,6 @@ namespace Android.App
     {
         string title;
         string message;
-        bool cancelable = true;
 
         public Dialog (Context context)
         {
@@ -38,9 +37,9 @@ namespace Android.App
             this.message = message;
         }
 
+        /// <summary>The console has no Back gesture to cancel a dialog, so whether one may be cancelled changes nothing.</summary>
         public void SetCancelable (bool flag)
         {
-            cancelable = flag;
         }
 
         public void Show ()

@@ -20,7 +20,6 @@ namespace Android.Content
     [Flags]
     public enum ActivityFlags
     {
-        NewTask = 0x10000000,
     }
 
     public enum DialogButtonType

@@ -1,6 +1,5 @@
 // Stands in for Android's android.hardware sensors (Mono.Android). The desktop has no accelerometer:
-// the sensor manager finds no sensor of the type asked for, keeps the listeners it is given and sends
-// them nothing.
+// the sensor manager finds no sensor of the type asked for, so it takes no listener and sends nothing.
 using System.Collections.Generic;
 using Android.Runtime;
 
@@ -38,25 +37,20 @@ namespace Android.Hardware
 
     public class SensorManager : Java.Lang.Object
     {
-        readonly List<ISensorEventListener> listeners = new List<ISensorEventListener> ();
-
         /// <summary>The default sensor of a type; null, as the device has none.</summary>
         public Sensor GetDefaultSensor (SensorType type)
         {
             return null;
         }
 
-        /// <summary>Registers the listener; answers false when there is no sensor to listen to.</summary>
+        /// <summary>Answers false when there is no sensor to listen to; with none, nothing is ever sent.</summary>
         public bool RegisterListener (ISensorEventListener listener, Sensor sensor, SensorDelay rate)
         {
-            if (!listeners.Contains (listener))
-                listeners.Add (listener);
             return sensor != null;
         }
 
         public void UnregisterListener (ISensorEventListener listener)
         {
-            listeners.Remove (listener);
         }
     }
 }

@@ -19,10 +19,7 @@ namespace Android.Views
     {
         public View (Context context)
         {
-            Context = context;
         }
-
-        public Context Context { get; private set; }
 
         public virtual int Id { get; set; }
     }

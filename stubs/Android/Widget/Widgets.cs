@@ -1,6 +1,5 @@
 // Stands in for Android's android.widget types (Mono.Android): the layout that holds the game's view
 // and the text field of a dialog. Nothing is drawn: the game's window shows the game.
-using System.Collections.Generic;
 using Android.Content;
 using Android.Text;
 using Android.Views;
@@ -9,8 +8,6 @@ namespace Android.Widget
 {
     public class RelativeLayout : View
     {
-        readonly List<View> children = new List<View> ();
-
         public RelativeLayout (Context context)
             : base (context)
         {
@@ -18,7 +15,6 @@ namespace Android.Widget
 
         public void AddView (View child)
         {
-            children.Add (child);
         }
     }
 
@@ -33,11 +29,8 @@ namespace Android.Widget
 
         public InputTypes InputType { get; set; }
 
-        public int SelectionStart { get; private set; }
-
         public void SetSelection (int index)
         {
-            SelectionStart = index;
         }
     }
 }
