@@ -1,3 +1,6 @@
+using System.Collections;
+using System.Globalization;
+using System.Text.RegularExpressions;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
@@ -116,13 +119,16 @@ namespace Renlevan.Tests
         }
 
         [Fact]
-        public void EveryLocalizationPropertyHasText()
+        public void EveryLocalizationPropertyHasTextButTheHiddenContributors()
         {
             PropertyInfo[] properties = LocalizationType.GetProperties(BindingFlags.Static | BindingFlags.NonPublic)
                 .Where(p => p.PropertyType == typeof(string)).ToArray();
 
             Assert.True(properties.Length > 300);
-            Assert.All(properties, p => Assert.False(string.IsNullOrEmpty((string)p.GetValue(null)), p.Name));
+            Assert.All(properties, p => Assert.NotNull(p.GetValue(null)));
+            // The code hides the contributors' names behind String_ContributorNN keys: those stay blank.
+            Assert.All(Localization.ResourceManager.GetResourceSet(CultureInfo.InvariantCulture, true, true).Cast<DictionaryEntry>(),
+                e => Assert.True((string)e.Value != "" || Regex.IsMatch((string)e.Key, "^String_Contributor[0-9]{2}$"), (string)e.Key));
         }
 
         [Fact]

@@ -36,16 +36,6 @@ namespace Renlevan.Tests
         }
 
         [Fact]
-        public void KeyReadAsAnotherTypeThrowsInvalidCast()
-        {
-            // GameState migrates an old int "currency" by catching this exception.
-            Settings.WriteSetting<int>("currency", 555);
-
-            Assert.Throws<InvalidCastException>(() => Settings.ReadSetting<string>("currency", "0"));
-            Assert.Equal(555, Settings.ReadSetting<int>("currency", 100));
-        }
-
-        [Fact]
         public void ValuesSurviveANewRun()
         {
             Settings.WriteSetting<string>("playername", "ADA");

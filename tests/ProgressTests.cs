@@ -220,6 +220,13 @@ namespace Renlevan.Tests
             Settings.WriteSetting<string>("currency", "99999" + stored.Substring(stored.IndexOf('-')));
             Restart();
             Assert.Equal(0, new GameState().GetCurrencyBalance());
+
+            // An older version kept the balance as a plain int: it is taken over and stored checked.
+            Settings.RemoveSetting<string>("currency");
+            Settings.WriteSetting<int>("currency", 555);
+            Restart();
+            Assert.Equal(555, new GameState().GetCurrencyBalance());
+            Assert.StartsWith("555-", Settings.ReadSetting<string>("currency", null));
         }
 
         [Fact]

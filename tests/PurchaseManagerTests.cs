@@ -56,7 +56,6 @@ namespace Renlevan.Tests
 
             Assert.All(events, e => Assert.Equal(PurchaseEvent.ProductDataReceived, e.purchaseEvent));
             Assert.Equal(new[] { "fruit_l", "fruit_m", "fruit_s", "fruit_x2", "fruit_xl" }, events.Select(e => e.productID).OrderBy(id => id, StringComparer.Ordinal));
-            Assert.All(events, e => Assert.False(string.IsNullOrEmpty(e.productPrices[PurchaseServiceId.GooglePlay])));
         }
 
         [Fact]

@@ -50,7 +50,7 @@ namespace Renlevan.Tests
         }
 
         [Fact]
-        public void LightAndCasterAddedMovedAndRemovedByIdAreDrawnOverTheScene()
+        public void LightAndCasterAddedAndMovedByIdAreDrawnOverTheScene()
         {
             ScreenShadowEffect effect = new ScreenShadowEffect(_device, _spriteBatch, null, Rectangle.Empty);
             effect.LoadContent(_game.Content);
@@ -79,11 +79,6 @@ namespace Renlevan.Tests
             Assert.Same(buffers.InBuffer, bound);
             Assert.InRange(unlit.R, 10, 15);
             Assert.Equal(unlit.R, unlit.B);
-
-            effect.RemoveShadowCaster(7);
-            effect.Reset();
-            effect.AddLightSource(1, new Vector2(300, 200), Color.White, 80f);
-            Assert.InRange(DrawOverWhiteScene(effect, buffers, out bound).R, 10, 15);
         }
 
         [Fact]

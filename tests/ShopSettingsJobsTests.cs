@@ -175,7 +175,8 @@ namespace Renlevan.Tests
                 Assert.Equal(fruit + 20, OnGame(() => gameState.GetCurrencyBalance()));
                 Tap(reward, "RewardButton_Tapped");
 
-                // The credits' links find no app to open them here, and the screen stays.
+                // No store or Twitter app here: the credits' links fall back to their web pages, which the
+                // browser opens, and the screen stays.
                 GameScreen over = EndGame();
                 Tap(over, "CreditsButton_Tapped");
                 GameScreen credits = WaitFor<CreditsUIScreen>(10);

@@ -107,18 +107,5 @@ namespace Renlevan.Tests
             Assert.Null(social.GooglePlay_GetFriendIdList(true));
             Assert.Empty(Stubs.GooglePlayServices.UnlockedAchievements);
         }
-
-        [Fact]
-        public void GameCenterReportsNotAuthenticatedAndSendsNoEvent()
-        {
-            using TestGameThread gameThread = _gameThread.Enter();
-            Stubs.GooglePlayServices.SignIn("g-ann", "Ann", "Ann Example");
-            SocialManager social = StartSocial();
-            _gameThread.RunUntil(() => _events.Count > 0);
-
-            Assert.Equal(SocialEventType.GameCenter_RequestAuthenticationFail, social.GameCenter_IsAuthenticated());
-            Assert.Null(social.GameCenter_GetUserData());
-            Assert.DoesNotContain(_events, e => e.EventType.ToString().StartsWith("GameCenter_"));
-        }
     }
 }

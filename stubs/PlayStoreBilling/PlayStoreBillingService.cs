@@ -35,7 +35,7 @@ namespace PlayStoreBilling
 		/// Null: no purchase is paid. Set by a test only: purchases are then answered as paid and signed with this
 		/// key (not the app's licence key), and the checkout's answer is left in CheckoutResult.
 		/// </summary>
-		public static RSA SigningKey;
+		internal static RSA SigningKey;
 
 		/// <summary>What the checkout screen of the last paid purchase hands back to the app's OnActivityResult.</summary>
 		public static Intent CheckoutResult { get; private set; }
