@@ -117,8 +117,8 @@ namespace AdManagement
 
         public override bool HideAd(AdType types)
         {
-            bool noErrors = false;
-            _interstitialAdStatus = AdStatus.AdAvailable;
+            bool noErrors = true;
+            _interstitialAdStatus = AdStatus.AdNotAvailable;
             return noErrors;
         }
 
