@@ -207,14 +207,14 @@ namespace Renlevan
 
         public override void Update(GameTime gameTime)
         {
-            // The audio bookkeeping runs only on every third update. Because currentMilliseconds
-            // adds only that frame's elapsed time, it runs at about a third of real time, and
-            // every time limit in this class uses that clock.
+            // The audio bookkeeping runs only on every third update. currentMilliseconds adds
+            // every frame's elapsed time, so it follows real time, and every time limit in this
+            // class uses that clock.
+            currentMilliseconds += gameTime.ElapsedGameTime.Milliseconds;
+
             if (((++updateFilter) % 3) == 0)
             {
                 bool nowPlaying = false;
-
-                currentMilliseconds += gameTime.ElapsedGameTime.Milliseconds;
 
                 // Two kinds of entry: fire-and-forget sounds have no instance and end at endTime,
                 // while caller-made instances stay until they are disposed.
@@ -274,13 +274,19 @@ namespace Renlevan
                     }
                 }
 
-                // At most one queued sound is retried per pass, oldest first; if it is still
-                // refused it stays at the head and blocks the rest.
+                // At most one queued sound is retried per pass, oldest first; if its type is
+                // switched off it is dropped, otherwise if it is still refused it stays at the
+                // head and blocks the rest.
                 if (nowPlaying)
                 {
                     if (queuedSoundList.Count > 0)
                     {
-                        if (_AudioPolicy_SoundAllowed(queuedSoundList[0]))
+                        SoundItem queuedItem = queuedSoundList[0];
+                        if (!(queuedItem.isVoice ? _voiceAudible : _soundAudible))
+                        {
+                            queuedSoundList.RemoveAt(0);
+                        }
+                        else if (_AudioPolicy_SoundAllowed(queuedItem))
                         {
                             _AudioPolicy_PlaySound(queuedSoundList[0], 1.0f, 0.0f);
                             queuedSoundList.RemoveAt(0);
@@ -520,7 +526,7 @@ namespace Renlevan
         public void PlaySound(int soundID, float volume, float pan,
                              Boolean allowQueue, Boolean mustPlayNow)
         {
-            if (_soundAudible)
+            if (_soundAudible || _voiceAudible)
             {
                 bool canPlaySound = true;
 
