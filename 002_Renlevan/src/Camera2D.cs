@@ -39,6 +39,7 @@ namespace Renlevan
 
 
         Matrix? _gameMatrixCache = null;
+        Vector2 _gameMatrixParallax = Vector2.Zero;
         float _gameZoom = 1.0f;
         float _gameRotation = 0.0f;
         Vector2 _gamePosition = Vector2.Zero;
@@ -77,11 +78,11 @@ namespace Renlevan
 
         public Matrix GetGameMatrix(Vector2 parallaxDistance)
         {
-            // The cache does not include the parallax value; the first value used stays in effect
-            // until a setter clears the cache, so different parallax values return the same
-            // matrix.
-            if (_gameMatrixCache == null)
+            // The cache is rebuilt when a setter clears it or when the parallax value differs
+            // from the one it was built with.
+            if (_gameMatrixCache == null || _gameMatrixParallax != parallaxDistance)
             {
+                _gameMatrixParallax = parallaxDistance;
                 // Order: move the camera to 0,0, rotate, scale to pixels, then move to the screen
                 // center.
                 _gameMatrixCache = Matrix.CreateTranslation(new Vector3(-(GamePosition * parallaxDistance), 0)) *
@@ -178,7 +179,7 @@ namespace Renlevan
         public Vector2 GameToNative(Vector2 screenPosition, Vector2 parallax)
         {
             Matrix gameMatrix = GetGameMatrix(parallax) ;
-            // Has the same cached parallax limit as GetGameMatrix.
+            // Uses the same parallax-aware cache as GetGameMatrix.
             Matrix inverseGameMatrix = Matrix.Invert(gameMatrix);
             return Vector2.Transform(screenPosition, inverseGameMatrix);
         }
