@@ -270,6 +270,7 @@ namespace Renlevan
 
 			_grid.ReleaseObject( fruitObject.AttachedMatoObject );
 			_fruitList.Remove( fruitObject );
+			_fruitEatList.RemoveAll( f => f == fruitObject );
 
 		}
 
