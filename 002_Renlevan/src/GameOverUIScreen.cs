@@ -78,6 +78,7 @@ namespace Renlevan
 
 		// --- LEADERBOARD ---
 		ILeaderboardManager _leaderboardManager;
+		readonly object _rankLock = new object();
 
 		// ---
 
@@ -174,6 +175,12 @@ namespace Renlevan
 					_highScoreText.IsTappable = true;
 					_highScoreText.AddTo(_perfContainer);
 					_scoreAlignComponent = _highScoreText;
+				}
+
+				// Ranking text, including any ranks reported before the UI existed
+				lock (_rankLock)
+				{
+					SetRankingText();
 				}
 
 				// Stash button
@@ -725,8 +732,8 @@ namespace Renlevan
 			{
 				case LeaderboardEventType.NewScoreAddedOk:
 					// The leaderboard callback may arrive off the update thread; locking on the
-					// performance container serialises rank changes and their text update.
-					lock(_perfContainer)
+					// rank lock serialises rank changes and their text update.
+					lock(_rankLock)
 					{
 						ScorePositionData positionData = (ScorePositionData)eventData;
 						if (positionData != null)
@@ -747,12 +754,13 @@ namespace Renlevan
 								_overtakeName = positionData.next_name;
 								_overtakeScore = positionData.next_score;
 							}
-							SetRankingText();
+							if (_rankScoreText != null)
+								SetRankingText();
 						}
 					}
 					break;
 				case LeaderboardEventType.NewScoreAddedFail:
-					lock(_perfContainer)
+					lock(_rankLock)
 					{
 						// On failure all ranks and the overtake target are cleared, so the text
 						// falls back to the local rank or to nothing.
@@ -760,7 +768,8 @@ namespace Renlevan
 						_social_rank = 0;
 						_overtakeName = null;
 						_overtakeScore = 0;
-						SetRankingText();
+						if (_rankScoreText != null)
+							SetRankingText();
 					}
 					break;
 			}
