@@ -1410,6 +1410,7 @@ namespace Renlevan
                 case MenuEvent.MenuItem.Restart:
                     {
                         RestartLevel();
+                        AddDefaultFruit();
                         break;
                     }
                 case MenuEvent.MenuItem.Resume:
@@ -2390,7 +2391,7 @@ namespace Renlevan
         {
             FruitObject fruitObject = _fruits.AddFruit(fruitType, lifeTime);
 
-            if ((fruitObject != null) && _level.ScreenEffectList.Contains(ScreenEffectType.Shadow))
+            if ((fruitObject != null) && (_level.ScreenEffectList != null) && _level.ScreenEffectList.Contains(ScreenEffectType.Shadow))
             {
                 List<List<Vector2>> shadowCasterList = _fruits.GetShadowCasterList(fruitType, _sensorManager.GetOrientationMatrix());
                 foreach (List<Vector2> shadowCaster in shadowCasterList)
