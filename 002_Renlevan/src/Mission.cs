@@ -530,11 +530,11 @@ namespace Renlevan
             if (_currentCounters.Count > 0)
             {
                 // Each counter key is passed through the action-specific check, which can add met
-                // targets or, in strict order, restart the mission while the counters are being
-                // enumerated.
-                foreach (Action actionKey in _currentCounters.Keys)
+                // targets or, in strict order, restart the mission; a copy of the keys is
+                // enumerated, and keys removed by a restart count as not completed.
+                foreach (Action actionKey in _currentCounters.Keys.ToList())
                 {
-                    if (!CheckMissionCompletion(actionKey))
+                    if (!_currentCounters.ContainsKey(actionKey) || !CheckMissionCompletion(actionKey))
                         result = false;
                 }
             }
