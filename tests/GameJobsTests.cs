@@ -127,11 +127,17 @@ namespace Renlevan.Tests
                 Point at = Head(snake);
                 WaitUntil(() => Head(snake) != at, 10);
 
-                // The app leaves: paused and saved; it comes back to the game behind the pause popup.
+                // Another activity covers the game and its surface stays: the game is brought back.
+                OnGame(() => Call(_activity, "OnPause"));
+                GameScreen left = TopScreen();
+                OnGame(() => Call(_activity, "OnResume"));
+                WaitFor<PauseUIScreen>(30, left);
+
+                // The app leaves: paused and saved; it comes back, on a new surface, to the game behind the pause popup.
                 SetWindowFocus(false);
-                WaitUntil(() => Screens().Last() is PauseUIScreen, 10);
+                WaitUntil(() => (left = Screens().Last()) is PauseUIScreen, 10);
                 SetWindowFocus(true);
-                pause = WaitFor<PauseUIScreen>(30);
+                pause = WaitFor<PauseUIScreen>(30, left);
                 Assert.IsType<MatoPeliScreen>(Screens()[0]);
 
                 IAudioPolicy audio = Service<IAudioPolicy>();

@@ -475,9 +475,9 @@ namespace Renlevan
 
 			if (graphicsDeviceManager.GraphicsDevice != null)
 			{
-				// Reuses the content flag: when the device reports lost resources, content counts
-				// as loaded only then.
-				_contentLoaded = graphicsDeviceManager.GraphicsDevice.ResourcesLost;
+				// Content loaded before the pause counts as loaded whether the device kept its
+				// resources or lost them with the surface, as the lost ones come back with it.
+				_contentLoaded = true;
 			}
 
             // Restart Accelerometer if needed
