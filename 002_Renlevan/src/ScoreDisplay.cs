@@ -99,7 +99,7 @@ namespace Renlevan
 		/// <summary>
 		/// Set to null to hide the overtake text, and recreated by SetOvertakeInfo.
 		/// </summary>
-		private StringBuilder _overtakeString = new StringBuilder(200);
+		private StringBuilder _overtakeString = null;
 
 		// The size of the strings
 		private Vector2 _scoreSize = Vector2.Zero;
@@ -580,7 +580,8 @@ namespace Renlevan
 					_overtakeString = null;
 
 					// Fire!
-					_overtakeHandler(this, null);
+					if (_overtakeHandler != null)
+						_overtakeHandler(this, null);
 				}
 			}
 		}
