@@ -162,19 +162,13 @@ namespace Renlevan
             {
                 _colorPhaser.Update(gameTime);
 
-                if (!_colorPhaser.IsEnded())
+                // Scaling the Color multiplies every channel, alpha included, so the base
+                // fade dims and fades the border together.
+                Color color = _colorPhaser.CurrentColor * _phaser.CurrentFloat;
+                for (int i = 0; i < _vertices.Length; i++)
                 {
-                    if (!_phaser.IsEnded())
-                    {
-                        // Scaling the Color multiplies every channel, alpha included, so the base
-                        // fade dims and fades the border together.
-                        Color color = _colorPhaser.CurrentColor * _phaser.CurrentFloat;
-                        for (int i = 0; i < _vertices.Length; i++)
-                        {
-                            _vertices[i].Color = color;
-                            _smallVertices[i].Color = color;
-                        }
-                    }
+                    _vertices[i].Color = color;
+                    _smallVertices[i].Color = color;
                 }
             }
         }
