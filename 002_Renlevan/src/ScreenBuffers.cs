@@ -142,8 +142,9 @@ namespace Renlevan
 					_bufferBounds.Height = (int)(_screenBounds.Height * _fpsRatio);
 					
 					_camera.BufferZoom = _fpsRatio;
-		           	// Old targets are replaced without Dispose, and the new ones have no depth
+		           	// Old targets are disposed before replacement, and the new ones have no depth
 		           	// buffer, unlike the ones made in the constructor.
+					UnloadContent();
 		           	_inBuffer = new RenderTarget2D(_graphicsDevice, _bufferBounds.Width, _bufferBounds.Height, false, _pp.BackBufferFormat, DepthFormat.None, _pp.MultiSampleCount, RenderTargetUsage.DiscardContents);
 					_outBuffer = new RenderTarget2D(_graphicsDevice, _bufferBounds.Width, _bufferBounds.Height, false, _pp.BackBufferFormat, DepthFormat.None, _pp.MultiSampleCount, RenderTargetUsage.DiscardContents);
 				}
@@ -158,6 +159,7 @@ namespace Renlevan
 					_bufferBounds.Height = (int)(_screenBounds.Height * _fpsRatio);
 
 					_camera.BufferZoom = _fpsRatio;
+					UnloadContent();
 		           	_inBuffer = new RenderTarget2D(_graphicsDevice, _bufferBounds.Width, _bufferBounds.Height, false, _pp.BackBufferFormat, DepthFormat.None, _pp.MultiSampleCount, RenderTargetUsage.DiscardContents);
 					_outBuffer = new RenderTarget2D(_graphicsDevice, _bufferBounds.Width, _bufferBounds.Height, false, _pp.BackBufferFormat, DepthFormat.None, _pp.MultiSampleCount, RenderTargetUsage.DiscardContents);
 				}
