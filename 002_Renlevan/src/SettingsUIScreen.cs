@@ -208,8 +208,8 @@ namespace Renlevan
 				// Orientation button.
 				CurrentOrientationIconText(out graphicIcon, out textLabel);
 				_orientationButton = new UIGraphicLabelButton(_contentManager, textLabel, font, graphicIcon, 1.5f);
-				_orientationButton.SetHAlign(HAlignRule.LeftInContainer, _settingsContainer1);
-				_orientationButton.SetVAlign(VAlignRule.TopInContainer, _settingsContainer1);
+				_orientationButton.SetHAlign(HAlignRule.LeftInContainer, _settingsContainer2);
+				_orientationButton.SetVAlign(VAlignRule.TopInContainer, _settingsContainer2);
 				_orientationButton.SetClientEvent(OrientationButton_Tapped);
 				_orientationButton.AddTo(_settingsContainer2);
 
@@ -236,7 +236,7 @@ namespace Renlevan
 					textLabel = Localization.String_NotConnected;
 				}
 				_socialButton = new UIGraphicLabelButton(_contentManager, textLabel, font, graphicIcon, 1.5f);
-				_socialButton.SetHAlign(HAlignRule.LeftInContainer, _settingsContainer1);
+				_socialButton.SetHAlign(HAlignRule.LeftInContainer, _settingsContainer2);
 				_socialButton.SetVAlign(VAlignRule.BelowSibling, _orientationButton);
 				_socialButton.SetClientEvent(SocialButton_Tapped);
 				_socialButton.AddTo(_settingsContainer2);
