@@ -424,6 +424,8 @@ namespace Renlevan
             _headUpdatePercentage = 0;
             _tailUpdatePercentage = 0;
             _updateIntervalFloat = _initialInterval;
+            _minInterval = 90;
+            _maxInterval = 330;
             _targetLength = _initialLength;
             _paradiseEntryCount = 0;
 
