@@ -548,7 +548,7 @@ namespace Renlevan
         /// <summary>
         /// Splits the screen into four wedges along the diagonals through the divider. The larger
         /// of the x and y offsets decides whether the touch is in a side wedge or a top/bottom
-        /// wedge. Only the highlight indices are written here; the returned value stays None.
+        /// wedge. The highlight indices are written here and the wedge's direction is returned.
         /// </summary>
         private Direction ControlScheme_DiagonalsDPad(InputState input, Vector2 dividerPoint)
         {
@@ -566,6 +566,7 @@ namespace Renlevan
                         if (touchPosition.X < dividerPoint.X &&
                             (currentDirection == Direction.Up || currentDirection == Direction.Down))
                         {
+                            newDirection = Direction.Left;
                             // Left wedge, a single triangle: left edge to the centre point.
                             _highlightIndices[0] = 6;
                             _highlightIndices[1] = 0;
@@ -575,6 +576,7 @@ namespace Renlevan
                         if (touchPosition.X > dividerPoint.X &&
                              (currentDirection == Direction.Up || currentDirection == Direction.Down))
                         {
+                            newDirection = Direction.Right;
                             _highlightIndices[0] = 8;
                             _highlightIndices[1] = 4;
                             _highlightIndices[2] = 2;
@@ -585,6 +587,7 @@ namespace Renlevan
                         if (touchPosition.Y < dividerPoint.Y &&
                             (currentDirection == Direction.Left || currentDirection == Direction.Right))
                         {
+                            newDirection = Direction.Up;
                             _highlightIndices[0] = 2;
                             _highlightIndices[1] = 0;
                             _highlightIndices[2] = 4;
@@ -593,6 +596,7 @@ namespace Renlevan
                         if (touchPosition.Y > dividerPoint.Y &&
                             (currentDirection == Direction.Left || currentDirection == Direction.Right))
                         {
+                            newDirection = Direction.Down;
                             _highlightIndices[0] = 6;
                             _highlightIndices[1] = 4;
                             _highlightIndices[2] = 8;
