@@ -471,11 +471,13 @@ namespace Renlevan
                     }
                     break;
                 case (SocialEventType.GameCenter_RequestAuthenticationOk):
-                    _gameCenterButton.SetTitle(Localization.String_Connected, Color.White);
+                    if (_gameCenterButton != null)
+                        _gameCenterButton.SetTitle(Localization.String_Connected, Color.White);
                     SendClientEvent(MenuEvent.MenuItem.SocialServicesChanged);
                     break;
                 case (SocialEventType.GameCenter_RequestAuthenticationFail):
-                    _gameCenterButton.SetTitle(Localization.String_NotConnected, Color.White);
+                    if (_gameCenterButton != null)
+                        _gameCenterButton.SetTitle(Localization.String_NotConnected, Color.White);
                     SendClientEvent(MenuEvent.MenuItem.SocialServicesChanged);
                     break;
                 case (SocialEventType.GooglePlay_RequestAuthenticationOk):
