@@ -134,49 +134,49 @@ namespace Renlevan
             button.AddTo(carouselContainer);
 
             // update player data
-            button = new UITextButton(_contentManager, "PLAYER DATA TO AZURE", ScreenManager.Font, 80.0f, 400.0f, Color.White, true);
+            button = new UITextButton(_contentManager, "PLAYER DATA TO AZURE", ScreenManager.Font, 400.0f, 80.0f, Color.White, true);
             button.SetClientEvent(PlayerDataButton_Tapped);
 
             button.SetHAlign(HAlignRule.CenterInContainer, carouselContainer);
             button.AddTo(carouselContainer);
 
             // update game stats
-            button = new UITextButton(_contentManager, "STATS TO AZURE", ScreenManager.Font, 80.0f, 400.0f, Color.White, true);
+            button = new UITextButton(_contentManager, "STATS TO AZURE", ScreenManager.Font, 400.0f, 80.0f, Color.White, true);
             button.SetClientEvent(GameStatsButton_Tapped);
 
             button.SetHAlign(HAlignRule.CenterInContainer, carouselContainer);
             button.AddTo(carouselContainer);
 
             // get player data
-            button = new UITextButton(_contentManager, "GET PLAYER DATA", ScreenManager.Font, 80.0f, 400.0f, Color.White, true);
+            button = new UITextButton(_contentManager, "GET PLAYER DATA", ScreenManager.Font, 400.0f, 80.0f, Color.White, true);
             button.SetClientEvent(GetDataButton_Tapped);
 
             button.SetHAlign(HAlignRule.CenterInContainer, carouselContainer);
             button.AddTo(carouselContainer);
 
             // get all leaderboards
-            button = new UITextButton(_contentManager, "ALL LEADERBOARDS", ScreenManager.Font, 80.0f, 400.0f, Color.White, true);
+            button = new UITextButton(_contentManager, "ALL LEADERBOARDS", ScreenManager.Font, 400.0f, 80.0f, Color.White, true);
             button.SetClientEvent(LeaderboardsButton_Tapped);
 
             button.SetHAlign(HAlignRule.CenterInContainer, carouselContainer);
             button.AddTo(carouselContainer);
 
             // get global leaderboard
-            button = new UITextButton(_contentManager, "GLOBAL LEADERBOARD", ScreenManager.Font, 80.0f, 400.0f, Color.White, true);
+            button = new UITextButton(_contentManager, "GLOBAL LEADERBOARD", ScreenManager.Font, 400.0f, 80.0f, Color.White, true);
             button.SetClientEvent(GlobalLeaderboardButton_Tapped);
 
             button.SetHAlign(HAlignRule.CenterInContainer, carouselContainer);
             button.AddTo(carouselContainer);
 
             // facebook oauth
-            button = new UITextButton(_contentManager, "FACEBOOK OAUTH", ScreenManager.Font, 80.0f, 400.0f, Color.White, true);
+            button = new UITextButton(_contentManager, "FACEBOOK OAUTH", ScreenManager.Font, 400.0f, 80.0f, Color.White, true);
             button.SetClientEvent(FacebookAuthButton_Tapped);
 
             button.SetHAlign(HAlignRule.CenterInContainer, carouselContainer);
             button.AddTo(carouselContainer);
 
             // facebook user data
-            button = new UITextButton(_contentManager, "FACEBOOK USERDATA", ScreenManager.Font, 80.0f, 400.0f, Color.White, true);
+            button = new UITextButton(_contentManager, "FACEBOOK USERDATA", ScreenManager.Font, 400.0f, 80.0f, Color.White, true);
             button.SetClientEvent(FacebookUserDataButton_Tapped);
 
             button.SetHAlign(HAlignRule.CenterInContainer, carouselContainer);
