@@ -380,11 +380,11 @@ namespace Renlevan
 				// Each segment is expected to run along one axis or a diagonal, e.g. (0,5) gives
 				// length 5 and unit step (0,1), adding five points. A zero vector gives length 0
 				// and a divide by zero.
-				int length = (int)curPos.Length();
+				int length = (int)Math.Round(Math.Max(Math.Abs(curPos.X), Math.Abs(curPos.Y)));
 				curPos = curPos / length;
 				for (int j = 0; j < length; ++j)
 				{
-					Point newPoint = new Point(curPoint.X + (int)curPos.X, curPoint.Y + (int)curPos.Y);
+					Point newPoint = new Point(curPoint.X + (int)Math.Round(curPos.X), curPoint.Y + (int)Math.Round(curPos.Y));
 					_currentTrail.Add(newPoint);
 					curPoint = newPoint;
 					baseVec = _grid.GetObject(newPoint.X, newPoint.Y).DrawPosition;
