@@ -44,9 +44,15 @@ namespace Renlevan
 
         public void SetAnimName(string spriteSheetName, List<string> animFrameList, int animFrameRate, bool animLoop)
         {
+            bool reloadSheet = _spriteSheet != null && _spriteSheetName != "spritesheet_" + spriteSheetName;
             // Sheet and map share one base name, loaded later under Graphics in LoadContent.
             _spriteSheetName = "spritesheet_" + spriteSheetName;
             _spriteMapName = "spritemap_" + spriteSheetName;
+            if (reloadSheet)
+            {
+                _spriteSheet = _contentManager.Load<Texture2D>("Graphics/" + _spriteSheetName);
+                _spriteMap = _contentManager.Load<Dictionary<string, Rectangle>>("Graphics/" + _spriteMapName);
+            }
             _animFrameList = animFrameList;
             // A rate of 0 gives 1000f / 0 = infinity, whose int cast is then treated as "no
             // animation" by the frame-time check in Update; single frame overloads rely on this.
@@ -160,6 +166,7 @@ namespace Renlevan
                     }
                     else if (_clientEvent != null)
                     {
+                        _animFrameTime = 0;
                         _clientEvent(this, null);
                     }
 
