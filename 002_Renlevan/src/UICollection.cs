@@ -179,8 +179,9 @@ namespace Renlevan
 		{
 			_collectionFlow = flowRule;
 
-			// Derived bounds come from the current position and draw size; the size argument is
-			// not applied here, so _drawSize must already be set.
+			// Derived bounds come from the current position and the requested size, which is
+			// stored as the draw size.
+			_drawSize = size;
 			_centerOfContainer = _topLeftOfContainer + _drawSize * 0.5f;
 			_bottomRightOfContainer = _topLeftOfContainer + _drawSize;
 			_boundsOfContainer = new Rectangle((int)_topLeftOfContainer.X, (int)_topLeftOfContainer.Y, (int)_drawSize.X, (int)_drawSize.Y);
@@ -757,7 +758,7 @@ namespace Renlevan
 				_dragOngoing = true;
 				_flickVelocity.StartVector2Phaser(0, Vector2.Zero, Vector2.Zero, Phaser.PhaseFunction.Linear);
 
-				SendGestureEvent(GestureType.HorizontalDrag, delta.Y);
+				SendGestureEvent(GestureType.VerticalDrag, delta.Y);
 
 				_scrollOffset.Y += delta.Y;
 			}
