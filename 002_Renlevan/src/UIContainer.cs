@@ -89,9 +89,9 @@ namespace Renlevan
 
             PresentationParameters displayInfo  = _graphicsDevice.PresentationParameters;
 
-            // The target is rebuilt only when the size really changes, so repeated layout calls at
-            // one size cost nothing.
-            if (!newSize.Equals(Vector2.Zero) && !newSize.Equals(_drawSize))
+            // The target is rebuilt only when the size really changes or no target exists, so
+            // repeated layout calls at one size cost nothing.
+            if (!newSize.Equals(Vector2.Zero) && (_renderTarget == null || !newSize.Equals(_drawSize)))
             {
                 returnSize              = newSize;
 
