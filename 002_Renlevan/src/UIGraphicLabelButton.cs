@@ -14,10 +14,10 @@ namespace Renlevan
     public class UIGraphicLabelButton : UIButton
     {
         /// <summary>
-        /// This assumes the first child is a UIText. When the label is null, the first child is the
-        /// graphic, so the cast fails.
+        /// This assumes the button was built with a label. When the label is null, there is no
+        /// caption to read.
         /// </summary>
-        public string Label { get { return ((UIText)_childList[0]).Text; } }
+        public string Label { get { return _buttonGraphicLabel.Text; } }
 
         public UIGraphicLabelButton(ContentManager contentManager, string label, SpriteFont font, string spriteMapKey, float graphicsScale)
             : base(contentManager)
