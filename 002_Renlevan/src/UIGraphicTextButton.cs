@@ -25,9 +25,8 @@ namespace Renlevan
 
         public string Text
         {
-            // Reads the first child as the caption, so this only holds when text was non-null;
-            // otherwise child 0 is the graphic and the cast throws.
-            get { return ((UIText)_childList[0]).Text; }
+            // Reads the caption's text; null when the button was created without a caption.
+            get { return _buttonText != null ? _buttonText.Text : null; }
         }
 
         public UIGraphicTextButton(ContentManager contentManager, string text, SpriteFont font, string spriteMapKey, float graphicsScale)
@@ -79,12 +78,12 @@ namespace Renlevan
         {
             if (highlighted == false)
             {
-                _buttonText.DrawColor = Color.Gray;
+                if (_buttonText != null) _buttonText.DrawColor = Color.Gray;
                 _buttonGraphic.DrawColor = Color.Gray;
             }
             else
             {
-                _buttonText.DrawColor = _buttonTextColor;
+                if (_buttonText != null) _buttonText.DrawColor = _buttonTextColor;
                 _buttonGraphic.DrawColor = Color.White;
             }
         }
@@ -122,7 +121,7 @@ namespace Renlevan
             {
                 _basicBackgroundColor = Color.Teal;
                 _buttonTextColor = Color.White;
-                _buttonText.SetColor(_buttonTextColor);
+                if (_buttonText != null) _buttonText.SetColor(_buttonTextColor);
                 _buttonGraphic.DrawColor = Color.White;
                 _isTappable = true;
             }
@@ -130,7 +129,7 @@ namespace Renlevan
             {
                 _basicBackgroundColor = Color.Gray;
                 _buttonTextColor = Color.Gray;
-                _buttonText.SetColor(_buttonTextColor);
+                if (_buttonText != null) _buttonText.SetColor(_buttonTextColor);
                 _buttonGraphic.DrawColor = Color.Gray;
                 _isTappable = false;
                 _drawRecessEdge = false;
