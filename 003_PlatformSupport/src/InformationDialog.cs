@@ -37,14 +37,14 @@ namespace PlatformSupport
                         // either.
                         dialogCallback(null, null);
                     }
-                    // The flag clears only from the button; dismissing by back or outside touch
-                    // leaves it set and blocks every later dialog.
+                    // The flag clears from the button, or when the dialog is cancelled by back or
+                    // outside touch.
                     _informationDialogInstance = null;
                 });
 
                 _informationDialogInstance.SetCancelable(true);
 
-                _informationDialogInstance.Show();
+                _informationDialogInstance.Show().CancelEvent += delegate { _informationDialogInstance = null; };
             }
         }
     }
