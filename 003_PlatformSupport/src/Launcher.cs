@@ -154,9 +154,15 @@ namespace PlatformSupport
             mailSendIntent.PutExtra(Intent.ExtraSubject, subject);
             mailSendIntent.PutExtra(Intent.ExtraText, body);
 
-            // Unlike LaunchWebBrowser there is no handler check, so this throws when no mail app
-            // exists.
-            activity.StartActivity(mailSendIntent);
+            // Unlike LaunchWebBrowser there is no handler check; a missing mail app is caught here
+            // instead.
+            try
+            {
+                activity.StartActivity(mailSendIntent);
+            }
+            catch (ActivityNotFoundException)
+            {
+            }
 
             // Always false, whatever the mail app does.
             return result;
