@@ -279,25 +279,25 @@ namespace PlatformSupport
                 // the same open sequence are not visible until it ends.
                 if (_prefs.Contains(key))
                 {
-                    // The branch follows the runtime type of defaultValue, so a null default
-                    // throws.
-                    if (defaultValue.GetType() == typeof(bool))
+                    // The branch follows the declared type, so a null default does not
+                    // decide the branch.
+                    if (typeof(type) == typeof(bool))
                     {
                         result = (type)(object)_prefs.GetBoolean(key, Convert.ToBoolean(defaultValue));
                     }
-                    else if (defaultValue.GetType() == typeof(string))
+                    else if (typeof(type) == typeof(string))
                     {
                         result = (type)(object)_prefs.GetString(key, Convert.ToString(defaultValue));
                     }
-                    else if (defaultValue.GetType() == typeof(uint))
+                    else if (typeof(type) == typeof(uint))
                     {
                         result = (type)(object)(uint)_prefs.GetInt(key, (int)Convert.ToUInt32(defaultValue));
                     }
-                    else if (defaultValue.GetType() == typeof(int))
+                    else if (typeof(type) == typeof(int))
                     {
                         result = (type)(object)_prefs.GetInt(key, Convert.ToInt32(defaultValue));
                     }
-                    else if (defaultValue.GetType() == typeof(float))
+                    else if (typeof(type) == typeof(float))
                     {
                         result = (type)(object)_prefs.GetFloat(key, Convert.ToSingle(defaultValue));
                     }
