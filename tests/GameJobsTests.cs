@@ -53,6 +53,9 @@ namespace Renlevan.Tests
                 MatoPeliScreen play = WaitFor<MatoPeliScreen>(5);
                 Snake snake = Field<Snake>(play, "_snake");
                 WaitUntil(() => OnGame(() => snake.GetState() == Snake.State.Alive && snake.Length > 0), 30);
+                // The board's own fruits are taken away, so the snake eats only those the script puts.
+                Fruits fruits = Field<Fruits>(play, "_fruits");
+                OnGame(() => { fruits.FruitList.ToList().ForEach(fruits.RemoveFruit); return 0; });
                 script(play, snake);
             });
         }
