@@ -196,10 +196,10 @@ namespace Renlevan
 
 		public void ApplyPinch( Vector2 center, float intensity )
 		{
-			Vector2 noo = new Vector2( Width, Height )*CellSize;
+			Vector2 gridSize = new Vector2( Width, Height )*CellSize;
 			for( int i=0;i<Vertices.Length;i++ )
 			{
-				Vector2 point = GetUV0( i )*noo;
+				Vector2 point = GetUV0( i )*gridSize;
 				Vector2 dist = point - center;
 				float distMag = dist.Length();
 				float inverseDistMag = -distMag;
@@ -211,7 +211,7 @@ namespace Renlevan
 				// the center.
 				Vector2 displace = dist*Math.Max( intensity, inverseDistMag );
 				Vector2 finalPos = point + displace;
-				SetUV0( i, finalPos/noo );
+				SetUV0( i, finalPos/gridSize );
 			}
 		}
 
@@ -224,17 +224,17 @@ namespace Renlevan
 
 		private void ApplyRipple( Vector2 center, float intensity )
 		{
-			Vector2 noo = new Vector2( Width, Height ) * CellSize;
+			Vector2 gridSize = new Vector2( Width, Height ) * CellSize;
 			for (int i = 0; i < Vertices.Length; i++)
 			{
-				Vector2 point = GetUV0( i ) * noo;
+				Vector2 point = GetUV0( i ) * gridSize;
 				Vector2 dist = point - center;
 				float distMag = dist.Length();
 				float inverseDistMag = -distMag;
 				if( dist.Length() != 0.0f ) dist.Normalize();
 				Vector2 displace = dist * Math.Max( intensity, inverseDistMag );
 				Vector2 finalPos = point + displace;
-				SetUV0( i, finalPos / noo );
+				SetUV0( i, finalPos / gridSize );
 			}
 		}
 
