@@ -1,3 +1,4 @@
+using AdManagement;
 using Renlevan.Common.Localization;
 
 namespace Renlevan.Tests
@@ -190,6 +191,9 @@ namespace Renlevan.Tests
                 GameScreen old = Screens()[0];
                 Tap(WaitFor<GameOverUIScreen>(10), "PlayButton_Tapped");
                 GameScreen interstitial = WaitFor<InterstitialAdUIScreen>(60);
+                // Another service's ad coming ready is not this screen's ad.
+                OnGame(() => { ((AdManager)Service<IAdManager>()).AdServiceCallback(null, new AdCallback(AdServiceID.GarriBex, AdType.Interstitial,
+                    AdCallback.EventType.AdEvent, AdStatus.AdAvailable, null)); return 0; });
                 WaitFor<MatoPeliScreen>(60, old);
                 Assert.DoesNotContain(interstitial, Screens());
             });

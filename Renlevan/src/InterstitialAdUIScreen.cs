@@ -403,12 +403,10 @@ namespace Renlevan
                             // The ad has finished prefetching
                             if (!_adReceived)
                             {
-                                // Set before checking the service, so any Ready event stops the
-                                // timeout cancel.
-                                _adReceived = true;
-
                                 if (callbackData.adService == AdServiceID.RenlevanAd)
                                 {
+                                    _adReceived = true;
+
                                     // The spinner UI is removed before the ad is shown
                                     // full-screen.
                                     this.DestroyUI();
