@@ -62,6 +62,11 @@ namespace Renlevan.Tests
             effect.AddShadowCaster(7, square, new Vector2(60, 0));
             effect.MoveLightSource(1, new Vector2(-20, 10));
             effect.AddShadowCaster(7, null, new Vector2(80, 0));
+            // A light with a new id sits where it is added.
+            effect.AddLightSource(2, new Vector2(40, -30), Color.White, 100f);
+            Dictionary<int, LightSource_Android> lights = (Dictionary<int, LightSource_Android>)typeof(ScreenShadowEffect)
+                .GetField("_lightSourceList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(effect);
+            Assert.Equal(new Vector2(40, -30), lights[2].Position);
 
             // Not phased in: the scene stays as it was drawn.
             RenderTarget2D bound;

@@ -104,6 +104,7 @@ namespace Renlevan
             {
                 // Range is truncated to an int radius, so 150.7 becomes 150.
                 _lightSourceList.Add(id, new LightSource_Android(_graphicsDevice, (int) range, LightAreaQuality.Low, color));
+                _lightSourceList[id].Position = drawPosition;
             }
             else
             {
