@@ -187,8 +187,8 @@ namespace Renlevan
 
         int GetBezierCurvePoints(List<ElectricNode> nodes, int segments, Color color, VertexPositionColor[] vertices)
         {
-            // Reading nodes[2] means this path needs at least three nodes.
-            Vector2 nextP = nodes[2].Position;
+            // Clamped to the final node as in the loop below, since a flow may have only two nodes.
+            Vector2 nextP = nodes[Math.Min(2, nodes.Count - 1)].Position;
             Vector2 curP = nodes[1].Position;
             Vector2 lastP = nodes[0].Position;
 
